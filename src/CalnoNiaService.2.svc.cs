@@ -11,7 +11,6 @@ using System.Security.Policy;
 using System.ServiceModel;
 using System.ServiceModel.Web;
 using System.Threading;
-using TelnoVex.DTO.Reporting;
 using System.Configuration;
 
 /// <summary>

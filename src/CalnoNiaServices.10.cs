@@ -11,7 +11,6 @@ namespace TelnoVex.WCF
     using System.Configuration;
     using System.Threading;
     using System.Globalization;
-    using TelnoVex.BOJ.Common;
     using Newtonsoft.Json;
     using TelnoVex.DTO;
     using clsLecons = TelnoVex.DTO.clsLecons;

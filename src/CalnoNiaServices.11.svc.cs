@@ -14,9 +14,8 @@ using clsSeries = TelnoVex.DTO.clsSeries;
 
 namespace TelnoVex.WCF
 {
-    public class CalnoNiaServices : ICalnoNiaServices
+    public partial class CalnoNiaServices : ICalnoNiaServices
     {
-        public clsDonnee clsDonnee { get; set; }
         
         #region <Fonctions>
 

@@ -18,9 +18,8 @@ using Common = TelnoVex.DTO.Common;
 
 namespace TelnoVex.WCF
 {
-    public class CalnoNiaServices : ICalnoNiaServices
+    public partial class CalnoNiaServices : ICalnoNiaServices
     {
-        public clsDonnee clsDonnee { get; set; }
 
         #region Getion de la table Sujets
 

@@ -24,7 +24,6 @@ namespace TelnoVex.WCF
         #region "Public"
 
         // Cet attribut permet de stocker la valeur de connection pour la transaction
-        public clsDonnee clsDonnee { get; set; }
         #endregion
 
         #endregion

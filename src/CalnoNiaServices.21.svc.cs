@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using TelnoVex.BOJ;
 using TelnoVex.DTO;
 using TelnoVex.DTO.Common;
-using TelnoVex.WEB.WSTOOLS.clsDate;
 using TelnoVex.WSBLL;
 using TelnoVex.WSTOOLS;
 using System.Globalization;

@@ -2,7 +2,6 @@ using TelnoVex.WSTOOLS;
 using System;
 using System.Collections.Generic;
 using System.Web;
-using System.Web.Mvc;
 using System.Web.UI.WebControls;
 using TelnoVex.BOJ;
 using TelnoVex.WSBLL;

@@ -3,8 +3,6 @@ using TelnoVex.DTO;
 using TelnoVex.DTO.Common;
 using TelnoVex.WSTOOLS;
 using System.Web;
-using System.Web.Http;
-using  System.Web.Mvc;
 using TelnoVex.WSBLL;
 using System;
 using System.Collections.Generic;
@@ -20,14 +18,11 @@ using System.Configuration;
 using System.Globalization;
 using System.IO;
 using clsMouvement = TelnoVex.DTO.clsMouvement;
-using static TelnoVex.DTO.Common.cConstant;
-using static TelnoVex.DTO.Common.cOutilDivers;
 
 namespace TelnoVex.WCF
 {
-    public class CalnoNiaServices : ICalnoNiaServices
+    public partial class CalnoNiaServices : ICalnoNiaServices
     {
-        public clsDonnee clsDonnee { get; set; }
 
         public clsMouvement pvgChargerDansDataSetSoldeCompte(List<clsMouvement> Objets) 
         {

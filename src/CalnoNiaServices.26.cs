@@ -7,7 +7,6 @@ using TelnoVex.BOJ;
 using TelnoVex.WSTOOLS;
 using System.Threading;
 using System.Globalization;
-using TelnoVex.WSBLL.WSGENERIQUE;
 using System.Data.SqlClient;
 
 using System.Configuration;

@@ -10,7 +10,6 @@ using TelnoVex.WSBLL;
 using TelnoVex.WSTOOLS;
 using System.Web;
 using System.Configuration;
-using System.Web.Http.Controllers;
 using Newtonsoft.Json;
 using TelnoVex.DTO.Common;
 using System.Collections.Generic;
@@ -20,10 +19,9 @@ using System.Threading;
 
 namespace TelnoVex.WCF
 {
-    public class CalnoNiaServices : ICalnoNiaServices
+    public partial class CalnoNiaServices : ICalnoNiaServices
     {
         #region Déclaration
-        public clsDonnee clsDonnee { get; set; }
         #endregion
 
 

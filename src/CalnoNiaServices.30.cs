@@ -20,10 +20,9 @@ using clsObjetEnvoi = TelnoVex.BOJ.clsObjetEnvoi;
 
 namespace TelnoVex.WCF
 {
-  public class CalnoNiaServices : ICalnoNiaServices
+  public partial class CalnoNiaServices : ICalnoNiaServices
   {
     private clsDonnee _clsDonnee = new clsDonnee();
-    public clsDonnee clsDonnee { get; set; }
     private LogController Logger = new LogController();
 
     #region clsTestquestionreponseeleve

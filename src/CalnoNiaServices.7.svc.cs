@@ -8,9 +8,8 @@ using System.Globalization;
 
 namespace TelnoVex.WCF
 {  
-    public class CalnoNiaServices : ICalnoNiaServices
+    public partial class CalnoNiaServices : ICalnoNiaServices
     {
-        public WSTOOLS.clsDonnee clsDonnee { get; set; }        
         public DTO.clsElevesInscription pvgMajElevesInscriptionSansCreationCompte(List<DTO.clsElevesInscription> Objets)
         {
             string SL_STR = "";

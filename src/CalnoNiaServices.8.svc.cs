@@ -1,8 +1,6 @@
 using System;
 using System.Web;
 using TelnoVex.DTO;
-using TelnoVex.DTO.DashBoard;
-using TelnoVex.DTO.Helper;
 using TelnoVex.WSBLL;
 using System.Collections.Generic;
 using TelnoVex.WSTOOLS;

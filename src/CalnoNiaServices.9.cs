@@ -17,9 +17,8 @@ using clsDate = WEB.WSTOOLS.clsDate;
 
 namespace TelnoVex.WCF
 {
-    public class CalnoNiaServices : ICalnoNiaServices 
+    public partial class CalnoNiaServices : ICalnoNiaServices 
     {
-        public clsDonnee clsDonnee { get; set; }
 
         #region ENSEIGNANT
         public List<clsEnseignants> pvgListeEnseignants(List<clsObjetEnvoiListe> Objets)

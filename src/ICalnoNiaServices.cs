@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ServiceModel;
 using System.ServiceModel.Activation;
 using System.ServiceModel.Web;
-using TelnoVex.BOJ;
 using TelnoVex.WSBLL;
 using TelnoVex.DTO;
 using TelnoVex.DTO.Common;
