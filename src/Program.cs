@@ -1,7 +1,10 @@
 using System;
 using System.Configuration;
+using System.ServiceModel;
+using System.ServiceModel.Description;
 using System.ServiceModel.Web;
 using System.Threading;
+using TelnoVex.WCF.Utilities;
 
 namespace TelnoVex.WCF
 {
@@ -14,6 +17,10 @@ namespace TelnoVex.WCF
         public static WebServiceHost pvgOuvrirServices()
         {
             WebServiceHost vloHote = new WebServiceHost(typeof(CalnoNiaServices), new Uri(ConfigurationManager.AppSettings["AdresseCalnoNiaServices"]));
+            clsLectureFormulaire vloLectureFormulaire = new clsLectureFormulaire();
+            WebHttpBinding vloLiaison = new WebHttpBinding { ContentTypeMapper = vloLectureFormulaire, MaxReceivedMessageSize = int.MaxValue };
+            ServiceEndpoint vloPoint = vloHote.AddServiceEndpoint(typeof(ICalnoNiaServices), vloLiaison, "");
+            vloPoint.Behaviors.Add(vloLectureFormulaire);
             vloHote.Open();
             return vloHote;
         }
