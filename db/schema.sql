@@ -10,3 +10,127 @@ CREATE TABLE etablissement (
     et_datecreation timestamp,
     et_datesaisie timestamp
 );
+
+-- base
+
+CREATE TABLE antenne (
+    an_codeantenne serial PRIMARY KEY,
+    ag_codeagent text,
+    et_codeetablissement integer,
+    an_libelleantenne text,
+    an_contact text,
+    an_email text,
+    an_motdepasseemail text,
+    an_adressegeographique text,
+    an_datecreation timestamp,
+    an_datesaisie timestamp
+);
+
+CREATE TABLE exercice (
+    an_codeantenne integer,
+    ex_exercice text,
+    ag_codeagent text,
+    jt_datejourneetravail timestamp,
+    ex_datedebut timestamp,
+    ex_datefin timestamp,
+    ex_descexercice text,
+    ex_datedebutbilan timestamp,
+    ex_datefinbilan timestamp,
+    ex_etatexercice text,
+    ex_doubleexercice text,
+    ex_datesaisie timestamp,
+    PRIMARY KEY (an_codeantenne, ex_exercice)
+);
+
+CREATE TABLE journeetravail (
+    an_codeantenne integer,
+    jt_datejourneetravail timestamp,
+    jt_statut text,
+    ag_codeagent text,
+    PRIMARY KEY (an_codeantenne, jt_datejourneetravail)
+);
+
+CREATE TABLE comptecollectif (
+    cl_codecomptecollectif serial PRIMARY KEY,
+    et_codeetablissement integer,
+    cl_libellecomptecollectif text,
+    cl_numerocomptecollectif text
+);
+
+CREATE TABLE compte (
+    co_codecompte serial PRIMARY KEY,
+    cl_codecomptecollectif integer,
+    co_libellecompte text,
+    co_numerocompte text
+);
+
+CREATE TABLE services (
+    se_codeservice serial PRIMARY KEY,
+    se_libelle text
+);
+
+CREATE TABLE type_piece (
+    id_typepiece serial PRIMARY KEY,
+    libelle text,
+    top_actif text
+);
+
+CREATE TABLE diplomes (
+    id_diplome serial PRIMARY KEY,
+    id_utilisateur integer,
+    annee_obtention text,
+    intitule_diplome text,
+    fichier_diplome text,
+    created_at timestamp
+);
+
+CREATE TABLE demande (
+    id_demande serial PRIMARY KEY,
+    date_demande timestamp,
+    id_utilisateur integer,
+    id_type_demande integer,
+    libelle_demande text
+);
+
+CREATE TABLE type_demande (
+    id_type_demande serial PRIMARY KEY,
+    libelle_type_demande text
+);
+
+CREATE TABLE mention (
+    id_mention serial PRIMARY KEY,
+    note integer,
+    libelle text,
+    top_actif text
+);
+
+CREATE TABLE temoignage (
+    id_temoignage serial PRIMARY KEY,
+    date_temoignage timestamp,
+    id_utilisateur integer,
+    libelle_temoignage text
+);
+
+CREATE TABLE suggestion (
+    id_suggestion serial PRIMARY KEY,
+    date_suggestion timestamp,
+    id_utilisateur integer,
+    libelle_suggestion text
+);
+
+CREATE TABLE notification (
+    id_notification serial PRIMARY KEY,
+    id_utilisateur_sender integer,
+    id_utilisateur_recever integer,
+    message_notification text,
+    date_notification timestamp
+);
+
+CREATE TABLE panier (
+    id_panier serial PRIMARY KEY,
+    id_utilisateur integer,
+    id_sujet integer,
+    quantite integer,
+    top_panier integer,
+    created_at timestamp
+);
