@@ -67,6 +67,8 @@ CREATE TABLE testquestionreponseeleve (
     re_points numeric,
     id_utilisateur integer,
     re_statut text
+);
+
 -- base
 
 CREATE TABLE antenne (
