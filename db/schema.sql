@@ -191,6 +191,8 @@ CREATE TABLE panier (
     quantite integer,
     top_panier integer,
     created_at timestamp
+);
+
 -- people
 CREATE TABLE utilisateurs (
     id_utilisateur serial PRIMARY KEY,
