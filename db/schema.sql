@@ -10,3 +10,24 @@ CREATE TABLE etablissement (
     et_datecreation timestamp,
     et_datesaisie timestamp
 );
+
+-- reports
+CREATE TABLE etat (
+    et_index serial PRIMARY KEY,
+    et_nomgroupe text,
+    et_nometat text,
+    et_libelleetat text,
+    et_afficher text,
+    et_dossier text,
+    ts_codetypeschemacomptable text,
+    et_typeetat text,
+    od_apercu text,
+    et_affichercolnometatportraire text
+);
+
+CREATE TABLE fichierbulletin (
+    fb_code serial PRIMARY KEY,
+    id_examen integer,
+    ts_codetest integer,
+    fb_nom text
+);
