@@ -15,5 +15,12 @@ namespace WEB.WSTOOLS.clsDate
                 return vloDate.ToString("dd/MM/yyyy");
             return vppDate;
         }
+
+        /// <summary>Date jj/mm/aaaa d'une demande, ou null si elle n'est pas donnee.</summary>
+        public static object pvgLireDate(string vppDate)
+        {
+            if (string.IsNullOrEmpty(vppDate)) return null;
+            return DateTime.Parse(vppDate, new CultureInfo("fr-FR"));
+        }
     }
 }

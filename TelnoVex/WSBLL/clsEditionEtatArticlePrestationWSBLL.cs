@@ -1,7 +1,5 @@
 using System;
 using System.Data;
-using System.Globalization;
-using System.Reflection;
 using TelnoVex.BOJ;
 using TelnoVex.DTO;
 using TelnoVex.WSTOOLS;
@@ -24,20 +22,8 @@ namespace TelnoVex.WSBLL
                 "AND (CAST(@p1 AS timestamp) IS NULL OR p.created_at < CAST(@p1 AS timestamp) + interval '1 day') " +
                 "GROUP BY p.id_sujet, s.titre " +
                 "ORDER BY s.titre, p.id_sujet",
-                pvpLireDate(clsEditionEtatArticlePrestation.clsObjetEnvoi, "DATEDEBUT"),
-                pvpLireDate(clsEditionEtatArticlePrestation.clsObjetEnvoi, "DATEFIN"));
-        }
-
-        /// <summary>
-        ///   Date DATEDEBUT ou DATEFIN de la demande (jj/mm/aaaa), ou null si elle n'est pas donnee.
-        ///   Lue par son nom : TelnoVex.DTO.Common.Envoi.clsObjetEnvoi ne la declare pas encore.
-        /// </summary>
-        private static object pvpLireDate(DTO.Common.Envoi.clsObjetEnvoi vppObjetEnvoi, string vppNom)
-        {
-            PropertyInfo vloPropriete = vppObjetEnvoi?.GetType().GetProperty(vppNom);
-            string vlsValeur = vloPropriete?.GetValue(vppObjetEnvoi) as string;
-            if (string.IsNullOrEmpty(vlsValeur)) return null;
-            return DateTime.Parse(vlsValeur, new CultureInfo("fr-FR"));
+                WEB.WSTOOLS.clsDate.ClasseDate.pvgLireDate(clsEditionEtatArticlePrestation.clsObjetEnvoi?.DATEDEBUT),
+                WEB.WSTOOLS.clsDate.ClasseDate.pvgLireDate(clsEditionEtatArticlePrestation.clsObjetEnvoi?.DATEFIN));
         }
     }
 }

@@ -1,7 +1,5 @@
 using System;
 using System.Data;
-using System.Globalization;
-using System.Reflection;
 using TelnoVex.BOJ;
 using TelnoVex.DTO;
 using TelnoVex.WSTOOLS;
@@ -30,8 +28,8 @@ namespace TelnoVex.WSBLL
                 "AND (CAST(@p2 AS timestamp) IS NULL OR m.created_at < CAST(@p2 AS timestamp) + interval '1 day') " +
                 "ORDER BY m.created_at, m.id_mouvement",
                 clsEditionEtatComptabilite.AN_CODEANTENNE,
-                pvpLireDate(clsEditionEtatComptabilite.clsObjetEnvoi, "DATEDEBUT"),
-                pvpLireDate(clsEditionEtatComptabilite.clsObjetEnvoi, "DATEFIN"));
+                WEB.WSTOOLS.clsDate.ClasseDate.pvgLireDate(clsEditionEtatComptabilite.clsObjetEnvoi?.DATEDEBUT),
+                WEB.WSTOOLS.clsDate.ClasseDate.pvgLireDate(clsEditionEtatComptabilite.clsObjetEnvoi?.DATEFIN));
         }
 
         /// <summary>
@@ -52,8 +50,8 @@ namespace TelnoVex.WSBLL
                 "AND (CAST(@p1 AS timestamp) IS NULL OR m.created_at < CAST(@p1 AS timestamp) + interval '1 day') " +
                 "GROUP BY m.id_type_mouvement, tm.libelle_type_mouvement, tm.abreviation_type_mouvement " +
                 "ORDER BY m.id_type_mouvement",
-                pvpLireDate(clsEditionEtatComptabilite.clsObjetEnvoi, "DATEDEBUT"),
-                pvpLireDate(clsEditionEtatComptabilite.clsObjetEnvoi, "DATEFIN"));
+                WEB.WSTOOLS.clsDate.ClasseDate.pvgLireDate(clsEditionEtatComptabilite.clsObjetEnvoi?.DATEDEBUT),
+                WEB.WSTOOLS.clsDate.ClasseDate.pvgLireDate(clsEditionEtatComptabilite.clsObjetEnvoi?.DATEFIN));
         }
 
         /// <summary>Plan comptable : les comptes par numero, avec leur compte collectif. OE_PARAM : aucun.</summary>
@@ -80,18 +78,6 @@ namespace TelnoVex.WSBLL
                 "LEFT JOIN compte c ON c.cl_codecomptecollectif::text = cl.cl_codecomptecollectif::text " +
                 "GROUP BY cl.cl_codecomptecollectif, cl.cl_numerocomptecollectif, cl.cl_libellecomptecollectif, cl.et_codeetablissement, e.et_libelleetablissement " +
                 "ORDER BY cl.cl_numerocomptecollectif");
-        }
-
-        /// <summary>
-        ///   Date DATEDEBUT ou DATEFIN de la demande (jj/mm/aaaa), ou null si elle n'est pas donnee.
-        ///   Lue par son nom : TelnoVex.DTO.Common.Envoi.clsObjetEnvoi ne la declare pas encore.
-        /// </summary>
-        private static object pvpLireDate(DTO.Common.Envoi.clsObjetEnvoi vppObjetEnvoi, string vppNom)
-        {
-            PropertyInfo vloPropriete = vppObjetEnvoi?.GetType().GetProperty(vppNom);
-            string vlsValeur = vloPropriete?.GetValue(vppObjetEnvoi) as string;
-            if (string.IsNullOrEmpty(vlsValeur)) return null;
-            return DateTime.Parse(vlsValeur, new CultureInfo("fr-FR"));
         }
     }
 }

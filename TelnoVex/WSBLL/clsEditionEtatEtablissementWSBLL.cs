@@ -1,7 +1,5 @@
 using System;
 using System.Data;
-using System.Globalization;
-using System.Reflection;
 using TelnoVex.BOJ;
 using TelnoVex.DTO;
 using TelnoVex.WSTOOLS;
@@ -19,8 +17,8 @@ namespace TelnoVex.WSBLL
         /// </summary>
         public DataSet pvgInsertIntoDatasetEtatEtablissement(clsDonnee clsDonnee, clsEditionEtatEtablissement clsEditionEtatEtablissement, clsObjetEnvoi clsObjetEnvoi)
         {
-            object vloDebut = pvpLireDate(clsEditionEtatEtablissement.clsObjetEnvoi, "DATEDEBUT");
-            object vloFin = pvpLireDate(clsEditionEtatEtablissement.clsObjetEnvoi, "DATEFIN");
+            object vloDebut = WEB.WSTOOLS.clsDate.ClasseDate.pvgLireDate(clsEditionEtatEtablissement.clsObjetEnvoi?.DATEDEBUT);
+            object vloFin = WEB.WSTOOLS.clsDate.ClasseDate.pvgLireDate(clsEditionEtatEtablissement.clsObjetEnvoi?.DATEFIN);
             if (clsEditionEtatEtablissement.clsObjetEnvoi != null && clsEditionEtatEtablissement.clsObjetEnvoi.TYPEOPERATION == "ANT")
                 return clsDonnee.pvgExecuterRequete(
                     "SELECT e.et_codeetablissement, e.et_libelleetablissement, a.an_codeantenne, a.an_libelleantenne, a.an_contact, a.an_email, " +
@@ -39,18 +37,6 @@ namespace TelnoVex.WSBLL
                 "AND (CAST(@p1 AS timestamp) IS NULL OR e.et_datecreation < CAST(@p1 AS timestamp) + interval '1 day') " +
                 "ORDER BY e.et_libelleetablissement",
                 vloDebut, vloFin);
-        }
-
-        /// <summary>
-        ///   Date DATEDEBUT ou DATEFIN de la demande (jj/mm/aaaa), ou null si elle n'est pas donnee.
-        ///   Lue par son nom : TelnoVex.DTO.Common.Envoi.clsObjetEnvoi ne la declare pas encore.
-        /// </summary>
-        private static object pvpLireDate(DTO.Common.Envoi.clsObjetEnvoi vppObjetEnvoi, string vppNom)
-        {
-            PropertyInfo vloPropriete = vppObjetEnvoi?.GetType().GetProperty(vppNom);
-            string vlsValeur = vloPropriete?.GetValue(vppObjetEnvoi) as string;
-            if (string.IsNullOrEmpty(vlsValeur)) return null;
-            return DateTime.Parse(vlsValeur, new CultureInfo("fr-FR"));
         }
     }
 }
