@@ -1,0 +1,9 @@
+namespace TelnoVex.DTO.Common
+{
+    /// <summary>Codes de message des reponses (clsResultat.SL_CODEMESSAGE).</summary>
+    public enum GnERREUR
+    {
+        GNE0001,
+        GNE0280
+    }
+}
