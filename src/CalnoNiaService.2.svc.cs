@@ -12,6 +12,8 @@ using System.ServiceModel;
 using System.ServiceModel.Web;
 using System.Threading;
 using System.Configuration;
+using clsParents = TelnoVex.DTO.clsParents;
+using clsUtilisateurs = TelnoVex.DTO.clsUtilisateurs;
 
 /// <summary>
 /// Espace de noms pour service web.

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Data;
 using clsNiveaux = TelnoVex.DTO.clsNiveaux;
+using clsEnseignement = TelnoVex.DTO.clsEnseignement;
 
 namespace TelnoVex.WCF
 {

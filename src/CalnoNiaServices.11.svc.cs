@@ -11,6 +11,7 @@ using System.Data;
 using System.Globalization;
 using System.Threading;
 using clsSeries = TelnoVex.DTO.clsSeries;
+using clsType_examen = TelnoVex.DTO.clsType_examen;
 
 namespace TelnoVex.WCF
 {

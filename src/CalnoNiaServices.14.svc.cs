@@ -9,6 +9,7 @@ using System.Data;
 using System.Globalization;
 using System.Web;
 using System.Configuration;
+using clsSujets = TelnoVex.DTO.clsSujets;
 
 namespace TelnoVex.WCF
 {

@@ -7,6 +7,7 @@ using TelnoVex.DTO;
 using TelnoVex.DTO.Common;
 using TelnoVex.WSBLL;
 using TelnoVex.WSTOOLS;
+using WEB.WSTOOLS.clsDate;
 using System.Globalization;
 using System.Threading;
 using clsType_demande = TelnoVex.DTO.clsType_demande;

@@ -14,6 +14,7 @@ using System.Threading;
 using System.Transactions;
 using clsBOJ = TelnoVex.BOJ;
 using clsQuestions_reponses = TelnoVex.DTO.clsQuestions_reponses;
+using clsQuestionspropositionreponse = TelnoVex.DTO.clsQuestionspropositionreponse;
 
 namespace TelnoVex.WCF
 {

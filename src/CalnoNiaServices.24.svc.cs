@@ -18,6 +18,7 @@ using System.Configuration;
 using System.Globalization;
 using System.IO;
 using clsMouvement = TelnoVex.DTO.clsMouvement;
+using clsCinetpay = TelnoVex.DTO.clsCinetpay;
 
 namespace TelnoVex.WCF
 {

@@ -16,6 +16,8 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Globalization;
 using System.Threading;
+using clsTestquestion = TelnoVex.DTO.clsTestquestion;
+using clsTestquestionreponse = TelnoVex.DTO.clsTestquestionreponse;
 
 namespace TelnoVex.WCF
 {

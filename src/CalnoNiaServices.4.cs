@@ -12,6 +12,7 @@ using TelnoVex.BOJ;
 using TelnoVex.WSBLL;
 using TelnoVex.WSTOOLS;
 using clsType_piece = TelnoVex.DTO.clsType_piece;
+using clsCompte = TelnoVex.DTO.clsCompte;
 
 namespace TelnoVex.WCF
 {

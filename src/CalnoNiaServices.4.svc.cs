@@ -13,6 +13,7 @@ using System.Threading;
 using TelnoVex.WSBLL;
 using TelnoVex.WSTOOLS;
 using clsPays1 = TelnoVex.DTO.clsPays1;
+using clsMatieres = TelnoVex.DTO.clsMatieres;
 
 namespace TelnoVex.WCF
 {

@@ -11,6 +11,7 @@ using TelnoVex.WSTOOLS;
 using TelnoVex.DTO.Common;
 using TelnoVex.BOJ;
 using TelnoVex.WSBLL;
+using clsUtilisateurs = TelnoVex.DTO.clsUtilisateurs;
 
 namespace TelnoVex.WCF
 {

@@ -9,6 +9,11 @@ using TelnoVex.BOJ;
 using TelnoVex.DTO;
 using TelnoVex.WSTOOLS;
 using System.Dynamic;
+using clsUtilisateurs = TelnoVex.BOJ.clsUtilisateurs;
+using clsParents = TelnoVex.BOJ.clsParents;
+using clsEleves = TelnoVex.BOJ.clsEleves;
+using clsExamen_eleve = TelnoVex.BOJ.clsExamen_eleve;
+using clsCinetpay_transactions = TelnoVex.BOJ.clsCinetpay_transactions;
 
 
 namespace TelnoVex.WCF

@@ -16,6 +16,8 @@ using TelnoVex.DTO.Common;
 using System.Security.Cryptography;
 using CrystalDecisions.CrystalReports.Engine;
 using System.Globalization;
+using clsTesteleve = TelnoVex.BOJ.clsTesteleve;
+using clsCinetpay_transactions = TelnoVex.BOJ.clsCinetpay_transactions;
 namespace TelnoVex.WCF
 {
     public partial class CalnoNiaServices : ICalnoNiaServices

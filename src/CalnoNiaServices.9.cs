@@ -14,6 +14,8 @@ using System.Configuration;
 using TelnoVex.WSBLL;
 using TelnoVex.DTO.Common;
 using clsDate = WEB.WSTOOLS.clsDate;
+using clsEnseignants = TelnoVex.DTO.clsEnseignants;
+using clsUtilisateurs = TelnoVex.DTO.clsUtilisateurs;
 
 namespace TelnoVex.WCF
 {

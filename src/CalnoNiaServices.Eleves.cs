@@ -12,6 +12,8 @@ using System.Globalization;
 using System.ServiceModel;
 using System.Threading;
 using clsDate = WEB.WSTOOLS.clsDate;
+using clsEleves = TelnoVex.DTO.clsEleves;
+using clsUtilisateurs = TelnoVex.DTO.clsUtilisateurs;
 
 namespace TelnoVex.WCF
 {
