@@ -1,0 +1,10 @@
+namespace TelnoVex.BOJ
+{
+    public class clsType_mouvement
+    {
+        public string id_type_mouvement { get; set; }
+        public string libelle_type_mouvement { get; set; }
+        public string abreviation_type_mouvement { get; set; }
+        public string TYPEOPERATION { get; set; }
+    }
+}
