@@ -103,7 +103,7 @@ namespace TelnoVex.WCF
             List<clsCinetpay> lstclsbodyresponse = new List<clsCinetpay>();
             try
             {
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create("https://client.cinetpay.com/v1/auth/login?lang=fr");
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(ConfigurationManager.AppSettings["CINETPAY_TRANSFERT_URL"] + "/v1/auth/login?lang=fr");
                 StringBuilder dataRequest = new StringBuilder();
                 dataRequest.Append("apikey=" + HttpUtility.UrlEncode(clsCinetpaytoken.Apikey) + "&");
                 dataRequest.Append("password=" + HttpUtility.UrlEncode(clsCinetpaytoken.Password) + "&");
@@ -135,7 +135,7 @@ namespace TelnoVex.WCF
             try
             {
                 var Token = clsDataTokens.token;
-                var httpWebRequet = (HttpWebRequest)WebRequest.Create("https://client.cinetpay.com/v1/transfer/contact?token=" + Token + "&lang=fr");
+                var httpWebRequet = (HttpWebRequest)WebRequest.Create(ConfigurationManager.AppSettings["CINETPAY_TRANSFERT_URL"] + "/v1/transfer/contact?token=" + Token + "&lang=fr");
                 var dataRequest = new StringBuilder();
                 var JsonMgt = JsonConvert.SerializeObject(listclsCinetpayContact);
                 dataRequest.Append("data=" + HttpUtility.UrlEncode(JsonMgt));
@@ -169,7 +169,7 @@ namespace TelnoVex.WCF
             List<clsSoldecompteTransfertCinetpay> lstclscloturer = new List<clsSoldecompteTransfertCinetpay>();
             try
             {
-                var httpWebRequet = (HttpWebRequest)WebRequest.Create("https://client.cinetpay.com/v1/transfer/check/balance?token=" + token + "&lang=fr");
+                var httpWebRequet = (HttpWebRequest)WebRequest.Create(ConfigurationManager.AppSettings["CINETPAY_TRANSFERT_URL"] + "/v1/transfer/check/balance?token=" + token + "&lang=fr");
                 httpWebRequet.Method = "GET";
                 httpWebRequet.ContentType = "application/x-www-form-urlencoded";
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
@@ -195,7 +195,7 @@ namespace TelnoVex.WCF
             try
             {
                 var Token = clsDataTokens.token;
-                var httpWebRequet = (HttpWebRequest)WebRequest.Create("https://client.cinetpay.com/v1/transfer/money/send/contact?token=" + Token + "&lang=fr");
+                var httpWebRequet = (HttpWebRequest)WebRequest.Create(ConfigurationManager.AppSettings["CINETPAY_TRANSFERT_URL"] + "/v1/transfer/money/send/contact?token=" + Token + "&lang=fr");
                 var dataRequest = new StringBuilder();
                 var JsonMgt = JsonConvert.SerializeObject(ListclsCinetpayMoneyContac);
                 dataRequest.Append("data=" + HttpUtility.UrlEncode(JsonMgt));
