@@ -70,7 +70,8 @@ def erreur(code, message, description=""):
 
 
 class Gestionnaire(BaseHTTPRequestHandler):
-    protocol_version = "HTTP/1.1"
+    # Une connexion par requete : les appelants ne ferment pas toujours leurs reponses.
+    protocol_version = "HTTP/1.0"
 
     def log_message(self, fmt, *args):
         pass
@@ -88,6 +89,7 @@ class Gestionnaire(BaseHTTPRequestHandler):
         self.send_response(statut)
         self.send_header("Content-Type", "application/json; charset=utf-8")
         self.send_header("Content-Length", str(len(donnees)))
+        self.send_header("Connection", "close")
         self.end_headers()
         self.wfile.write(donnees)
 
