@@ -9,12 +9,12 @@ using TelnoVex.WCF.Utilities;
 namespace TelnoVex.WCF
 {
     /// <summary>
-    ///   Heberge les services REST/JSON a l'adresse donnee par App.config
-    ///   (AdresseCalnoNiaServices), jusqu'a l'arret du programme.
+    ///   Heberge les services REST/JSON aux adresses donnees par App.config
+    ///   (AdresseCalnoNiaServices, AdresseCalnoNiaEditionServices), jusqu'a l'arret du programme.
     /// </summary>
     public static class Program
     {
-        public static WebServiceHost pvgOuvrirServices()
+        public static WebServiceHost[] pvgOuvrirServices()
         {
             WebServiceHost vloHote = new WebServiceHost(typeof(CalnoNiaServices), new Uri(ConfigurationManager.AppSettings["AdresseCalnoNiaServices"]));
             clsLectureFormulaire vloLectureFormulaire = new clsLectureFormulaire();
@@ -22,15 +22,19 @@ namespace TelnoVex.WCF
             ServiceEndpoint vloPoint = vloHote.AddServiceEndpoint(typeof(ICalnoNiaServices), vloLiaison, "");
             vloPoint.Behaviors.Add(vloLectureFormulaire);
             vloHote.Open();
-            return vloHote;
+
+            WebServiceHost vloHoteEditions = new WebServiceHost(typeof(CalnoNiaEditionServices), new Uri(ConfigurationManager.AppSettings["AdresseCalnoNiaEditionServices"]));
+            vloHoteEditions.Open();
+            return new WebServiceHost[] { vloHote, vloHoteEditions };
         }
 
         public static void Main()
         {
-            WebServiceHost vloHote = pvgOuvrirServices();
+            WebServiceHost[] vloHotes = pvgOuvrirServices();
             Console.WriteLine("CalnoNiaServices : " + ConfigurationManager.AppSettings["AdresseCalnoNiaServices"]);
+            Console.WriteLine("CalnoNiaEditionServices : " + ConfigurationManager.AppSettings["AdresseCalnoNiaEditionServices"]);
             Thread.Sleep(Timeout.Infinite);
-            vloHote.Close();
+            foreach (WebServiceHost vloHote in vloHotes) vloHote.Close();
         }
     }
 }
