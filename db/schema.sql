@@ -290,6 +290,19 @@ CREATE TABLE etat (
     et_affichercolnometatportraire text
 );
 
+-- Les etats que le service d'edition produit : groupe, modele (Etats/<dossier>/<nom>), libelle.
+INSERT INTO etat (et_nomgroupe, et_nometat, et_libelleetat, et_afficher, et_dossier, et_typeetat, od_apercu, et_affichercolnometatportraire) VALUES
+    ('COMPTABILITE', 'Journal.rpt', 'Journal des mouvements', 'O', 'Comptabilite', 'ETAT', 'O', 'O'),
+    ('COMPTABILITE', 'Resultat.rpt', 'Resultat de la periode', 'O', 'Comptabilite', 'ETAT', 'O', 'O'),
+    ('COMPTABILITE', 'PlanComptable.rpt', 'Plan comptable', 'O', 'Comptabilite', 'ETAT', 'O', 'O'),
+    ('COMPTABILITE', 'PlanComptableCompteCollectif.rpt', 'Plan des comptes collectifs', 'O', 'Comptabilite', 'ETAT', 'O', 'O'),
+    ('CAISSE', 'Facture.rpt', 'Recu de paiement', 'O', 'Caisse', 'ETAT', 'O', 'O'),
+    ('CAISSE', 'Releve.rpt', 'Releve de compte', 'O', 'Caisse', 'ETAT', 'O', 'O'),
+    ('EXAMEN', 'Bulletin.rpt', 'Bulletin de notes', 'O', 'Examen', 'ETAT', 'O', 'O'),
+    ('EXAMEN', 'ResultatTest.rpt', 'Resultat d''un test', 'O', 'Examen', 'ETAT', 'O', 'O'),
+    ('ETABLISSEMENT', 'Etablissements.rpt', 'Etablissements et antennes', 'O', 'Etablissement', 'ETAT', 'O', 'O'),
+    ('ETABLISSEMENT', 'ArticlePrestation.rpt', 'Articles et prestations', 'O', 'Etablissement', 'ETAT', 'O', 'O');
+
 CREATE TABLE fichierbulletin (
     fb_code serial PRIMARY KEY,
     id_examen integer,

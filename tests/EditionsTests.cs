@@ -1,0 +1,46 @@
+using System.IO;
+using System.Linq;
+using TelnoVex.DTO;
+using TelnoVex.WCF;
+using Xunit;
+
+namespace TelnoVex.Tests
+{
+    public class EditionsTests
+    {
+        [Fact]
+        public void LaListeDesEtatsDonneLesModelesDuGroupe()
+        {
+            var vloEtats = new CalnoNiaEditionServices().pvgChargerDansDataSetListeEtat(Outils.Parametres("ETABLISSEMENT", ""));
+            Assert.All(vloEtats, e => Assert.Equal("TRUE", e.clsResultat.SL_RESULTAT));
+            Assert.Contains(vloEtats, e => e.ET_NOMETAT == "Etablissements.rpt" && e.ET_DOSSIER == "Etablissement");
+            Assert.DoesNotContain(vloEtats, e => e.ET_NOMGROUPE != "ETABLISSEMENT");
+        }
+
+        [Fact]
+        public void UnEtatProduitLeFichierDesLignesDemandees()
+        {
+            string vlsLibelle = Outils.Unique("Lycee edite");
+            Assert.Equal("TRUE", Outils.Services.pvgMajEtablissement(Outils.Un(new clsEtablissement
+            {
+                ET_LIBELLEETABLISSEMENT = vlsLibelle, ET_CONTACT = "0102030405", ET_EMAIL = "lycee@exemple.ci", ET_MOTDEPASSEEMAIL = "secret",
+                ET_ADRESSEGEOGRAPHIQUE = "Bouake", ET_DATECREATION = Outils.Aujourdhui, ET_DATESAISIE = Outils.Aujourdhui, clsObjetEnvoi = Outils.Op("0")
+            })).clsResultat.SL_RESULTAT);
+
+            var vloEnvoi = Outils.Op("ETB");
+            vloEnvoi.DATEDEBUT = Outils.Aujourdhui;
+            vloEnvoi.DATEFIN = Outils.Aujourdhui;
+            clsEditionEtatEtablissement vloReponse = new CalnoNiaEditionServices().pvgInsertIntoDatasetEtatEtablissement(Outils.Un(new clsEditionEtatEtablissement
+            {
+                AG_CODEAGENT = "1", ET_DOSSIER = "Etablissement", ET_NOMETAT = "Etablissements.rpt",
+                vappNomFormule = new[] { "Titre" }, vappValeurFormule = new[] { "Etablissements du jour" }, clsObjetEnvoi = vloEnvoi
+            })).Single();
+
+            Assert.Equal("TRUE", vloReponse.clsResultat.SL_RESULTAT);
+            string vlsContenu = File.ReadAllText(vloReponse.URL_ETAT);
+            Assert.Contains(vlsLibelle, vlsContenu);
+            Assert.Contains("Bouake", vlsContenu);
+            Assert.Contains("Etablissements du jour", vlsContenu);
+        }
+    }
+}
