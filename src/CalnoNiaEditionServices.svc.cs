@@ -1183,6 +1183,8 @@ namespace TelnoVex.WCF
                         String UrlFichier = "";
                         String[] lstParam = new String[0];
                         DataSet[] lstrptData = new DataSet[0];
+                        pvgControlerCheminEtat(Item.ET_DOSSIER, Item.ET_NOMETAT);
+                        UrlFichier = CrystalReport.RenderReport(URL_ETAT, NomEtat, NomFichier, dsFacture, lstParam, lstrptData, Item.vappNomFormule, Item.vappValeurFormule);
                         vclsEtatFacture = new clsEditionEtatCaisse();
                         vclsEtatFacture.URL_ETAT = UrlFichier;
                         vclsEtatFacture.clsResultat = new clsResultat();
