@@ -369,6 +369,7 @@ namespace TelnoVex.WCF
                                                     _clsDiplomes.id_diplome = itmclsDiplomes.id_diplome;
                                                     _clsDiplomes.id_utilisateur = itmclsDiplomes.id_utilisateur;
                                                     _clsDiplomes.annee_obtention = itmclsDiplomes.annee_obtention;
+                                                    _clsDiplomes.intitule_diplome = itmclsDiplomes.intitule_diplome;
                                                     _clsDiplomes.fichier_diplome = itmclsDiplomes.fichier_diplome;
                                                     _clsDiplomes.created_at = DateTime.Parse(itmclsDiplomes.created_at);
                                                     _clsDiplomes.TYPEOPERATION = itmclsDiplomes.clsObjetEnvoi.TYPEOPERATION;

@@ -135,6 +135,7 @@ namespace TelnoVex.WCF
                     // through the general Exception branch.
                     lMention.note = int.Parse(aClsMention.note);
                     lMention.libelle = aClsMention.libelle;
+                    lMention.top_actif = aClsMention.top_actif;
                     lMention.TYPEOPERATION = aClsMention.clsObjetEnvoi.TYPEOPERATION;
                     // The returned flag becomes OR_BOOLEEN, which decides both whether a SUCCESS
                     // entry is added and how the transaction ends in finally.
