@@ -283,8 +283,8 @@ namespace TelnoVex.WCF
                                 loObjetsRes.type_question = rowsujet["type_question"].ToString();
                                 loObjetsRes.media = rowsujet["media"].ToString();
                                 loObjetsRes.titreEXAMEN = rowsujet["titreEXAMEN"].ToString();
-                                loObjetsRes.su_media = rowsujet["Re_media"].ToString();
-                                loObjetsRes.media = rowsujet["Re_media"].ToString();
+                                loObjetsRes.su_media = rowsujet["su_media"].ToString();
+                                loObjetsRes.media = rowsujet["media"].ToString();
                                 loObjetsRes.Re_media = rowsujet["Re_media"].ToString();
                                 loObjetsRes.Re_mediaCorrection = rowsujet["Re_mediaCorrection"].ToString();
                                 if (loObjetsRes.media != "")

@@ -436,6 +436,9 @@ namespace TelnoVex.WCF
                     ObjBLLBOJ.id_achat        = objListe.id_achat;
                     ObjBLLBOJ.id_sujet        = objListe.id_sujet;
                     ObjBLLBOJ.id_utilisateur  = objListe.id_utilisateur;
+                    ObjBLLBOJ.montant         = objListe.montant;
+                    ObjBLLBOJ.pourcentage     = objListe.pourcentage;
+                    ObjBLLBOJ.quantite        = objListe.quantite;
                     ObjBLLBOJ.created_at      = DateTime.Parse(objListe.created_at);
                     ObjBLLBOJ.TYPEOPERATION   = objListe.clsObjetEnvoi.TYPEOPERATION;
 

@@ -335,6 +335,7 @@ namespace TelnoVex.WCF
                     clsBOJ.clsQuestions_reponses _clsQuestions_reponsesBOJ = new clsBOJ.clsQuestions_reponses();
                     _clsQuestions_reponsesBOJ.id_qr = item.id_qr;
                     _clsQuestions_reponsesBOJ.id_composition = item.id_composition;
+                    _clsQuestions_reponsesBOJ.id_utilisateur = item.id_utilisateur;
                     _clsQuestions_reponsesBOJ.id_question = item.id_question;
                     _clsQuestions_reponsesBOJ.points_obtenus = String.IsNullOrEmpty(item.points_obtenus) ? 0 : decimal.Parse(item.points_obtenus);
                     _clsQuestions_reponsesBOJ.libelle_reponse = item.libelle_reponse;

@@ -7,6 +7,9 @@ namespace TelnoVex.BOJ
         public string id_achat { get; set; }
         public string id_sujet { get; set; }
         public string id_utilisateur { get; set; }
+        public string montant { get; set; }
+        public string pourcentage { get; set; }
+        public string quantite { get; set; }
         public DateTime created_at { get; set; }
         public string TYPEOPERATION { get; set; }
     }

@@ -11,6 +11,8 @@ namespace TelnoVex.DTO
         [DataMember]
         public string id_composition { get; set; }
         [DataMember]
+        public string id_utilisateur { get; set; }
+        [DataMember]
         public string id_question { get; set; }
         [DataMember]
         public string points_obtenus { get; set; }
