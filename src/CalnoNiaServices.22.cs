@@ -111,6 +111,7 @@ namespace TelnoVex.WCF
                     param.Code_statutparent = obj.Code_statutparent;
                     param.Libelle_statutparent = obj.Libelle_statutparent;
                     param.TYPEOPERATION = obj.clsObjetEnvoi.TYPEOPERATION;
+                    objetRetour.SetValue(true, nsl.pvgMiseajour(clsDonnee, param, objetEnvoi), "Opération effectuée avec succès !!!");
                     // A success entry is appended only while objetRetour.OR_BOOLEEN is true, so
                     // the caller sees success only through this flag.
                     if (objetRetour.OR_BOOLEEN)
@@ -482,6 +483,7 @@ namespace TelnoVex.WCF
                     param.CodeGenre = obj.CodeGenre;
                     param.LibelleGenre = obj.LibelleGenre;
                     param.TYPEOPERATION = obj.clsObjetEnvoi.TYPEOPERATION;
+                    objetRetour.SetValue(true, nsl.pvgMiseajour(clsDonnee, param, objetEnvoi), "Opération effectuée avec succès !!!");
                     // A success entry is added only while OR_BOOLEEN is true.
                     if (objetRetour.OR_BOOLEEN)
                     {

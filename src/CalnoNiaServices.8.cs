@@ -780,6 +780,7 @@ namespace TelnoVex.WCF
                                 cParents.id_utilisateur_parent = leRetour.OR_STRING;
                                 RT_PARENTS = leRetour.OR_STRING;
                                 cParents.profession = lgObjet.clsParents.profession;
+                                cParents.nbre_enfants = Int32.Parse(lgObjet.clsParents.nbre_enfants);
                                 cParents.TYPEOPERATION = lgObjet.clsParents.clsObjetEnvoi.TYPEOPERATION;
                                 leRetour.SetValue(true, cParentsWSBLL.pvgMiseajour(clsDonnee, cParents, EnvoiAuth), "Opération effectuée avec succès !!!");
                                 if (leRetour.OR_BOOLEEN)
@@ -845,6 +846,7 @@ namespace TelnoVex.WCF
                                 cEleves.id_utilisateur_eleve = leRetour.OR_STRING;
                                 RT_ELEVES = leRetour.OR_STRING;
                                 cEleves.id_enseignement = lgObjet.clsEleves.id_enseignement;
+                                cEleves.id_niveau = lgObjet.clsEleves.id_niveau;
                                 cEleves.id_utilisateur_parent = RT_PARENTS;
                                 cEleves.TYPEOPERATION = lgObjet.clsEleves.clsObjetEnvoi.TYPEOPERATION;
                                 leRetour.SetValue(true, cElevesWSBLL.pvgMiseajour(clsDonnee, cEleves, EnvoiAuth), "Opération effectuée avec succès !!!");

@@ -357,7 +357,7 @@ namespace TelnoVex.WCF
                     clsObjetRetour.SetValue(true, clsTesteleveWSBLL.pvgMiseajour(clsDonnee, clsTesteleve, clsObjetEnvoi), "Opération effectuée avec succès !!!");
                     if (clsObjetRetour.OR_BOOLEEN)
                     {
-                        Objet.clsCinetpay_transactions.ts_codeTest=clsObjetRetour.OR_STRING;
+                        Objet.clsCinetpay_transactions.ts_codeTest=clsTesteleve.ts_codeTest;
                     }
                 }
                 foreach (var Objet in Objets)
