@@ -15,6 +15,9 @@ namespace TelnoVex.Tests
         // Identifiant d'eleve propre a chaque test (les tables ne sont pas videes)
         private static string Eleve() => new Random(Guid.NewGuid().GetHashCode()).Next(100000000, 999999999).ToString();
 
+        // Type, niveau et series des examens de ces tests : hors des identifiants que les autres tests creent
+        private const string TypeExamen = "900001", Niveau = "900003", Serie = "900002", AutreSerie = "900009";
+
         private static string Session(string vppLibelle)
         {
             Assert.Equal("TRUE", Outils.Services.pvgMajSessionexamen(Outils.Un(new clsSessionexamen
@@ -24,8 +27,8 @@ namespace TelnoVex.Tests
 
         private static clsExamen Examen(string vppSession, string vppTitre, string vppDebut, string vppFin) => new clsExamen
         {
-            clsObjetEnvoi = Outils.Op("0"), id_utilisateur = "1", se_codessission = vppSession, id_pays = "1", id_typeexamen = "1",
-            titre = vppTitre, description = "Examen blanc", date_debut = vppDebut, date_fin = vppFin, id_niveau = "3", id_serie = "2",
+            clsObjetEnvoi = Outils.Op("0"), id_utilisateur = "1", se_codessission = vppSession, id_pays = "1", id_typeexamen = TypeExamen,
+            titre = vppTitre, description = "Examen blanc", date_debut = vppDebut, date_fin = vppFin, id_niveau = Niveau, id_serie = Serie,
             montant = "2000", duree = "180", point_total = "20", top_actif = "1", created_at = Outils.Aujourdhui
         };
 
@@ -38,12 +41,12 @@ namespace TelnoVex.Tests
         private static clsSujets Sujet(string vppExamen, string vppTitre, string vppSerie, string vppPoints, string vppCoefficient) => new clsSujets
         {
             clsObjetEnvoi = Outils.Op("0"), id_utilisateur = "1", id_typesujet = "1", id_examen = vppExamen, titre = vppTitre,
-            description = "Epreuve", texte_sujet = "Traiter les exercices", id_niveau = "3", id_serie = vppSerie, id_matiere = "1",
+            description = "Epreuve", texte_sujet = "Traiter les exercices", id_niveau = Niveau, id_serie = vppSerie, id_matiere = "1",
             duree = "120", point_total = vppPoints, date_mel = Outils.Aujourdhui, top_actif = "1", created_at = Outils.Aujourdhui,
             SU_PUBLICATION = Outils.Aujourdhui, SU_CLOTURE = Demain, su_media = "sujet.pdf", Re_Coefficient = vppCoefficient
         };
 
-        private static string CreerSujet(string vppExamen, string vppTitre, string vppSerie = "2", string vppPoints = "20", string vppCoefficient = "1")
+        private static string CreerSujet(string vppExamen, string vppTitre, string vppSerie = Serie, string vppPoints = "20", string vppCoefficient = "1")
         {
             Assert.Equal("TRUE", Outils.Services.pvgMajSujets(Outils.Un(Sujet(vppExamen, vppTitre, vppSerie, vppPoints, vppCoefficient))).clsResultat.SL_RESULTAT);
             return Outils.Services.pvgListeSujets(Outils.Parametres("", vppExamen, "")).Single(s => s.titre == vppTitre).id_sujet;
@@ -106,7 +109,7 @@ namespace TelnoVex.Tests
             clsExamen vloExamen = Outils.Services.pvgListeExamen(Outils.Parametres(vlsExamen)).Single();
             Assert.Equal(vlsLibelle, vloExamen.se_libellessession);
             Assert.Equal("2000", vloExamen.montant);
-            Assert.Contains(Outils.Services.pvgListeExamenEncours(Outils.Parametres("3", "2", "1")), e => e.id_examen == vlsExamen);
+            Assert.Contains(Outils.Services.pvgListeExamenEncours(Outils.Parametres(Niveau, Serie, TypeExamen)), e => e.id_examen == vlsExamen);
 
             // Inscription d'un eleve, modifiee puis supprimee
             string vlsEleve = Eleve();
@@ -136,7 +139,7 @@ namespace TelnoVex.Tests
                     clsObjetEnvoi = Outils.Op("0"), id_cinetpay = "1", id_utilisateur = vlsCandidat, transaction_id = Outils.Unique("T"), montant = "2000",
                     payment_token = "jeton", payment_url = "http://paiement", statuss = "ACCEPTED", code = "00", messagess = "SUCCES",
                     payment_method = "OM", operator_id = "op", api_response_id = "api", cel_phone_num = "0700000000", id_examen = vlsExamen,
-                    id_serie = "2", created_at = Outils.Aujourdhui
+                    id_serie = Serie, created_at = Outils.Aujourdhui
                 }
             })).clsResultat.SL_RESULTAT);
             clsCandidats vloCandidat = Outils.Services.pvgChargerDansDataSetListCandidats(Outils.Parametres(vlsExamen, "")).Single();
@@ -162,7 +165,7 @@ namespace TelnoVex.Tests
             Assert.Contains(vloEnCours, e => e.id_examen == vlsEnCours);
             Assert.DoesNotContain(vloEnCours, e => e.id_examen == vlsTermine || e.id_examen == vlsAVenir);
             // Filtre sur la serie
-            Assert.DoesNotContain(Outils.Services.pvgListeExamenEncours(Outils.Parametres("3", "9", "")), e => e.id_examen == vlsEnCours);
+            Assert.DoesNotContain(Outils.Services.pvgListeExamenEncours(Outils.Parametres(Niveau, AutreSerie, "")), e => e.id_examen == vlsEnCours);
         }
 
         [Fact]
@@ -171,9 +174,9 @@ namespace TelnoVex.Tests
             string vlsSession = Session(Outils.Unique("Session"));
             string vlsExamen = CreerExamen(vlsSession, Outils.Unique("Bulletin"), Hier, Demain);
             // Sujet sur 20 coefficient 2, sujet sur 10 coefficient 1, et un sujet d'une autre serie (hors bulletin)
-            string vlsSujet1 = CreerSujet(vlsExamen, Outils.Unique("Francais"), "2", "20", "2");
-            string vlsSujet2 = CreerSujet(vlsExamen, Outils.Unique("Maths"), "2", "10", "1");
-            string vlsAutreSerie = CreerSujet(vlsExamen, Outils.Unique("Philo"), "5", "20", "1");
+            string vlsSujet1 = CreerSujet(vlsExamen, Outils.Unique("Francais"), Serie, "20", "2");
+            string vlsSujet2 = CreerSujet(vlsExamen, Outils.Unique("Maths"), Serie, "10", "1");
+            string vlsAutreSerie = CreerSujet(vlsExamen, Outils.Unique("Philo"), AutreSerie, "20", "1");
             string vlsQuestion = CreerQuestion(vlsSujet2, Outils.Unique("Question"));
 
             string vlsPremier = Eleve(), vlsSecond = Eleve();
@@ -186,7 +189,7 @@ namespace TelnoVex.Tests
             CopieCorrigee(vlsSujet1, vlsSecond, "10");
 
             Assert.Equal("TRUE", Outils.Services.pvgMajGenererBulletin(Outils.Un(new clsExamen
-            { clsObjetEnvoi = Outils.Op("0"), id_examen = vlsExamen, id_utilisateur = "1", se_codessission = vlsSession, id_niveau = "3", id_serie = "2" }))
+            { clsObjetEnvoi = Outils.Op("0"), id_examen = vlsExamen, id_utilisateur = "1", se_codessission = vlsSession, id_niveau = Niveau, id_serie = Serie }))
                 .clsResultat.SL_RESULTAT);
 
             // Moyenne sur 20 : (15 x 2 + 12 x 1) / 3 = 14 ; (10 x 2 + 0) / 3 = 6,67
@@ -209,7 +212,7 @@ namespace TelnoVex.Tests
             string vlsExamen = CreerExamen(Session(Outils.Unique("Session")), Outils.Unique("Examen"), Hier, Demain);
             string vlsTitre = Outils.Unique("Sujet");
             string vlsSujet = CreerSujet(vlsExamen, vlsTitre);
-            clsSujets vloSujet = Sujet(vlsExamen, vlsTitre + " corrige", "2", "40", "3");
+            clsSujets vloSujet = Sujet(vlsExamen, vlsTitre + " corrige", Serie, "40", "3");
             vloSujet.clsObjetEnvoi = Outils.Op("1");
             vloSujet.id_sujet = vlsSujet;
             Assert.Equal("TRUE", Outils.Services.pvgMajSujets(Outils.Un(vloSujet)).clsResultat.SL_RESULTAT);

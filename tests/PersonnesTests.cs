@@ -64,7 +64,7 @@ namespace TelnoVex.Tests
             Assert.Equal("TRUE", Outils.Services.pvgMajExamen(Outils.Un(new clsExamen
             {
                 clsObjetEnvoi = Outils.Op("0"), id_utilisateur = "1", se_codessission = vppSession, id_pays = "1", id_typeexamen = vppType, titre = vlsTitre,
-                description = "Examen", date_debut = Hier, date_fin = Demain, id_niveau = "3", id_serie = "2", montant = "2000", duree = "180",
+                description = "Examen", date_debut = Hier, date_fin = Demain, id_niveau = "900003", id_serie = "900002", montant = "2000", duree = "180",
                 point_total = "20", top_actif = "1", created_at = Outils.Aujourdhui
             })).clsResultat.SL_RESULTAT);
             return Outils.Services.pvgListeExamen(Outils.Parametres("")).Single(e => e.titre == vlsTitre).id_examen;
