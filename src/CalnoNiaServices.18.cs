@@ -551,9 +551,10 @@ namespace TelnoVex.WCF
                     BOJ.clsMontant lMontant = new BOJ.clsMontant();
                     lMontant.id_montant = aClsMontant.id_montant;
                     lMontant.libelle_montant = aClsMontant.libelle_montant;
-                    // top_recharge and top_actif must hold integers; a non-numeric value throws
+                    // top_recharge, top_transfert and top_actif must hold integers; a non-numeric value throws
                     // and ends the batch through the general Exception branch.
                     lMontant.top_recharge = int.Parse(aClsMontant.top_recharge);
+                    lMontant.top_transfert = int.Parse(aClsMontant.top_transfert);
                     lMontant.top_actif = int.Parse(aClsMontant.top_actif);
                     lMontant.TYPEOPERATION = aClsMontant.clsObjetEnvoi.TYPEOPERATION;
                     lObjetRetour.SetValue(true, lMontantWSBLL.pvgMiseajour(clsDonnee, lMontant, lObjetEnvoi), "Opération effectuée avec succès !!!");

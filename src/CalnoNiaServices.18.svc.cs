@@ -565,6 +565,7 @@ namespace TelnoVex.WCF
                     lclsCelpay_transactionsBOJ.id_transaction = lclsCelpay_transactions.id_transaction;
                     lclsCelpay_transactionsBOJ.id_utilisateur_expediteur = lclsCelpay_transactions.id_utilisateur_expediteur;
                     lclsCelpay_transactionsBOJ.id_utilisateur_beneficiaire = lclsCelpay_transactions.id_utilisateur_beneficiaire;
+                    lclsCelpay_transactionsBOJ.montant = double.Parse(lclsCelpay_transactions.montant);
                     lclsCelpay_transactionsBOJ.created_at = DateTime.Parse(lclsCelpay_transactions.created_at);
                     lclsCelpay_transactionsBOJ.TYPEOPERATION = lclsCelpay_transactions.clsObjetEnvoi.TYPEOPERATION;
 

@@ -261,8 +261,10 @@ namespace TelnoVex.WCF
                     v_clsCinetpay_success.id_cinetrans = item.id_cinetrans;
                     v_clsCinetpay_success.id_utilisateur = item.id_utilisateur;
                     v_clsCinetpay_success.id_transaction = item.id_transaction;
+                    v_clsCinetpay_success.montant = double.Parse(item.montant);
                     v_clsCinetpay_success.moyen_paiement = item.moyen_paiement;
                     v_clsCinetpay_success.id_operateur = item.id_operateur;
+                    v_clsCinetpay_success.date_paiement = DateTime.Parse(item.date_paiement);
                     v_clsCinetpay_success.created_at = DateTime.Parse(item.created_at);
                     v_clsCinetpay_success.TYPEOPERATION = item.clsObjetEnvoi.TYPEOPERATION;
                     v_clsObjetRetour.SetValue(true, clsCinetpay_successWSBLL.pvgMiseajour(this.clsDonnee, v_clsCinetpay_success, v_clsObjetEnvoi), "Opération effectuée avec succès !!!");

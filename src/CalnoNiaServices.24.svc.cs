@@ -101,8 +101,8 @@ namespace TelnoVex.WCF
             {
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(ConfigurationManager.AppSettings["CINETPAY_TRANSFERT_URL"] + "/v1/auth/login?lang=fr");
                 StringBuilder dataRequest = new StringBuilder();
-                dataRequest.Append("apikey=" + HttpUtility.UrlEncode(clsCinetpaytoken.Apikey) + "&");
-                dataRequest.Append("password=" + HttpUtility.UrlEncode(clsCinetpaytoken.Password) + "&");
+                dataRequest.Append("apikey=" + WebUtility.UrlEncode(clsCinetpaytoken.Apikey) + "&");
+                dataRequest.Append("password=" + WebUtility.UrlEncode(clsCinetpaytoken.Password) + "&");
                 request.Method = "POST";
                 request.ContentType = "application/x-www-form-urlencoded";
                 request.ContentLength = dataRequest.Length;
@@ -134,7 +134,7 @@ namespace TelnoVex.WCF
                 var httpWebRequet = (HttpWebRequest)WebRequest.Create(ConfigurationManager.AppSettings["CINETPAY_TRANSFERT_URL"] + "/v1/transfer/contact?token=" + Token + "&lang=fr");
                 var dataRequest = new StringBuilder();
                 var JsonMgt = JsonConvert.SerializeObject(listclsCinetpayContact);
-                dataRequest.Append("data=" + HttpUtility.UrlEncode(JsonMgt));
+                dataRequest.Append("data=" + WebUtility.UrlEncode(JsonMgt));
                 httpWebRequet.Method = "POST";
                 httpWebRequet.ContentType = "application/x-www-form-urlencoded";
                 httpWebRequet.ContentLength = dataRequest.Length;
@@ -194,7 +194,7 @@ namespace TelnoVex.WCF
                 var httpWebRequet = (HttpWebRequest)WebRequest.Create(ConfigurationManager.AppSettings["CINETPAY_TRANSFERT_URL"] + "/v1/transfer/money/send/contact?token=" + Token + "&lang=fr");
                 var dataRequest = new StringBuilder();
                 var JsonMgt = JsonConvert.SerializeObject(ListclsCinetpayMoneyContac);
-                dataRequest.Append("data=" + HttpUtility.UrlEncode(JsonMgt));
+                dataRequest.Append("data=" + WebUtility.UrlEncode(JsonMgt));
                 httpWebRequet.Method = "POST";
                 httpWebRequet.ContentType = "application/x-www-form-urlencoded";
                 httpWebRequet.ContentLength = dataRequest.Length;

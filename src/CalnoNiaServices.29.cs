@@ -81,13 +81,12 @@ namespace TelnoVex.WCF
 
                     if (objetrt.OR_BOOLEEN)
                     {
-                        bool isAfficherQuestion = false;
-                        bool isAfficherReponsecorrect = false;
-
                         if (objetrt.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
                             foreach (DataRow drw in objetrt.OR_DATASET.Tables[0].Rows)
                             {
+                                bool isAfficherQuestion = false;
+                                bool isAfficherReponsecorrect = false;
                                 clsTestquestion objTp = new clsTestquestion();
                                 objTp.clsResultat = new clsResultat();
 
@@ -303,13 +302,12 @@ namespace TelnoVex.WCF
 
                     if (objetrt.OR_BOOLEEN)
                     {
-                        bool isAfficherQuestion = false;
-                        bool isAfficherReponsecorrect = false;
-
                         if (objetrt.OR_DATASET.Tables[0].Rows.Count > 0)
                         {
                             foreach (DataRow drw in objetrt.OR_DATASET.Tables[0].Rows)
                             {
+                                bool isAfficherQuestion = false;
+                                bool isAfficherReponsecorrect = false;
                                 clsTestquestion objTp = new clsTestquestion();
                                 objTp.clsResultat = new clsResultat();
 

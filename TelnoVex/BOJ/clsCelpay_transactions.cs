@@ -7,6 +7,7 @@ namespace TelnoVex.BOJ
         public string id_transaction { get; set; }
         public string id_utilisateur_expediteur { get; set; }
         public string id_utilisateur_beneficiaire { get; set; }
+        public double montant { get; set; }
         public DateTime created_at { get; set; }
         public string TYPEOPERATION { get; set; }
     }

@@ -8,8 +8,10 @@ namespace TelnoVex.BOJ
         public string id_cinetrans { get; set; }
         public string id_utilisateur { get; set; }
         public string id_transaction { get; set; }
+        public double montant { get; set; }
         public string moyen_paiement { get; set; }
         public string id_operateur { get; set; }
+        public DateTime date_paiement { get; set; }
         public DateTime created_at { get; set; }
         public string TYPEOPERATION { get; set; }
     }

@@ -16,14 +16,14 @@ namespace TelnoVex.WSBLL
             {
                 case "0":
                     return clsDonnee.pvgExecuterRequeteValeur(
-                        "INSERT INTO celpay_transactions (id_utilisateur_expediteur, id_utilisateur_beneficiaire, created_at) VALUES (@p0, @p1, @p2) RETURNING id_transaction",
-                        clsCelpay_transactions.id_utilisateur_expediteur, clsCelpay_transactions.id_utilisateur_beneficiaire, clsCelpay_transactions.created_at);
+                        "INSERT INTO celpay_transactions (id_utilisateur_expediteur, id_utilisateur_beneficiaire, montant, created_at) VALUES (@p0, @p1, @p2, @p3) RETURNING id_transaction",
+                        clsCelpay_transactions.id_utilisateur_expediteur, clsCelpay_transactions.id_utilisateur_beneficiaire, clsCelpay_transactions.montant, clsCelpay_transactions.created_at);
                 case "1":
                     return clsDonnee.pvgExecuterRequeteValeur(
-                        "UPDATE celpay_transactions SET id_utilisateur_expediteur = @p1, id_utilisateur_beneficiaire = @p2, created_at = @p3 " +
+                        "UPDATE celpay_transactions SET id_utilisateur_expediteur = @p1, id_utilisateur_beneficiaire = @p2, montant = @p3, created_at = @p4 " +
                         "WHERE id_transaction = @p0 RETURNING id_transaction",
                         clsCelpay_transactions.id_transaction, clsCelpay_transactions.id_utilisateur_expediteur,
-                        clsCelpay_transactions.id_utilisateur_beneficiaire, clsCelpay_transactions.created_at);
+                        clsCelpay_transactions.id_utilisateur_beneficiaire, clsCelpay_transactions.montant, clsCelpay_transactions.created_at);
                 default:
                     return clsDonnee.pvgExecuterRequeteValeur(
                         "DELETE FROM celpay_transactions WHERE id_transaction = @p0 RETURNING id_transaction", clsCelpay_transactions.id_transaction);

@@ -16,17 +16,17 @@ namespace TelnoVex.WSBLL
             {
                 case "0":
                     return clsDonnee.pvgExecuterRequeteValeur(
-                        "INSERT INTO cinetpay_success (id_cinetrans, id_utilisateur, id_transaction, moyen_paiement, id_operateur, created_at) " +
-                        "VALUES (@p0, @p1, @p2, @p3, @p4, @p5) RETURNING id_cinsuc",
-                        clsCinetpay_success.id_cinetrans, clsCinetpay_success.id_utilisateur, clsCinetpay_success.id_transaction,
-                        clsCinetpay_success.moyen_paiement, clsCinetpay_success.id_operateur, clsCinetpay_success.created_at);
+                        "INSERT INTO cinetpay_success (id_cinetrans, id_utilisateur, id_transaction, montant, moyen_paiement, id_operateur, date_paiement, created_at) " +
+                        "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7) RETURNING id_cinsuc",
+                        clsCinetpay_success.id_cinetrans, clsCinetpay_success.id_utilisateur, clsCinetpay_success.id_transaction, clsCinetpay_success.montant,
+                        clsCinetpay_success.moyen_paiement, clsCinetpay_success.id_operateur, clsCinetpay_success.date_paiement, clsCinetpay_success.created_at);
                 case "1":
                     return clsDonnee.pvgExecuterRequeteValeur(
-                        "UPDATE cinetpay_success SET id_cinetrans = @p1, id_utilisateur = @p2, id_transaction = @p3, moyen_paiement = @p4, " +
-                        "id_operateur = @p5, created_at = @p6 WHERE id_cinsuc = @p0 RETURNING id_cinsuc",
+                        "UPDATE cinetpay_success SET id_cinetrans = @p1, id_utilisateur = @p2, id_transaction = @p3, montant = @p4, moyen_paiement = @p5, " +
+                        "id_operateur = @p6, date_paiement = @p7, created_at = @p8 WHERE id_cinsuc = @p0 RETURNING id_cinsuc",
                         clsCinetpay_success.id_cinsuc, clsCinetpay_success.id_cinetrans, clsCinetpay_success.id_utilisateur,
-                        clsCinetpay_success.id_transaction, clsCinetpay_success.moyen_paiement, clsCinetpay_success.id_operateur,
-                        clsCinetpay_success.created_at);
+                        clsCinetpay_success.id_transaction, clsCinetpay_success.montant, clsCinetpay_success.moyen_paiement, clsCinetpay_success.id_operateur,
+                        clsCinetpay_success.date_paiement, clsCinetpay_success.created_at);
                 default:
                     return clsDonnee.pvgExecuterRequeteValeur(
                         "DELETE FROM cinetpay_success WHERE id_cinsuc = @p0 RETURNING id_cinsuc", clsCinetpay_success.id_cinsuc);

@@ -74,7 +74,7 @@ namespace TelnoVex.WSBLL
         {
             return clsDonnee.pvgExecuterRequete(
                 "SELECT e.se_codessission, s.se_libellessession, t.id_examen, e.titre AS titreexamen, u.nom_prenom, t.id_utilisateur, u.telephone, " +
-                "t.statuss AS statutpaiement, COALESCE(t.id_serie, e.id_serie) AS id_serie, sr.libelle_serie, t.id_matiere, m.libelle_matiere, " +
+                "t.statuss AS statutpaiement, COALESCE(t.id_serie, e.id_serie) AS id_serie, sr.libelle AS libelle_serie, t.id_matiere, m.libelle AS libelle_matiere, " +
                 "e.id_niveau, t.created_at " +
                 "FROM cinetpay_transactions t " +
                 "JOIN examen e ON e.id_examen = t.id_examen " +

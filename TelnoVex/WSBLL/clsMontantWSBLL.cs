@@ -16,12 +16,12 @@ namespace TelnoVex.WSBLL
             {
                 case "0":
                     return clsDonnee.pvgExecuterRequeteValeur(
-                        "INSERT INTO montant (libelle_montant, top_recharge, top_actif) VALUES (@p0, @p1, @p2) RETURNING id_montant",
-                        clsMontant.libelle_montant, clsMontant.top_recharge, clsMontant.top_actif);
+                        "INSERT INTO montant (libelle_montant, top_recharge, top_transfert, top_actif) VALUES (@p0, @p1, @p2, @p3) RETURNING id_montant",
+                        clsMontant.libelle_montant, clsMontant.top_recharge, clsMontant.top_transfert, clsMontant.top_actif);
                 case "1":
                     return clsDonnee.pvgExecuterRequeteValeur(
-                        "UPDATE montant SET libelle_montant = @p1, top_recharge = @p2, top_actif = @p3 WHERE id_montant = @p0 RETURNING id_montant",
-                        clsMontant.id_montant, clsMontant.libelle_montant, clsMontant.top_recharge, clsMontant.top_actif);
+                        "UPDATE montant SET libelle_montant = @p1, top_recharge = @p2, top_transfert = @p3, top_actif = @p4 WHERE id_montant = @p0 RETURNING id_montant",
+                        clsMontant.id_montant, clsMontant.libelle_montant, clsMontant.top_recharge, clsMontant.top_transfert, clsMontant.top_actif);
                 default:
                     return clsDonnee.pvgExecuterRequeteValeur(
                         "DELETE FROM montant WHERE id_montant = @p0 RETURNING id_montant", clsMontant.id_montant);
