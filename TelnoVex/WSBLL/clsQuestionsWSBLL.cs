@@ -17,11 +17,6 @@ namespace TelnoVex.WSBLL
             "LEFT JOIN matieres m ON m.id_matiere = s.id_matiere " +
             "LEFT JOIN typequestion t ON t.id_typequestion = q.type_question ";
 
-        private static object pvpValeur(string vppValeur)
-        {
-            return string.IsNullOrEmpty(vppValeur) ? null : vppValeur;
-        }
-
         /// <summary>
         ///   TYPEOPERATION "0" cree la question, "1" la modifie, "2" la supprime.
         ///   Renvoie l'identifiant de la question creee ou touchee.
@@ -35,7 +30,7 @@ namespace TelnoVex.WSBLL
                         "INSERT INTO questions (id_sous_exercice, id_exercice, id_sujet, libelle, type_question, proposition_reponse, redaction_texte, " +
                         "redaction_texte_html, reponse_attendue, explications, points, created_at) " +
                         "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11) RETURNING id_question",
-                        pvpValeur(clsQuestions.id_sous_exercice), pvpValeur(clsQuestions.id_exercice), pvpValeur(clsQuestions.id_sujet), clsQuestions.libelle,
+                        clsDonnee.pvgValeurFacultative(clsQuestions.id_sous_exercice), clsDonnee.pvgValeurFacultative(clsQuestions.id_exercice), clsDonnee.pvgValeurFacultative(clsQuestions.id_sujet), clsQuestions.libelle,
                         clsQuestions.type_question, clsQuestions.proposition_reponse, clsQuestions.redaction_texte, clsQuestions.redaction_texte_html,
                         clsQuestions.reponse_attendue, clsQuestions.explications, clsQuestions.points, clsQuestions.created_at);
                 case "1":
@@ -43,7 +38,7 @@ namespace TelnoVex.WSBLL
                         "UPDATE questions SET id_sous_exercice = @p1, id_exercice = @p2, id_sujet = @p3, libelle = @p4, type_question = @p5, " +
                         "proposition_reponse = @p6, redaction_texte = @p7, redaction_texte_html = @p8, reponse_attendue = @p9, explications = @p10, " +
                         "points = @p11, created_at = @p12 WHERE id_question = @p0 RETURNING id_question",
-                        clsQuestions.id_question, pvpValeur(clsQuestions.id_sous_exercice), pvpValeur(clsQuestions.id_exercice), pvpValeur(clsQuestions.id_sujet),
+                        clsQuestions.id_question, clsDonnee.pvgValeurFacultative(clsQuestions.id_sous_exercice), clsDonnee.pvgValeurFacultative(clsQuestions.id_exercice), clsDonnee.pvgValeurFacultative(clsQuestions.id_sujet),
                         clsQuestions.libelle, clsQuestions.type_question, clsQuestions.proposition_reponse, clsQuestions.redaction_texte,
                         clsQuestions.redaction_texte_html, clsQuestions.reponse_attendue, clsQuestions.explications, clsQuestions.points, clsQuestions.created_at);
                 default:

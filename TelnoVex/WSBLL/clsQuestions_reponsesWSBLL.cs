@@ -6,11 +6,6 @@ namespace TelnoVex.WSBLL
 {
     public class clsQuestions_reponsesWSBLL
     {
-        private static object pvpValeur(string vppValeur)
-        {
-            return string.IsNullOrEmpty(vppValeur) ? null : vppValeur;
-        }
-
         /// <summary>
         ///   TYPEOPERATION "0" enregistre la reponse de l'eleve a la question, "1" la modifie, "2" la supprime,
         ///   "3" enregistre le nom du document joint a la reponse (qr_doc),
@@ -26,17 +21,17 @@ namespace TelnoVex.WSBLL
                     return clsDonnee.pvgExecuterRequeteValeur(
                         "INSERT INTO questions_reponses (id_composition, id_utilisateur, id_question, points_obtenus, libelle_reponse, qr_doc, re_codestatut) " +
                         "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6) RETURNING id_qr",
-                        pvpValeur(clsQuestions_reponses.id_composition), pvpValeur(clsQuestions_reponses.id_utilisateur), pvpValeur(clsQuestions_reponses.id_question),
-                        clsQuestions_reponses.points_obtenus, clsQuestions_reponses.libelle_reponse, pvpValeur(clsQuestions_reponses.qr_doc),
-                        pvpValeur(clsQuestions_reponses.Re_codestatut));
+                        clsDonnee.pvgValeurFacultative(clsQuestions_reponses.id_composition), clsDonnee.pvgValeurFacultative(clsQuestions_reponses.id_utilisateur), clsDonnee.pvgValeurFacultative(clsQuestions_reponses.id_question),
+                        clsQuestions_reponses.points_obtenus, clsQuestions_reponses.libelle_reponse, clsDonnee.pvgValeurFacultative(clsQuestions_reponses.qr_doc),
+                        clsDonnee.pvgValeurFacultative(clsQuestions_reponses.Re_codestatut));
                 case "1":
                     return clsDonnee.pvgExecuterRequeteValeur(
                         "UPDATE questions_reponses SET id_composition = @p1, id_utilisateur = COALESCE(@p2, id_utilisateur), id_question = @p3, " +
                         "points_obtenus = @p4, libelle_reponse = @p5, qr_doc = COALESCE(@p6, qr_doc), re_codestatut = COALESCE(@p7, re_codestatut) " +
                         "WHERE id_qr = @p0 RETURNING id_qr",
-                        clsQuestions_reponses.id_qr, pvpValeur(clsQuestions_reponses.id_composition), pvpValeur(clsQuestions_reponses.id_utilisateur),
-                        pvpValeur(clsQuestions_reponses.id_question), clsQuestions_reponses.points_obtenus, clsQuestions_reponses.libelle_reponse,
-                        pvpValeur(clsQuestions_reponses.qr_doc), pvpValeur(clsQuestions_reponses.Re_codestatut));
+                        clsQuestions_reponses.id_qr, clsDonnee.pvgValeurFacultative(clsQuestions_reponses.id_composition), clsDonnee.pvgValeurFacultative(clsQuestions_reponses.id_utilisateur),
+                        clsDonnee.pvgValeurFacultative(clsQuestions_reponses.id_question), clsQuestions_reponses.points_obtenus, clsQuestions_reponses.libelle_reponse,
+                        clsDonnee.pvgValeurFacultative(clsQuestions_reponses.qr_doc), clsDonnee.pvgValeurFacultative(clsQuestions_reponses.Re_codestatut));
                 case "3":
                     return clsDonnee.pvgExecuterRequeteValeur(
                         "UPDATE questions_reponses SET qr_doc = @p1 WHERE id_qr = @p0 RETURNING id_qr", clsQuestions_reponses.id_qr, clsQuestions_reponses.qr_doc);

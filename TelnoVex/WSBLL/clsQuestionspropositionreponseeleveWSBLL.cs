@@ -6,11 +6,6 @@ namespace TelnoVex.WSBLL
 {
     public class clsQuestionspropositionreponseeleveWSBLL
     {
-        private static object pvpValeur(string vppValeur)
-        {
-            return string.IsNullOrEmpty(vppValeur) ? null : vppValeur;
-        }
-
         /// <summary>
         ///   Choix de l'eleve parmi les propositions d'une question, pour sa reponse id_qr.
         ///   TYPEOPERATION "0" enregistre le choix (eleve et question repris de la reponse s'ils ne sont pas donnes),
@@ -30,7 +25,7 @@ namespace TelnoVex.WSBLL
                         "SELECT v.id_qr, v.pr_index, v.re_statut, COALESCE(v.id_utilisateur, qr.id_utilisateur), COALESCE(v.id_question, qr.id_question) " +
                         "FROM (SELECT @p0::integer AS id_qr, @p1::integer AS pr_index, @p2::text AS re_statut, @p3::integer AS id_utilisateur, " +
                         "@p4::integer AS id_question) v LEFT JOIN questions_reponses qr ON qr.id_qr = v.id_qr RETURNING pr_index",
-                        vloChoix.id_qr, vloChoix.pr_index, vloChoix.re_statut, pvpValeur(vloChoix.id_utilisateur), pvpValeur(vloChoix.id_question));
+                        vloChoix.id_qr, vloChoix.pr_index, vloChoix.re_statut, clsDonnee.pvgValeurFacultative(vloChoix.id_utilisateur), clsDonnee.pvgValeurFacultative(vloChoix.id_question));
                 case "1":
                     return clsDonnee.pvgExecuterRequeteValeur(
                         "UPDATE questionspropositionreponseeleve SET re_statut = @p2 WHERE id_qr = @p0 AND pr_index = @p1 RETURNING pr_index",

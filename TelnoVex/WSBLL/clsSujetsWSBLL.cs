@@ -26,11 +26,6 @@ namespace TelnoVex.WSBLL
             "e.date_debut, e.date_fin, m.libelle AS libellematiere, m.top_primaire, m.top_secondaire, m.top_superieur, " +
             "s.duree AS ep_duree, s.point_total AS eppoints, q.id_question, q.libelle, q.type_question, ex.ex_media AS media";
 
-        private static object pvpValeur(string vppValeur)
-        {
-            return string.IsNullOrEmpty(vppValeur) ? null : vppValeur;
-        }
-
         /// <summary>
         ///   TYPEOPERATION "0" cree le sujet, "1" le modifie, "2" le supprime, "3" enregistre le nom du document du sujet (su_media),
         ///   "5" enregistre le nom du document de correction du sujet (transmis dans su_media).
@@ -45,22 +40,22 @@ namespace TelnoVex.WSBLL
                         "INSERT INTO sujets (id_utilisateur, id_typesujet, id_examen, description, titre, texte_sujet, id_niveau, id_serie, id_matiere, " +
                         "id_chapitre, id_lecon, duree, point_total, date_mel, top_actif, created_at, su_publication, su_cloture, su_media, re_coefficient) " +
                         "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12, @p13, @p14, @p15, @p16, @p17, @p18, @p19) RETURNING id_sujet",
-                        pvpValeur(clsSujets.id_utilisateur), pvpValeur(clsSujets.id_typesujet), pvpValeur(clsSujets.id_examen), clsSujets.description,
-                        clsSujets.titre, clsSujets.texte_sujet, pvpValeur(clsSujets.id_niveau), pvpValeur(clsSujets.id_serie), pvpValeur(clsSujets.id_matiere),
-                        pvpValeur(clsSujets.id_chapitre), pvpValeur(clsSujets.id_lecon), pvpValeur(clsSujets.duree), pvpValeur(clsSujets.point_total),
+                        clsDonnee.pvgValeurFacultative(clsSujets.id_utilisateur), clsDonnee.pvgValeurFacultative(clsSujets.id_typesujet), clsDonnee.pvgValeurFacultative(clsSujets.id_examen), clsSujets.description,
+                        clsSujets.titre, clsSujets.texte_sujet, clsDonnee.pvgValeurFacultative(clsSujets.id_niveau), clsDonnee.pvgValeurFacultative(clsSujets.id_serie), clsDonnee.pvgValeurFacultative(clsSujets.id_matiere),
+                        clsDonnee.pvgValeurFacultative(clsSujets.id_chapitre), clsDonnee.pvgValeurFacultative(clsSujets.id_lecon), clsDonnee.pvgValeurFacultative(clsSujets.duree), clsDonnee.pvgValeurFacultative(clsSujets.point_total),
                         clsSujets.date_mel, clsSujets.top_actif, clsSujets.created_at, clsSujets.SU_PUBLICATION, clsSujets.SU_CLOTURE,
-                        pvpValeur(clsSujets.su_media), pvpValeur(clsSujets.Re_Coefficient));
+                        clsDonnee.pvgValeurFacultative(clsSujets.su_media), clsDonnee.pvgValeurFacultative(clsSujets.Re_Coefficient));
                 case "1":
                     return clsDonnee.pvgExecuterRequeteValeur(
                         "UPDATE sujets SET id_utilisateur = @p1, id_typesujet = @p2, id_examen = @p3, description = @p4, titre = @p5, texte_sujet = @p6, " +
                         "id_niveau = @p7, id_serie = @p8, id_matiere = @p9, id_chapitre = @p10, id_lecon = @p11, duree = @p12, point_total = @p13, " +
                         "date_mel = @p14, top_actif = @p15, created_at = @p16, su_publication = @p17, su_cloture = @p18, " +
                         "su_media = COALESCE(@p19, su_media), re_coefficient = @p20 WHERE id_sujet = @p0 RETURNING id_sujet",
-                        clsSujets.id_sujet, pvpValeur(clsSujets.id_utilisateur), pvpValeur(clsSujets.id_typesujet), pvpValeur(clsSujets.id_examen),
-                        clsSujets.description, clsSujets.titre, clsSujets.texte_sujet, pvpValeur(clsSujets.id_niveau), pvpValeur(clsSujets.id_serie),
-                        pvpValeur(clsSujets.id_matiere), pvpValeur(clsSujets.id_chapitre), pvpValeur(clsSujets.id_lecon), pvpValeur(clsSujets.duree),
-                        pvpValeur(clsSujets.point_total), clsSujets.date_mel, clsSujets.top_actif, clsSujets.created_at, clsSujets.SU_PUBLICATION,
-                        clsSujets.SU_CLOTURE, pvpValeur(clsSujets.su_media), pvpValeur(clsSujets.Re_Coefficient));
+                        clsSujets.id_sujet, clsDonnee.pvgValeurFacultative(clsSujets.id_utilisateur), clsDonnee.pvgValeurFacultative(clsSujets.id_typesujet), clsDonnee.pvgValeurFacultative(clsSujets.id_examen),
+                        clsSujets.description, clsSujets.titre, clsSujets.texte_sujet, clsDonnee.pvgValeurFacultative(clsSujets.id_niveau), clsDonnee.pvgValeurFacultative(clsSujets.id_serie),
+                        clsDonnee.pvgValeurFacultative(clsSujets.id_matiere), clsDonnee.pvgValeurFacultative(clsSujets.id_chapitre), clsDonnee.pvgValeurFacultative(clsSujets.id_lecon), clsDonnee.pvgValeurFacultative(clsSujets.duree),
+                        clsDonnee.pvgValeurFacultative(clsSujets.point_total), clsSujets.date_mel, clsSujets.top_actif, clsSujets.created_at, clsSujets.SU_PUBLICATION,
+                        clsSujets.SU_CLOTURE, clsDonnee.pvgValeurFacultative(clsSujets.su_media), clsDonnee.pvgValeurFacultative(clsSujets.Re_Coefficient));
                 case "3":
                     return clsDonnee.pvgExecuterRequeteValeur(
                         "UPDATE sujets SET su_media = @p1 WHERE id_sujet = @p0 RETURNING id_sujet", clsSujets.id_sujet, clsSujets.su_media);

@@ -7,11 +7,6 @@ namespace TelnoVex.WSBLL
 {
     public class clsSujetsreponseWSBLL
     {
-        private static object pvpValeur(string vppValeur)
-        {
-            return string.IsNullOrEmpty(vppValeur) ? null : vppValeur;
-        }
-
         /// <summary>
         ///   TYPEOPERATION "0" enregistre la copie de l'eleve (Re_media : nom du document rendu ; sans date, la date du jour),
         ///   "1" la modifie, "2" la supprime, "4" enregistre la correction (correcteur, note, mention),
@@ -27,29 +22,29 @@ namespace TelnoVex.WSBLL
                     return clsDonnee.pvgExecuterRequeteValeur(
                         "INSERT INTO sujetsreponse (id_sujet, id_utilisateur, re_media, id_utilisateurcorrecteur, re_date, re_note, id_mention) " +
                         "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6) RETURNING re_idreponse",
-                        pvpValeur(clsSujetsreponse.id_sujet), pvpValeur(clsSujetsreponse.id_utilisateur), pvpValeur(clsSujetsreponse.Re_media),
-                        pvpValeur(clsSujetsreponse.id_utilisateurCorrecteur),
+                        clsDonnee.pvgValeurFacultative(clsSujetsreponse.id_sujet), clsDonnee.pvgValeurFacultative(clsSujetsreponse.id_utilisateur), clsDonnee.pvgValeurFacultative(clsSujetsreponse.Re_media),
+                        clsDonnee.pvgValeurFacultative(clsSujetsreponse.id_utilisateurCorrecteur),
                         clsSujetsreponse.Re_date == DateTime.MinValue ? DateTime.Now : clsSujetsreponse.Re_date,
-                        pvpValeur(clsSujetsreponse.Re_Note), pvpValeur(clsSujetsreponse.id_mention));
+                        clsDonnee.pvgValeurFacultative(clsSujetsreponse.Re_Note), clsDonnee.pvgValeurFacultative(clsSujetsreponse.id_mention));
                 case "1":
                     return clsDonnee.pvgExecuterRequeteValeur(
                         "UPDATE sujetsreponse SET id_sujet = @p1, id_utilisateur = @p2, re_media = COALESCE(@p3, re_media), id_utilisateurcorrecteur = @p4, " +
                         "re_date = @p5, re_note = @p6, id_mention = @p7 WHERE re_idreponse = @p0 RETURNING re_idreponse",
-                        clsSujetsreponse.Re_Idreponse, pvpValeur(clsSujetsreponse.id_sujet), pvpValeur(clsSujetsreponse.id_utilisateur),
-                        pvpValeur(clsSujetsreponse.Re_media), pvpValeur(clsSujetsreponse.id_utilisateurCorrecteur), clsSujetsreponse.Re_date,
-                        pvpValeur(clsSujetsreponse.Re_Note), pvpValeur(clsSujetsreponse.id_mention));
+                        clsSujetsreponse.Re_Idreponse, clsDonnee.pvgValeurFacultative(clsSujetsreponse.id_sujet), clsDonnee.pvgValeurFacultative(clsSujetsreponse.id_utilisateur),
+                        clsDonnee.pvgValeurFacultative(clsSujetsreponse.Re_media), clsDonnee.pvgValeurFacultative(clsSujetsreponse.id_utilisateurCorrecteur), clsSujetsreponse.Re_date,
+                        clsDonnee.pvgValeurFacultative(clsSujetsreponse.Re_Note), clsDonnee.pvgValeurFacultative(clsSujetsreponse.id_mention));
                 case "4":
                     return clsDonnee.pvgExecuterRequeteValeur(
                         "UPDATE sujetsreponse SET id_utilisateurcorrecteur = @p1, re_note = @p2, id_mention = @p3 " +
                         "WHERE re_idreponse = @p0 RETURNING re_idreponse",
-                        clsSujetsreponse.Re_Idreponse, pvpValeur(clsSujetsreponse.id_utilisateurCorrecteur), pvpValeur(clsSujetsreponse.Re_Note),
-                        pvpValeur(clsSujetsreponse.id_mention));
+                        clsSujetsreponse.Re_Idreponse, clsDonnee.pvgValeurFacultative(clsSujetsreponse.id_utilisateurCorrecteur), clsDonnee.pvgValeurFacultative(clsSujetsreponse.Re_Note),
+                        clsDonnee.pvgValeurFacultative(clsSujetsreponse.id_mention));
                 case "5":
                     return clsDonnee.pvgExecuterRequeteValeur(
                         "UPDATE sujetsreponse SET re_mediacorrection = @p1, id_utilisateurcorrecteur = COALESCE(@p2, id_utilisateurcorrecteur), " +
                         "re_note = COALESCE(@p3, re_note), id_mention = COALESCE(@p4, id_mention) WHERE re_idreponse = @p0 RETURNING re_idreponse",
-                        clsSujetsreponse.Re_Idreponse, pvpValeur(clsSujetsreponse.Re_media), pvpValeur(clsSujetsreponse.id_utilisateurCorrecteur),
-                        pvpValeur(clsSujetsreponse.Re_Note), pvpValeur(clsSujetsreponse.id_mention));
+                        clsSujetsreponse.Re_Idreponse, clsDonnee.pvgValeurFacultative(clsSujetsreponse.Re_media), clsDonnee.pvgValeurFacultative(clsSujetsreponse.id_utilisateurCorrecteur),
+                        clsDonnee.pvgValeurFacultative(clsSujetsreponse.Re_Note), clsDonnee.pvgValeurFacultative(clsSujetsreponse.id_mention));
                 default:
                     return clsDonnee.pvgExecuterRequeteValeur(
                         "DELETE FROM sujetsreponse WHERE re_idreponse = @p0 RETURNING re_idreponse", clsSujetsreponse.Re_Idreponse);

@@ -87,6 +87,12 @@ namespace TelnoVex.WSTOOLS
             }
         }
 
+        /// <summary>Valeur d'une chaine facultative : null (NULL en base) si elle est vide.</summary>
+        public static object pvgValeurFacultative(string vppValeur)
+        {
+            return string.IsNullOrEmpty(vppValeur) ? null : vppValeur;
+        }
+
         /// <summary>Execute la requete et renvoie la premiere valeur lue, ou "" s'il n'y en a pas.</summary>
         public string pvgExecuterRequeteValeur(string vppRequete, params object[] vppValeurs)
         {
