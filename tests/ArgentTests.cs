@@ -61,10 +61,8 @@ namespace TelnoVex.Tests
 
         private static string Utilisateur() => vloHasard.Next(100000000, int.MaxValue).ToString();
 
-        private static void Reussi(clsResultat vppResultat) => Assert.True(vppResultat.SL_RESULTAT == "TRUE", vppResultat.SL_MESSAGE);
-
         private static void Mouvement(string vppUtilisateur, string vppDebit, string vppCredit) =>
-            Reussi(Outils.Services.pvgMouvement(Outils.Un(new clsMouvement
+            Outils.Reussi(Outils.Services.pvgMouvement(Outils.Un(new clsMouvement
             {
                 clsObjetEnvoi = Outils.Op("0"), id_type_mouvement = "1", libelle_mouvement = "Mouvement de test", id_utilisateur = vppUtilisateur,
                 montant_debit_mouvement = vppDebit, montant_credit_mouvement = vppCredit
@@ -73,7 +71,7 @@ namespace TelnoVex.Tests
         private static string Solde(string vppUtilisateur)
         {
             clsMouvement vloSolde = Outils.Services.pvgChargerDansDataSetSoldeCompte(Outils.Un(new clsMouvement { clsObjetEnvoi = Outils.Op("0"), id_utilisateur = vppUtilisateur }));
-            Reussi(vloSolde.clsResultat);
+            Outils.Reussi(vloSolde.clsResultat);
             return vloSolde.SOLDE;
         }
 
@@ -83,22 +81,22 @@ namespace TelnoVex.Tests
             // Montant : creation, modification
             string vlsLibelle = Outils.Unique("Recharge");
             clsMontant vloMontant = new clsMontant { clsObjetEnvoi = Outils.Op("0"), libelle_montant = vlsLibelle, top_recharge = "1", top_transfert = "1", top_actif = "1" };
-            Reussi(Outils.Services.pvgMajMontant(Outils.Un(vloMontant)).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajMontant(Outils.Un(vloMontant)).clsResultat);
             clsMontant vloLu = Outils.Services.pvgListeMontant(Outils.Parametres()).Single(m => m.libelle_montant == vlsLibelle);
             Assert.Equal(("1", "1", "1"), (vloLu.top_recharge, vloLu.top_transfert, vloLu.top_actif));
             vloLu.clsObjetEnvoi = Outils.Op("1");
             vloLu.top_transfert = "0";
-            Reussi(Outils.Services.pvgMajMontant(Outils.Un(vloLu)).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajMontant(Outils.Un(vloLu)).clsResultat);
             Assert.Equal("0", Outils.Services.pvgListeMontant(Outils.Parametres(vloLu.id_montant)).Single().top_transfert);
 
             // Type de mouvement et son detail
             string vlsType = Outils.Unique("Paiement");
-            Reussi(Outils.Services.pvgMajTypeMouvement(Outils.Un(new clsType_mouvement
+            Outils.Reussi(Outils.Services.pvgMajTypeMouvement(Outils.Un(new clsType_mouvement
             {
                 clsObjetEnvoi = Outils.Op("0"), libelle_type_mouvement = vlsType, abreviation_type_mouvement = "PAI"
             })).clsResultat);
             string vlsIdType = Outils.Services.pvgListeTypeMouvement(Outils.Parametres()).Single(t => t.libelle_type_mouvement == vlsType).id_type_mouvement;
-            Reussi(Outils.Services.pvgMajTypeMouvementDetail(Outils.Un(new clsType_mouvement_detail
+            Outils.Reussi(Outils.Services.pvgMajTypeMouvementDetail(Outils.Un(new clsType_mouvement_detail
             {
                 clsObjetEnvoi = Outils.Op("0"), id_type_mouvement = vlsIdType, libelle_type_mouvement_detail = "Paiement d'examen", abreviation_type_mouvement_detail = "PEX"
             })).clsResultat);
@@ -130,7 +128,7 @@ namespace TelnoVex.Tests
             string vlsBeneficiaire = Utilisateur();
 
             // Compte CelPay : creation puis modification du solde
-            Reussi(Outils.Services.pvgMajCelpay(Outils.Un(new clsCelpay
+            Outils.Reussi(Outils.Services.pvgMajCelpay(Outils.Un(new clsCelpay
             {
                 clsObjetEnvoi = Outils.Op("0"), solde = "1500", id_utilisateur = vlsUtilisateur, created_at = Outils.Aujourdhui, updated_at = Outils.Aujourdhui
             })).clsResultat);
@@ -138,11 +136,11 @@ namespace TelnoVex.Tests
             Assert.Equal("1500", vloCompte.solde);
             vloCompte.clsObjetEnvoi = Outils.Op("1");
             vloCompte.solde = "800";
-            Reussi(Outils.Services.pvgMajCelpay(Outils.Un(vloCompte)).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajCelpay(Outils.Un(vloCompte)).clsResultat);
             Assert.Equal("800", Outils.Services.pvgListeCelpay(Outils.Parametres(vloCompte.id_celpay)).Single().solde);
 
             // Transfert CelPay entre deux utilisateurs
-            Reussi(Outils.Services.pvgMajCelpayTransactions(Outils.Un(new clsCelpay_transactions
+            Outils.Reussi(Outils.Services.pvgMajCelpayTransactions(Outils.Un(new clsCelpay_transactions
             {
                 clsObjetEnvoi = Outils.Op("0"), id_utilisateur_expediteur = vlsUtilisateur, id_utilisateur_beneficiaire = vlsBeneficiaire, montant = "700", created_at = Outils.Aujourdhui
             })).clsResultat);
@@ -151,7 +149,7 @@ namespace TelnoVex.Tests
 
             // Parametres CinetPay, transaction et notification de paiement reussi
             string vlsCle = Outils.Unique("cle");
-            Reussi(Outils.Services.pvgMajCinetpay(Outils.Un(new clsCinetpay
+            Outils.Reussi(Outils.Services.pvgMajCinetpay(Outils.Un(new clsCinetpay
             {
                 clsObjetEnvoi = Outils.Op("0"), id_pays = "1", apikey = vlsCle, currency = "XOF", site_id = "445160", customer_country = "CI",
                 customer_state = "CI", customer_zip_code = "225"
@@ -165,12 +163,12 @@ namespace TelnoVex.Tests
                 code = "00", messagess = "SUCCES", payment_method = "OM", operator_id = "MP220915", api_response_id = "1663", cel_phone_num = "0701020304",
                 created_at = Outils.Aujourdhui
             }));
-            Reussi(vloReponse.clsResultat);
+            Outils.Reussi(vloReponse.clsResultat);
             // La reponse porte l'identifiant de la transaction enregistree
             clsCinetpay_transactions vloTransaction = Outils.Services.pvgListeCinetpayTransactions(Outils.Parametres(vloReponse.transaction_id)).Single();
             Assert.Equal(("2500", vlsUtilisateur, "ACCEPTED"), (vloTransaction.montant, vloTransaction.id_utilisateur, vloTransaction.statuss));
 
-            Reussi(Outils.Services.pvgMajCinetpaySuccess(Outils.Un(new clsCinetpay_success
+            Outils.Reussi(Outils.Services.pvgMajCinetpaySuccess(Outils.Un(new clsCinetpay_success
             {
                 clsObjetEnvoi = Outils.Op("0"), id_cinetrans = vloTransaction.id_cinetrans, id_utilisateur = vlsUtilisateur, id_transaction = vloTransaction.transaction_id,
                 montant = "2500", moyen_paiement = "OM", id_operateur = "MP220915", date_paiement = Outils.Aujourdhui, created_at = Outils.Aujourdhui

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using TelnoVex.DTO.Common;
 using TelnoVex.WCF;
+using Xunit;
 using Envoi = TelnoVex.DTO.Common.Envoi;
 
 namespace TelnoVex.Tests
@@ -12,6 +13,9 @@ namespace TelnoVex.Tests
         public static CalnoNiaServices Services => new CalnoNiaServices();
 
         public static Envoi.clsObjetEnvoi Op(string vppTypeOperation) => new Envoi.clsObjetEnvoi { TYPEOPERATION = vppTypeOperation };
+
+        /// <summary>La reponse dit que l'operation a reussi ; sinon le test echoue avec le message du service.</summary>
+        public static void Reussi(clsResultat vppResultat) => Assert.True(vppResultat.SL_RESULTAT == "TRUE", vppResultat.SL_MESSAGE);
 
         public static List<T> Un<T>(T vppObjet) => new List<T> { vppObjet };
 

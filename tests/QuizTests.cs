@@ -9,9 +9,6 @@ namespace TelnoVex.Tests
     {
         private static readonly Random vloHasard = new Random();
 
-        private static void Reussi(TelnoVex.DTO.Common.clsResultat vppResultat) =>
-            Assert.True(vppResultat.SL_RESULTAT == "TRUE", vppResultat.SL_MESSAGE);
-
         private static string Eleve() => vloHasard.Next(100000000, int.MaxValue).ToString();
 
         private static clsTest Test(string vppTypeOperation, string vppCode, string vppLibelle) => new clsTest
@@ -25,7 +22,7 @@ namespace TelnoVex.Tests
         private static string CreerTest()
         {
             string vlsLibelle = Outils.Unique("Quiz");
-            Reussi(Outils.Services.pvgMajTest(Outils.Un(Test("0", null, vlsLibelle))).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajTest(Outils.Un(Test("0", null, vlsLibelle))).clsResultat);
             return Outils.Services.pvgListeTest(Outils.Parametres()).Single(t => t.ts_libelleTest == vlsLibelle).ts_codeTest;
         }
 
@@ -43,7 +40,7 @@ namespace TelnoVex.Tests
         };
 
         private static void Enregistrer(clsTestquestion vppQuestion) =>
-            Reussi(Outils.Services.pvgMajTestQuestionAvecOptionReponse(Outils.Un(vppQuestion)).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajTestQuestionAvecOptionReponse(Outils.Un(vppQuestion)).clsResultat);
 
         private static clsTestquestionreponse[] Options(string vppQuestion) =>
             Outils.Services.pvgListeTestQuestionReponse(Outils.Parametres("", vppQuestion)).Where(r => r.rt_codeReponseTest != null).ToArray();
@@ -63,20 +60,20 @@ namespace TelnoVex.Tests
             Assert.All(vloOptions, r => Assert.Equal(vloQuestion.tq_codequestion, r.tq_codequestion));
 
             // La question seule se modifie
-            Reussi(Outils.Services.pvgMajTestQuestion(Outils.Un(
+            Outils.Reussi(Outils.Services.pvgMajTestQuestion(Outils.Un(
                 Question("1", vloQuestion.tq_codequestion, vlsTest, "Capitale de la Cote d'Ivoire ?", "1", ""))).clsResultat);
             Assert.Equal("Capitale de la Cote d'Ivoire ?", Outils.Services.pvgListeTestQuestion(Outils.Parametres("", vlsTest)).Single().tq_libelleQuestion);
 
             // Un eleve passe le test et repond
             string vlsEleve = Eleve();
-            Reussi(Outils.Services.pvgMajTestEleve(Outils.Un(new clsTesteleve
+            Outils.Reussi(Outils.Services.pvgMajTestEleve(Outils.Un(new clsTesteleve
             {
                 clsObjetEnvoi = Outils.Op("0"), ts_codeTest = vlsTest, id_utilisateur = vlsEleve, te_dateSaisie = Outils.Aujourdhui, te_dateCloture = Outils.Aujourdhui
             })).clsResultat);
             string vlsTestEleve = Outils.Services.pvgListeTestEleve(Outils.Parametres("", vlsTest, vlsEleve)).Single().id_test_eleve;
             Assert.Equal(vlsTestEleve, Outils.Services.pvgListeTestEleveCompo(Outils.Parametres(vlsEleve)).Single().id_test_eleve);
 
-            Reussi(Outils.Services.pvgMajTestQuestionReponseEleve(Outils.Un(new clsTestquestionreponseeleve
+            Outils.Reussi(Outils.Services.pvgMajTestQuestionReponseEleve(Outils.Un(new clsTestquestionreponseeleve
             {
                 clsObjetEnvoi = Outils.Op("0"), id_test_eleve = vlsTestEleve, ts_codeTest = vlsTest, tq_codequestion = vloQuestion.tq_codequestion,
                 rt_codeReponseTest = vloOptions[0].rt_codeReponseTest, re_points = "1", id_utilisateur = vlsEleve, re_statut = "O"
@@ -87,13 +84,13 @@ namespace TelnoVex.Tests
 
             // Une option se supprime (le client renvoie la ligne entiere)
             vloOptions[1].clsObjetEnvoi = Outils.Op("2");
-            Reussi(Outils.Services.pvgMajTestQuestionReponse(Outils.Un(vloOptions[1])).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajTestQuestionReponse(Outils.Un(vloOptions[1])).clsResultat);
             Assert.Equal("Yamoussoukro", Options(vloQuestion.tq_codequestion).Single().rt_libelleReponseTest);
 
             // Le test se modifie puis se supprime
-            Reussi(Outils.Services.pvgMajTest(Outils.Un(Test("1", vlsTest, "Quiz modifie " + vlsTest))).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajTest(Outils.Un(Test("1", vlsTest, "Quiz modifie " + vlsTest))).clsResultat);
             Assert.Equal("Quiz modifie " + vlsTest, Outils.Services.pvgListeTest(Outils.Parametres(vlsTest)).Single().ts_libelleTest);
-            Reussi(Outils.Services.pvgMajTest(Outils.Un(Test("2", vlsTest, "Quiz modifie " + vlsTest))).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajTest(Outils.Un(Test("2", vlsTest, "Quiz modifie " + vlsTest))).clsResultat);
             Assert.DoesNotContain(Outils.Services.pvgListeTest(Outils.Parametres(vlsTest)), t => t.ts_codeTest == vlsTest);
         }
 

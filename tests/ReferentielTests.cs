@@ -19,11 +19,9 @@ namespace TelnoVex.Tests
             lock (vloHasard) return vloHasard.Next(100000000, int.MaxValue).ToString();
         }
 
-        private static void Reussi(clsResultat vppResultat) => Assert.True("TRUE" == vppResultat.SL_RESULTAT, vppResultat.SL_MESSAGE);
-
         private static string CreerEtablissement(string vppLibelle)
         {
-            Reussi(Outils.Services.pvgMajEtablissement(Outils.Un(new clsEtablissement
+            Outils.Reussi(Outils.Services.pvgMajEtablissement(Outils.Un(new clsEtablissement
             {
                 clsObjetEnvoi = Outils.Op("0"), ET_LIBELLEETABLISSEMENT = vppLibelle, ET_CONTACT = "0102030405", ET_EMAIL = "ecole@telnovex.ci",
                 ET_MOTDEPASSEEMAIL = "secret", ET_ADRESSEGEOGRAPHIQUE = "Cocody", ET_DATECREATION = "01/09/2020", ET_DATESAISIE = Outils.Aujourdhui
@@ -40,7 +38,7 @@ namespace TelnoVex.Tests
 
         private static string CreerAntenne(string vppEtablissement, string vppLibelle)
         {
-            Reussi(Outils.Services.pvgMajAntenne(Outils.Un(Antenne("0", vppEtablissement, vppLibelle))).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajAntenne(Outils.Un(Antenne("0", vppEtablissement, vppLibelle))).clsResultat);
             return Outils.Services.pvgListeAntenne(Outils.Parametres("")).Single(a => a.AN_LIBELLEANTENNE == vppLibelle).AN_CODEANTENNE;
         }
 
@@ -58,7 +56,7 @@ namespace TelnoVex.Tests
 
         private static string CreerCompteCollectif(string vppEtablissement, string vppLibelle)
         {
-            Reussi(Outils.Services.pvgMajCompteCollectif(Outils.Un(new clsComptecollectif
+            Outils.Reussi(Outils.Services.pvgMajCompteCollectif(Outils.Un(new clsComptecollectif
             {
                 clsObjetEnvoi = Outils.Op("0"), ET_CODEETABLISSEMENT = vppEtablissement, CL_LIBELLECOMPTECOLLECTIF = vppLibelle, CL_NUMEROCOMPTECOLLECTIF = "411"
             })).clsResultat);
@@ -67,7 +65,7 @@ namespace TelnoVex.Tests
 
         private static string CreerCompte(string vppCollectif, string vppLibelle, string vppNumero)
         {
-            Reussi(Outils.Services.pvgMajCompte(Outils.Un(new clsCompte
+            Outils.Reussi(Outils.Services.pvgMajCompte(Outils.Un(new clsCompte
             {
                 clsObjetEnvoi = Outils.Op("0"), CL_CODECOMPTECOLLECTIF = vppCollectif, CO_LIBELLECOMPTE = vppLibelle, CO_NUMEROCOMPTE = vppNumero
             })).clsResultat);
@@ -80,7 +78,7 @@ namespace TelnoVex.Tests
             // Etablissement cree puis modifie
             string vlsLibelle = Outils.Unique("Ecole");
             string vlsEtablissement = CreerEtablissement(vlsLibelle);
-            Reussi(Outils.Services.pvgMajEtablissement(Outils.Un(new clsEtablissement
+            Outils.Reussi(Outils.Services.pvgMajEtablissement(Outils.Un(new clsEtablissement
             {
                 clsObjetEnvoi = Outils.Op("1"), ET_CODEETABLISSEMENT = vlsEtablissement, ET_LIBELLEETABLISSEMENT = vlsLibelle, ET_CONTACT = "0708091011",
                 ET_EMAIL = "ecole@telnovex.ci", ET_MOTDEPASSEEMAIL = "secret", ET_ADRESSEGEOGRAPHIQUE = "Cocody", ET_DATECREATION = "01/09/2020", ET_DATESAISIE = Outils.Aujourdhui
@@ -95,27 +93,27 @@ namespace TelnoVex.Tests
             Assert.Equal(vlsEtablissement, Outils.Services.pvgListeAntenne(Outils.Parametres(vlsAntenne)).Single().ET_CODEETABLISSEMENT);
 
             // Exercice de l'antenne, cree puis modifie
-            Reussi(Outils.Services.pvgMajExercice(Outils.Un(Exercice("0", vlsAntenne, "2024", "Exercice 2024"))).clsResultat);
-            Reussi(Outils.Services.pvgMajExercice(Outils.Un(Exercice("1", vlsAntenne, "2024", "Exercice 2024 modifie"))).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajExercice(Outils.Un(Exercice("0", vlsAntenne, "2024", "Exercice 2024"))).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajExercice(Outils.Un(Exercice("1", vlsAntenne, "2024", "Exercice 2024 modifie"))).clsResultat);
             clsExercice vloExercice = Outils.Services.pvgListeExercice(Outils.Parametres(vlsAntenne, "2024")).Single();
             Assert.Equal("Exercice 2024 modifie", vloExercice.EX_DESCEXERCICE);
             Assert.Equal("31/12/2024", vloExercice.EX_DATEFIN);
 
             // Journee de travail : ouverte, fermee, supprimee
-            Reussi(Outils.Services.pvgMajJourneeTravail(Outils.Un(Journee("0", vlsAntenne, "02/01/2024", "O"))).clsResultat);
-            Reussi(Outils.Services.pvgMajJourneeTravail(Outils.Un(Journee("1", vlsAntenne, "02/01/2024", "F"))).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajJourneeTravail(Outils.Un(Journee("0", vlsAntenne, "02/01/2024", "O"))).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajJourneeTravail(Outils.Un(Journee("1", vlsAntenne, "02/01/2024", "F"))).clsResultat);
             clsJourneetravail vloJournee = Outils.Services.pvgListeJourneeTravail(Outils.Parametres(vlsAntenne)).Single();
             Assert.Equal("02/01/2024", vloJournee.JT_DATEJOURNEETRAVAIL);
             Assert.Equal("F", vloJournee.JT_STATUT);
-            Reussi(Outils.Services.pvgMajJourneeTravail(Outils.Un(Journee("2", vlsAntenne, "02/01/2024", "F"))).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajJourneeTravail(Outils.Un(Journee("2", vlsAntenne, "02/01/2024", "F"))).clsResultat);
             Assert.DoesNotContain(Outils.Services.pvgListeJourneeTravail(Outils.Parametres(vlsAntenne)), j => j.AN_CODEANTENNE == vlsAntenne);
 
             // Suppressions en remontant
-            Reussi(Outils.Services.pvgMajExercice(Outils.Un(Exercice("2", vlsAntenne, "2024", ""))).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajExercice(Outils.Un(Exercice("2", vlsAntenne, "2024", ""))).clsResultat);
             Assert.DoesNotContain(Outils.Services.pvgListeExercice(Outils.Parametres(vlsAntenne)), e => e.EX_EXERCICE == "2024");
-            Reussi(Outils.Services.pvgMajAntenne(Outils.Un(Antenne("2", vlsEtablissement, vlsLibelleAntenne, vlsAntenne))).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajAntenne(Outils.Un(Antenne("2", vlsEtablissement, vlsLibelleAntenne, vlsAntenne))).clsResultat);
             Assert.DoesNotContain(Outils.Services.pvgListeAntenne(Outils.Parametres("")), a => a.AN_CODEANTENNE == vlsAntenne);
-            Reussi(Outils.Services.pvgMajEtablissement(Outils.Un(new clsEtablissement
+            Outils.Reussi(Outils.Services.pvgMajEtablissement(Outils.Un(new clsEtablissement
             {
                 clsObjetEnvoi = Outils.Op("2"), ET_CODEETABLISSEMENT = vlsEtablissement, ET_DATECREATION = "01/09/2020", ET_DATESAISIE = Outils.Aujourdhui
             })).clsResultat);
@@ -128,9 +126,9 @@ namespace TelnoVex.Tests
             string vlsEtablissement = CreerEtablissement(Outils.Unique("Ecole"));
             string vlsAntenneA = CreerAntenne(vlsEtablissement, Outils.Unique("Antenne A"));
             string vlsAntenneB = CreerAntenne(vlsEtablissement, Outils.Unique("Antenne B"));
-            Reussi(Outils.Services.pvgMajJourneeTravail(Outils.Un(Journee("0", vlsAntenneA, "02/01/2024", "O"))).clsResultat);
-            Reussi(Outils.Services.pvgMajJourneeTravail(Outils.Un(Journee("0", vlsAntenneA, "03/01/2024", "O"))).clsResultat);
-            Reussi(Outils.Services.pvgMajJourneeTravail(Outils.Un(Journee("0", vlsAntenneB, "02/01/2024", "O"))).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajJourneeTravail(Outils.Un(Journee("0", vlsAntenneA, "02/01/2024", "O"))).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajJourneeTravail(Outils.Un(Journee("0", vlsAntenneA, "03/01/2024", "O"))).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajJourneeTravail(Outils.Un(Journee("0", vlsAntenneB, "02/01/2024", "O"))).clsResultat);
 
             // Filtre de la liste : antenne et jour
             clsJourneetravail vloJournee = Outils.Services.pvgListeJourneeTravail(Outils.Parametres(vlsAntenneA, "03/01/2024")).Single();
@@ -139,8 +137,8 @@ namespace TelnoVex.Tests
             Assert.Equal(2, Outils.Services.pvgListeJourneeTravail(Outils.Parametres(vlsAntenneA)).Count);
 
             // La fermeture et la suppression d'une journee de A laissent la meme date de B
-            Reussi(Outils.Services.pvgMajJourneeTravail(Outils.Un(Journee("1", vlsAntenneA, "02/01/2024", "F"))).clsResultat);
-            Reussi(Outils.Services.pvgMajJourneeTravail(Outils.Un(Journee("2", vlsAntenneA, "02/01/2024", "F"))).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajJourneeTravail(Outils.Un(Journee("1", vlsAntenneA, "02/01/2024", "F"))).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajJourneeTravail(Outils.Un(Journee("2", vlsAntenneA, "02/01/2024", "F"))).clsResultat);
             Assert.Equal("03/01/2024", Outils.Services.pvgListeJourneeTravail(Outils.Parametres(vlsAntenneA)).Single().JT_DATEJOURNEETRAVAIL);
             Assert.Equal("O", Outils.Services.pvgListeJourneeTravail(Outils.Parametres(vlsAntenneB, "02/01/2024")).Single().JT_STATUT);
         }
@@ -152,7 +150,7 @@ namespace TelnoVex.Tests
             string vlsEtablissement = CreerEtablissement(Outils.Unique("Ecole"));
             string vlsLibelleCollectif = Outils.Unique("Clients");
             string vlsCollectif = CreerCompteCollectif(vlsEtablissement, vlsLibelleCollectif);
-            Reussi(Outils.Services.pvgMajCompteCollectif(Outils.Un(new clsComptecollectif
+            Outils.Reussi(Outils.Services.pvgMajCompteCollectif(Outils.Un(new clsComptecollectif
             {
                 clsObjetEnvoi = Outils.Op("1"), CL_CODECOMPTECOLLECTIF = vlsCollectif, ET_CODEETABLISSEMENT = vlsEtablissement,
                 CL_LIBELLECOMPTECOLLECTIF = vlsLibelleCollectif, CL_NUMEROCOMPTECOLLECTIF = "4111"
@@ -164,7 +162,7 @@ namespace TelnoVex.Tests
             // Compte du collectif, cree puis renomme
             string vlsLibelleCompte = Outils.Unique("Client");
             string vlsCompte = CreerCompte(vlsCollectif, vlsLibelleCompte, "41110001");
-            Reussi(Outils.Services.pvgMajCompte(Outils.Un(new clsCompte
+            Outils.Reussi(Outils.Services.pvgMajCompte(Outils.Un(new clsCompte
             {
                 clsObjetEnvoi = Outils.Op("1"), CO_CODECOMPTE = vlsCompte, CL_CODECOMPTECOLLECTIF = vlsCollectif, CO_LIBELLECOMPTE = vlsLibelleCompte + " bis", CO_NUMEROCOMPTE = "41110001"
             })).clsResultat);
@@ -182,17 +180,17 @@ namespace TelnoVex.Tests
 
             // Type de piece : cree, modifie, supprime
             string vlsPiece = Outils.Unique("Piece");
-            Reussi(Outils.Services.pvgMajTypepiece(Outils.Un(new clsType_piece { clsObjetEnvoi = Outils.Op("0"), libelle = vlsPiece, top_actif = "1" })).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajTypepiece(Outils.Un(new clsType_piece { clsObjetEnvoi = Outils.Op("0"), libelle = vlsPiece, top_actif = "1" })).clsResultat);
             string vlsTypePiece = Outils.Services.pvgListeTypepiece(Outils.Parametres("")).Single(t => t.libelle == vlsPiece).id_typepiece;
-            Reussi(Outils.Services.pvgMajTypepiece(Outils.Un(new clsType_piece { clsObjetEnvoi = Outils.Op("1"), id_typepiece = vlsTypePiece, libelle = vlsPiece, top_actif = "0" })).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajTypepiece(Outils.Un(new clsType_piece { clsObjetEnvoi = Outils.Op("1"), id_typepiece = vlsTypePiece, libelle = vlsPiece, top_actif = "0" })).clsResultat);
             Assert.Equal("0", Outils.Services.pvgListeTypepiece(Outils.Parametres(vlsTypePiece)).Single().top_actif);
-            Reussi(Outils.Services.pvgMajTypepiece(Outils.Un(new clsType_piece { clsObjetEnvoi = Outils.Op("2"), id_typepiece = vlsTypePiece })).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajTypepiece(Outils.Un(new clsType_piece { clsObjetEnvoi = Outils.Op("2"), id_typepiece = vlsTypePiece })).clsResultat);
             Assert.DoesNotContain(Outils.Services.pvgListeTypepieceCombo(Outils.Parametres()), t => t.id_typepiece == vlsTypePiece);
 
             // Suppression du compte puis du collectif
-            Reussi(Outils.Services.pvgMajCompte(Outils.Un(new clsCompte { clsObjetEnvoi = Outils.Op("2"), CO_CODECOMPTE = vlsCompte })).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajCompte(Outils.Un(new clsCompte { clsObjetEnvoi = Outils.Op("2"), CO_CODECOMPTE = vlsCompte })).clsResultat);
             Assert.DoesNotContain(Outils.Services.pvgListeCompteCombo(Outils.Parametres()), c => c.CO_CODECOMPTE == vlsCompte);
-            Reussi(Outils.Services.pvgMajCompteCollectif(Outils.Un(new clsComptecollectif { clsObjetEnvoi = Outils.Op("2"), CL_CODECOMPTECOLLECTIF = vlsCollectif })).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajCompteCollectif(Outils.Un(new clsComptecollectif { clsObjetEnvoi = Outils.Op("2"), CL_CODECOMPTECOLLECTIF = vlsCollectif })).clsResultat);
             Assert.DoesNotContain(Outils.Services.pvgListeCompteCollectifCombo(Outils.Parametres()), c => c.CL_CODECOMPTECOLLECTIF == vlsCollectif);
         }
 
@@ -217,56 +215,56 @@ namespace TelnoVex.Tests
         {
             // Type d'examen
             string vlsExamen = Outils.Unique("Examen");
-            Reussi(Outils.Services.pvgMajTypeExamen(Outils.Un(new clsType_examen
+            Outils.Reussi(Outils.Services.pvgMajTypeExamen(Outils.Un(new clsType_examen
             { clsObjetEnvoi = Outils.Op("0"), libelle_typeexamen = vlsExamen, montant = "5000", pourcentage = "10", top_actif = "1" })).clsResultat);
             string vlsTypeExamen = Outils.Services.pvgListeTypeExamen(Outils.Parametres("")).Single(t => t.libelle_typeexamen == vlsExamen).id_typeexamen;
-            Reussi(Outils.Services.pvgMajTypeExamen(Outils.Un(new clsType_examen
+            Outils.Reussi(Outils.Services.pvgMajTypeExamen(Outils.Un(new clsType_examen
             { clsObjetEnvoi = Outils.Op("1"), id_typeexamen = vlsTypeExamen, libelle_typeexamen = vlsExamen, montant = "7500", pourcentage = "15", top_actif = "1" })).clsResultat);
             clsType_examen vloTypeExamen = Outils.Services.pvgListeTypeExamen(Outils.Parametres(vlsTypeExamen)).Single();
             Assert.Equal("7500", vloTypeExamen.montant);
             Assert.Equal("15", vloTypeExamen.pourcentage);
             Assert.Equal("", Outils.Services.pvgListeTypeExamenCombo(Outils.Parametres(vlsTypeExamen)).Single().id_examen);
-            Reussi(Outils.Services.pvgMajTypeExamen(Outils.Un(new clsType_examen { clsObjetEnvoi = Outils.Op("2"), id_typeexamen = vlsTypeExamen })).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajTypeExamen(Outils.Un(new clsType_examen { clsObjetEnvoi = Outils.Op("2"), id_typeexamen = vlsTypeExamen })).clsResultat);
             Assert.DoesNotContain(Outils.Services.pvgListeTypeExamen(Outils.Parametres("")), t => t.id_typeexamen == vlsTypeExamen);
 
             // Type de sujet
             string vlsSujet = Outils.Unique("Sujet");
-            Reussi(Outils.Services.pvgMajTypeSujet(Outils.Un(new clsType_sujet
+            Outils.Reussi(Outils.Services.pvgMajTypeSujet(Outils.Un(new clsType_sujet
             { clsObjetEnvoi = Outils.Op("0"), libelle = vlsSujet, montant = "1000", pourcentage = "20", top_actif = "1" })).clsResultat);
             string vlsTypeSujet = Outils.Services.pvgListeTypeSujet(Outils.Parametres("")).Single(t => t.libelle == vlsSujet).id_typesujet;
-            Reussi(Outils.Services.pvgMajTypeSujet(Outils.Un(new clsType_sujet
+            Outils.Reussi(Outils.Services.pvgMajTypeSujet(Outils.Un(new clsType_sujet
             { clsObjetEnvoi = Outils.Op("1"), id_typesujet = vlsTypeSujet, libelle = vlsSujet, montant = "1500", pourcentage = "20", top_actif = "0" })).clsResultat);
             clsType_sujet vloTypeSujet = Outils.Services.pvgListeTypeSujet(Outils.Parametres(vlsTypeSujet)).Single();
             Assert.Equal("1500", vloTypeSujet.montant);
             Assert.Equal("0", vloTypeSujet.top_actif);
-            Reussi(Outils.Services.pvgMajTypeSujet(Outils.Un(new clsType_sujet { clsObjetEnvoi = Outils.Op("2"), id_typesujet = vlsTypeSujet })).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajTypeSujet(Outils.Un(new clsType_sujet { clsObjetEnvoi = Outils.Op("2"), id_typesujet = vlsTypeSujet })).clsResultat);
             Assert.DoesNotContain(Outils.Services.pvgListeTypeSujetCombo(Outils.Parametres()), t => t.id_typesujet == vlsTypeSujet);
 
             // Diplome d'un utilisateur
             string vlsIntitule = Outils.Unique("Licence");
             string vlsUtilisateur = NumeroUnique();
-            Reussi(Outils.Services.pvgMajDiplomes(Outils.Un(new clsDiplomes
+            Outils.Reussi(Outils.Services.pvgMajDiplomes(Outils.Un(new clsDiplomes
             { clsObjetEnvoi = Outils.Op("0"), id_utilisateur = vlsUtilisateur, annee_obtention = "2019", intitule_diplome = vlsIntitule, fichier_diplome = "licence.pdf", created_at = Outils.Aujourdhui })).clsResultat);
             clsDiplomes vloDiplome = Outils.Services.pvgListeDiplomes(Outils.Parametres("")).Single(d => d.id_utilisateur == vlsUtilisateur);
             Assert.Equal(vlsIntitule, vloDiplome.intitule_diplome);
-            Reussi(Outils.Services.pvgMajDiplomes(Outils.Un(new clsDiplomes
+            Outils.Reussi(Outils.Services.pvgMajDiplomes(Outils.Un(new clsDiplomes
             { clsObjetEnvoi = Outils.Op("1"), id_diplome = vloDiplome.id_diplome, id_utilisateur = vlsUtilisateur, annee_obtention = "2020", intitule_diplome = vlsIntitule + " pro", fichier_diplome = "licence.pdf", created_at = Outils.Aujourdhui })).clsResultat);
             Assert.Equal(vlsIntitule + " pro", Outils.Services.pvgListeDiplomesCombo(Outils.Parametres()).Single(d => d.id_diplome == vloDiplome.id_diplome).intitule_diplome);
             Assert.Equal("2020", Outils.Services.pvgListeDiplomes(Outils.Parametres(vloDiplome.id_diplome)).Single().annee_obtention);
-            Reussi(Outils.Services.pvgMajDiplomes(Outils.Un(new clsDiplomes { clsObjetEnvoi = Outils.Op("2"), id_diplome = vloDiplome.id_diplome, created_at = Outils.Aujourdhui })).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajDiplomes(Outils.Un(new clsDiplomes { clsObjetEnvoi = Outils.Op("2"), id_diplome = vloDiplome.id_diplome, created_at = Outils.Aujourdhui })).clsResultat);
             Assert.DoesNotContain(Outils.Services.pvgListeDiplomes(Outils.Parametres("")), d => d.id_diplome == vloDiplome.id_diplome);
 
             // Mention
             string vlsMention = Outils.Unique("Bien");
-            Reussi(Outils.Services.pvgMajMention(Outils.Un(new clsMention { clsObjetEnvoi = Outils.Op("0"), note = "14", libelle = vlsMention, top_actif = "1" })).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajMention(Outils.Un(new clsMention { clsObjetEnvoi = Outils.Op("0"), note = "14", libelle = vlsMention, top_actif = "1" })).clsResultat);
             clsMention vloMention = Outils.Services.pvgListeMention(Outils.Parametres("")).Single(m => m.libelle == vlsMention);
             Assert.Equal("14", vloMention.note);
             Assert.Equal("1", vloMention.top_actif);
-            Reussi(Outils.Services.pvgMajMention(Outils.Un(new clsMention { clsObjetEnvoi = Outils.Op("1"), id_mention = vloMention.id_mention, note = "16", libelle = vlsMention, top_actif = "0" })).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajMention(Outils.Un(new clsMention { clsObjetEnvoi = Outils.Op("1"), id_mention = vloMention.id_mention, note = "16", libelle = vlsMention, top_actif = "0" })).clsResultat);
             vloMention = Outils.Services.pvgListeMention(Outils.Parametres(vloMention.id_mention)).Single();
             Assert.Equal("16", vloMention.note);
             Assert.Equal("0", vloMention.top_actif);
-            Reussi(Outils.Services.pvgMajMention(Outils.Un(new clsMention { clsObjetEnvoi = Outils.Op("2"), id_mention = vloMention.id_mention, note = "16" })).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajMention(Outils.Un(new clsMention { clsObjetEnvoi = Outils.Op("2"), id_mention = vloMention.id_mention, note = "16" })).clsResultat);
             Assert.DoesNotContain(Outils.Services.pvgListeMentionCombo(Outils.Parametres()), m => m.id_mention == vloMention.id_mention);
         }
 
@@ -277,61 +275,61 @@ namespace TelnoVex.Tests
 
             // Demande d'un type cree d'abord
             string vlsType = Outils.Unique("Attestation");
-            Reussi(Outils.Services.pvgMajTypeDemande(Outils.Un(new clsType_demande { clsObjetEnvoi = Outils.Op("0"), libelle_type_demande = vlsType })).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajTypeDemande(Outils.Un(new clsType_demande { clsObjetEnvoi = Outils.Op("0"), libelle_type_demande = vlsType })).clsResultat);
             string vlsTypeDemande = Outils.Services.pvgListeTypeDemandeCombo(Outils.Parametres()).Single(t => t.libelle_type_demande == vlsType).id_type_demande;
             string vlsDemande = Outils.Unique("Demande");
-            Reussi(Outils.Services.pvgMajDemande(Outils.Un(new clsDemande
+            Outils.Reussi(Outils.Services.pvgMajDemande(Outils.Un(new clsDemande
             { clsObjetEnvoi = Outils.Op("0"), date_demande = "15/03/2024", id_utilisateur = vlsUtilisateur, id_type_demande = vlsTypeDemande, libelle_demande = vlsDemande })).clsResultat);
             clsDemande vloDemande = Outils.Services.pvgListeDemande(Outils.Parametres("")).Single(d => d.libelle_demande == vlsDemande);
             Assert.Equal(vlsTypeDemande, vloDemande.id_type_demande);
             Assert.Equal("15/03/2024", vloDemande.date_demande);
-            Reussi(Outils.Services.pvgMajDemande(Outils.Un(new clsDemande
+            Outils.Reussi(Outils.Services.pvgMajDemande(Outils.Un(new clsDemande
             { clsObjetEnvoi = Outils.Op("1"), id_demande = vloDemande.id_demande, date_demande = "16/03/2024", id_utilisateur = vlsUtilisateur, id_type_demande = vlsTypeDemande, libelle_demande = vlsDemande + " urgente" })).clsResultat);
             Assert.Equal(vlsDemande + " urgente", Outils.Services.pvgListeDemandeCombo(Outils.Parametres()).Single(d => d.id_demande == vloDemande.id_demande).libelle_demande);
-            Reussi(Outils.Services.pvgMajDemande(Outils.Un(new clsDemande { clsObjetEnvoi = Outils.Op("2"), id_demande = vloDemande.id_demande, date_demande = "16/03/2024" })).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajDemande(Outils.Un(new clsDemande { clsObjetEnvoi = Outils.Op("2"), id_demande = vloDemande.id_demande, date_demande = "16/03/2024" })).clsResultat);
             Assert.DoesNotContain(Outils.Services.pvgListeDemande(Outils.Parametres("")), d => d.id_demande == vloDemande.id_demande);
 
             // Temoignage
             string vlsTemoignage = Outils.Unique("Temoignage");
-            Reussi(Outils.Services.pvgMajTemoignage(Outils.Un(new clsTemoignage
+            Outils.Reussi(Outils.Services.pvgMajTemoignage(Outils.Un(new clsTemoignage
             { clsObjetEnvoi = Outils.Op("0"), date_temoignage = Outils.Aujourdhui, id_utilisateur = vlsUtilisateur, libelle_temoignage = vlsTemoignage })).clsResultat);
             clsTemoignage vloTemoignage = Outils.Services.pvgListeTemoignage(Outils.Parametres("")).Single(t => t.libelle_temoignage == vlsTemoignage);
             Assert.Equal(vlsUtilisateur, vloTemoignage.id_utilisateur);
-            Reussi(Outils.Services.pvgMajTemoignage(Outils.Un(new clsTemoignage { clsObjetEnvoi = Outils.Op("2"), id_temoignage = vloTemoignage.id_temoignage, date_temoignage = Outils.Aujourdhui })).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajTemoignage(Outils.Un(new clsTemoignage { clsObjetEnvoi = Outils.Op("2"), id_temoignage = vloTemoignage.id_temoignage, date_temoignage = Outils.Aujourdhui })).clsResultat);
             Assert.DoesNotContain(Outils.Services.pvgListeTemoignageCombo(Outils.Parametres()), t => t.id_temoignage == vloTemoignage.id_temoignage);
 
             // Suggestion
             string vlsSuggestion = Outils.Unique("Suggestion");
-            Reussi(Outils.Services.pvgMajSuggestion(Outils.Un(new clsSuggestion
+            Outils.Reussi(Outils.Services.pvgMajSuggestion(Outils.Un(new clsSuggestion
             { clsObjetEnvoi = Outils.Op("0"), date_suggestion = Outils.Aujourdhui, id_utilisateur = vlsUtilisateur, libelle_suggestion = vlsSuggestion })).clsResultat);
             string vlsIdSuggestion = Outils.Services.pvgListeSuggestion(Outils.Parametres("")).Single(s => s.libelle_suggestion == vlsSuggestion).id_suggestion;
-            Reussi(Outils.Services.pvgMajSuggestion(Outils.Un(new clsSuggestion
+            Outils.Reussi(Outils.Services.pvgMajSuggestion(Outils.Un(new clsSuggestion
             { clsObjetEnvoi = Outils.Op("1"), id_suggestion = vlsIdSuggestion, date_suggestion = Outils.Aujourdhui, id_utilisateur = vlsUtilisateur, libelle_suggestion = vlsSuggestion + " revue" })).clsResultat);
             Assert.Equal(vlsSuggestion + " revue", Outils.Services.pvgListeSuggestionCombo(Outils.Parametres()).Single(s => s.id_suggestion == vlsIdSuggestion).libelle_suggestion);
-            Reussi(Outils.Services.pvgMajSuggestion(Outils.Un(new clsSuggestion { clsObjetEnvoi = Outils.Op("2"), id_suggestion = vlsIdSuggestion })).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajSuggestion(Outils.Un(new clsSuggestion { clsObjetEnvoi = Outils.Op("2"), id_suggestion = vlsIdSuggestion })).clsResultat);
             Assert.DoesNotContain(Outils.Services.pvgListeSuggestion(Outils.Parametres("")), s => s.id_suggestion == vlsIdSuggestion);
 
             // Notification d'un utilisateur a un autre
             string vlsMessage = Outils.Unique("Message");
             string vlsDestinataire = NumeroUnique();
-            Reussi(Outils.Services.pvgMajNotification(Outils.Un(new clsNotification
+            Outils.Reussi(Outils.Services.pvgMajNotification(Outils.Un(new clsNotification
             { clsObjetEnvoi = Outils.Op("0"), id_utilisateur_sender = vlsUtilisateur, id_utilisateur_recever = vlsDestinataire, message_notification = vlsMessage, date_notification = Outils.Aujourdhui })).clsResultat);
             clsNotification vloNotification = Outils.Services.pvgListeNotification(Outils.Parametres("")).Single(n => n.message_notification == vlsMessage);
             Assert.Equal(vlsDestinataire, vloNotification.id_utilisateur_recever);
-            Reussi(Outils.Services.pvgMajNotification(Outils.Un(new clsNotification { clsObjetEnvoi = Outils.Op("2"), id_notification = vloNotification.id_notification })).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajNotification(Outils.Un(new clsNotification { clsObjetEnvoi = Outils.Op("2"), id_notification = vloNotification.id_notification })).clsResultat);
             Assert.DoesNotContain(Outils.Services.pvgListeNotificationCombo(Outils.Parametres()), n => n.id_notification == vloNotification.id_notification);
 
             // Panier : un sujet, quantite changee, retire
             string vlsSujet = NumeroUnique();
-            Reussi(Outils.Services.pvgMajPanier(Outils.Un(new clsPanier
+            Outils.Reussi(Outils.Services.pvgMajPanier(Outils.Un(new clsPanier
             { clsObjetEnvoi = Outils.Op("0"), id_utilisateur = vlsUtilisateur, id_sujet = vlsSujet, quantite = "1", top_panier = "1", created_at = Outils.Aujourdhui })).clsResultat);
             string vlsPanier = Outils.Services.pvgListePanier(Outils.Parametres("")).Single(p => p.id_sujet == vlsSujet).id_panier;
-            Reussi(Outils.Services.pvgMajPanier(Outils.Un(new clsPanier
+            Outils.Reussi(Outils.Services.pvgMajPanier(Outils.Un(new clsPanier
             { clsObjetEnvoi = Outils.Op("1"), id_panier = vlsPanier, id_utilisateur = vlsUtilisateur, id_sujet = vlsSujet, quantite = "3", top_panier = "1", created_at = Outils.Aujourdhui })).clsResultat);
             clsPanier vloPanier = Outils.Services.pvgListePanier(Outils.Parametres(vlsPanier)).Single();
             Assert.Equal("3", vloPanier.quantite);
             Assert.Equal(vlsUtilisateur, vloPanier.id_utilisateur);
-            Reussi(Outils.Services.pvgMajPanier(Outils.Un(new clsPanier { clsObjetEnvoi = Outils.Op("2"), id_panier = vlsPanier })).clsResultat);
+            Outils.Reussi(Outils.Services.pvgMajPanier(Outils.Un(new clsPanier { clsObjetEnvoi = Outils.Op("2"), id_panier = vlsPanier })).clsResultat);
             Assert.DoesNotContain(Outils.Services.pvgListePanierCombo(Outils.Parametres()), p => p.id_panier == vlsPanier);
         }
     }
