@@ -596,7 +596,8 @@ CREATE TABLE mouvement (
     id_examen integer,
     montant_debit_mouvement numeric,
     montant_credit_mouvement numeric,
-    id_cinetrans integer
+    id_cinetrans integer,
+    created_at timestamp DEFAULT LOCALTIMESTAMP
 );
 
 CREATE TABLE celpay (
