@@ -924,6 +924,7 @@ namespace TelnoVex.WCF
                         cCinetpay_transactions.id_typeexamen = lgObjet.clsCinetpay_transactions.id_typeexamen;
                         cCinetpay_transactions.id_serie = lgObjet.clsCinetpay_transactions.id_serie;
                         cCinetpay_transactions.id_matiere = lgObjet.clsCinetpay_transactions.id_matiere;
+                        cCinetpay_transactions.id_examen = lgObjet.clsCinetpay_transactions.id_examen;
                         cCinetpay_transactions.payment_method = lgObjet.clsCinetpay_transactions.payment_method;
                         cCinetpay_transactions.id_type_mouvement = lgObjet.clsCinetpay_transactions.id_type_mouvement;
                         cCinetpay_transactions.messagess = lgObjet.clsCinetpay_transactions.messagess;

@@ -34,9 +34,9 @@ namespace TelnoVex.Tests
             clsUtilisateurs = Compte("0", Outils.Unique("E"), vppNom)
         };
 
-        private static clsCinetpay_transactions Paiement(string vppUtilisateur, string vppTransaction) => new clsCinetpay_transactions
+        private static clsCinetpay_transactions Paiement(string vppUtilisateur, string vppTransaction, string vppExamen = null) => new clsCinetpay_transactions
         {
-            clsObjetEnvoi = Outils.Op("0"), id_cinetpay = "1", id_utilisateur = vppUtilisateur, transaction_id = vppTransaction, montant = "2000",
+            clsObjetEnvoi = Outils.Op("0"), id_cinetpay = "1", id_utilisateur = vppUtilisateur, transaction_id = vppTransaction, montant = "2000", id_examen = vppExamen,
             payment_token = "jeton", payment_url = "http://paiement", statuss = "ACCEPTED", code = "00", messagess = "SUCCES", payment_method = "OM",
             operator_id = "op", api_response_id = "api", cel_phone_num = "0700000000", created_at = Outils.Aujourdhui
         };
@@ -242,7 +242,7 @@ namespace TelnoVex.Tests
                 clsParents = Parent(vlsParent),
                 clsEleves = Eleve("0", "Kone Ali"),
                 clsExamen_eleve = new clsExamen_eleve { clsObjetEnvoi = Outils.Op("0"), id_examen = vlsExamen, top_compo = "0", created_at = Outils.Aujourdhui },
-                clsCinetpay_transactions = Paiement("0", vlsTransaction)
+                clsCinetpay_transactions = Paiement("0", vlsTransaction, vlsExamen)
             }));
             Assert.Equal("TRUE", vloReponse.clsResultat.SL_RESULTAT);
             string vlsCompteParent = Outils.Services.pvgLogin(Outils.Parametres(vlsParent, "mdp " + vlsParent)).Single().id_utilisateur;
@@ -254,6 +254,8 @@ namespace TelnoVex.Tests
             Assert.Equal(vlsExamen, Outils.Services.pvgListeExamenEleve(Outils.Parametres("", "", vloEleve.id_utilisateur_eleve)).Single().id_examen);
             clsCinetpay_transactions vloPaiement = Outils.Services.pvgListeCinetpayTransactions(Outils.Parametres("", vloEleve.id_utilisateur_eleve)).Single();
             Assert.Equal((vloReponse.transaction_id, vlsTransaction), (vloPaiement.id_cinetrans, vloPaiement.transaction_id));
+            Assert.Equal(vlsExamen, Lire("SELECT id_examen FROM cinetpay_transactions WHERE id_cinetrans::text = @p0", vloPaiement.id_cinetrans));
+            Assert.Equal(vloEleve.id_utilisateur_eleve, Outils.Services.pvgChargerDansDataSetListCandidats(Outils.Parametres(vlsExamen, "")).Single().id_utilisateur);
 
             // Sans creation de compte : l'eleve existant s'inscrit a l'examen et paie
             string vlsCandidat = vloEleve.id_utilisateur_eleve;
