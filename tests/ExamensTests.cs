@@ -123,7 +123,7 @@ namespace TelnoVex.Tests
 
             // Candidat : l'eleve inscrit avec son paiement
             string vlsCandidat = Eleve();
-            Assert.Equal("TRUE", Outils.Services.pvgMajElevesInscriptionSansCreationCompte(Outils.Un(new clsElevesInscription
+            clsElevesInscription vloInscrit = Outils.Services.pvgMajElevesInscriptionSansCreationCompte(Outils.Un(new clsElevesInscription
             {
                 clsObjetEnvoi = Outils.Op("0"),
                 clsEleves = new clsEleves
@@ -137,11 +137,18 @@ namespace TelnoVex.Tests
                 clsCinetpay_transactions = new clsCinetpay_transactions
                 {
                     clsObjetEnvoi = Outils.Op("0"), id_cinetpay = "1", id_utilisateur = vlsCandidat, transaction_id = Outils.Unique("T"), montant = "2000",
-                    payment_token = "jeton", payment_url = "http://paiement", statuss = "ACCEPTED", code = "00", messagess = "SUCCES",
+                    payment_token = "jeton", payment_url = "http://paiement", statuss = "PENDING", code = "00", messagess = "SUCCES",
                     payment_method = "OM", operator_id = "op", api_response_id = "api", cel_phone_num = "0700000000", id_examen = vlsExamen,
                     id_serie = Serie, created_at = Outils.Aujourdhui
                 }
-            })).clsResultat.SL_RESULTAT);
+            }));
+            Outils.Reussi(vloInscrit.clsResultat);
+            // Le paiement accepte, mis a jour tel que la liste le rend, garde l'examen paye
+            clsCinetpay_transactions vloPaiement = Outils.Services.pvgListeCinetpayTransactions(Outils.Parametres(vloInscrit.transaction_id)).Single();
+            vloPaiement.clsObjetEnvoi = Outils.Op("1");
+            vloPaiement.id_type_mouvement = "1";
+            vloPaiement.statuss = "ACCEPTED";
+            Outils.Reussi(Outils.Services.pvgMajCinetpayTransactions(Outils.Un(vloPaiement)).clsResultat);
             clsCandidats vloCandidat = Outils.Services.pvgChargerDansDataSetListCandidats(Outils.Parametres(vlsExamen, "")).Single();
             Assert.Equal(vlsCandidat, vloCandidat.id_utilisateur);
             Assert.Equal(vlsTitre, vloCandidat.titreExamen);

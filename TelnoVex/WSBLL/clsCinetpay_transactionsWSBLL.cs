@@ -7,13 +7,18 @@ namespace TelnoVex.WSBLL
     public class clsCinetpay_transactionsWSBLL
     {
         // Colonnes ecrites et leurs valeurs @p1..@p20 (pvgValeurs ; @p0 est id_cinetrans, pour la modification).
-        // Les references facultatives, vides a l'inscription, sont mises a NULL.
+        // Les references facultatives, vides a l'inscription, sont mises a NULL. {0} : celles de l'examen paye (@p15..@p18).
         private const string vlsColonnes =
             "id_cinetpay, id_utilisateur, montant, transaction_id, payment_token, payment_url, statuss, code, messagess, payment_method, " +
             "operator_id, api_response_id, cel_phone_num, id_type_mouvement, id_typeexamen, id_serie, id_matiere, id_examen, ts_codetest, created_at";
         private const string vlsValeurs =
-            "@p1, NULLIF(@p2, '')::integer, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12, @p13, " +
-            "NULLIF(@p14, '')::integer, NULLIF(@p15, '')::integer, NULLIF(@p16, '')::integer, NULLIF(@p17, '')::integer, NULLIF(@p18, '')::integer, @p19, @p20";
+            "@p1, NULLIF(@p2, '')::integer, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12, @p13, NULLIF(@p14, '')::integer, {0}, @p19, @p20";
+        private const string vlsReferences =
+            "NULLIF(@p15, '')::integer, NULLIF(@p16, '')::integer, NULLIF(@p17, '')::integer, NULLIF(@p18, '')::integer";
+        // A la modification, une reference que le service ne transmet pas garde la valeur ecrite a l'inscription.
+        private const string vlsReferencesGardees =
+            "COALESCE(NULLIF(@p15, '')::integer, id_typeexamen), COALESCE(NULLIF(@p16, '')::integer, id_serie), " +
+            "COALESCE(NULLIF(@p17, '')::integer, id_matiere), COALESCE(NULLIF(@p18, '')::integer, id_examen)";
 
         private static object[] pvgValeurs(clsCinetpay_transactions vppTransaction)
         {
@@ -35,11 +40,11 @@ namespace TelnoVex.WSBLL
             {
                 case "0":
                     return clsDonnee.pvgExecuterRequeteValeur(
-                        "INSERT INTO cinetpay_transactions (" + vlsColonnes + ") VALUES (" + vlsValeurs + ") RETURNING id_cinetrans",
+                        "INSERT INTO cinetpay_transactions (" + vlsColonnes + ") VALUES (" + string.Format(vlsValeurs, vlsReferences) + ") RETURNING id_cinetrans",
                         pvgValeurs(clsCinetpay_transactions));
                 case "1":
                     return clsDonnee.pvgExecuterRequeteValeur(
-                        "UPDATE cinetpay_transactions SET (" + vlsColonnes + ") = (" + vlsValeurs + ") WHERE id_cinetrans = @p0 RETURNING id_cinetrans",
+                        "UPDATE cinetpay_transactions SET (" + vlsColonnes + ") = (" + string.Format(vlsValeurs, vlsReferencesGardees) + ") WHERE id_cinetrans = @p0 RETURNING id_cinetrans",
                         pvgValeurs(clsCinetpay_transactions));
                 default:
                     return clsDonnee.pvgExecuterRequeteValeur(
