@@ -231,12 +231,14 @@ namespace TelnoVex.Tests
             // Achat du sujet
             string vlsEleve = Eleve();
             Assert.Equal("TRUE", Outils.Services.pvgMajAchatSujets(Outils.Un(new clsAchat_sujets
-            { clsObjetEnvoi = Outils.Op("0"), id_sujet = vlsSujet, id_utilisateur = vlsEleve, montant = "500", pourcentage = "10", quantite = "2", created_at = Outils.Aujourdhui }))
+            { clsObjetEnvoi = Outils.Op("0"), id_sujet = vlsSujet, id_utilisateur = vlsEleve, montant = "500", pourcentage = "7,5", quantite = "2", created_at = Outils.Aujourdhui }))
                 .clsResultat.SL_RESULTAT);
             clsAchat_sujets vloAchat = Outils.Services.pvgListeAchatSujets(Outils.Parametres("", vlsSujet, vlsEleve)).Single();
-            Assert.Equal("500", vloAchat.montant);
-            Assert.Equal("10", vloAchat.pourcentage);
-            Assert.Equal("2", vloAchat.quantite);
+            Assert.Equal(("500", "7,5", "2"), (vloAchat.montant, vloAchat.pourcentage, vloAchat.quantite));
+            // L'achat tel que la liste le rend, decimale a virgule comprise, repasse par la modification
+            vloAchat.clsObjetEnvoi = Outils.Op("1");
+            Outils.Reussi(Outils.Services.pvgMajAchatSujets(Outils.Un(vloAchat)).clsResultat);
+            Assert.Equal("7,5", Outils.Services.pvgListeAchatSujets(Outils.Parametres("", vlsSujet, vlsEleve)).Single().pourcentage);
 
             // Sujet attribue a l'eleve, puis retire
             Assert.Equal("TRUE", Outils.Services.pvgMajSujetsEleves(Outils.Un(new clsSujets_eleves

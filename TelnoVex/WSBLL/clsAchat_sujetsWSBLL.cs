@@ -18,14 +18,14 @@ namespace TelnoVex.WSBLL
                     return clsDonnee.pvgExecuterRequeteValeur(
                         "INSERT INTO achat_sujets (id_sujet, id_utilisateur, montant, pourcentage, quantite, created_at) " +
                         "VALUES (@p0, @p1, @p2, @p3, @p4, @p5) RETURNING id_achat",
-                        clsAchat_sujets.id_sujet, clsAchat_sujets.id_utilisateur, clsAchat_sujets.montant, clsAchat_sujets.pourcentage,
+                        clsAchat_sujets.id_sujet, clsAchat_sujets.id_utilisateur, clsDonnee.pvgValeurDecimale(clsAchat_sujets.montant), clsDonnee.pvgValeurDecimale(clsAchat_sujets.pourcentage),
                         clsAchat_sujets.quantite, clsAchat_sujets.created_at);
                 case "1":
                     return clsDonnee.pvgExecuterRequeteValeur(
                         "UPDATE achat_sujets SET id_sujet = @p1, id_utilisateur = @p2, montant = @p3, pourcentage = @p4, quantite = @p5, created_at = @p6 " +
                         "WHERE id_achat = @p0 RETURNING id_achat",
-                        clsAchat_sujets.id_achat, clsAchat_sujets.id_sujet, clsAchat_sujets.id_utilisateur, clsAchat_sujets.montant,
-                        clsAchat_sujets.pourcentage, clsAchat_sujets.quantite, clsAchat_sujets.created_at);
+                        clsAchat_sujets.id_achat, clsAchat_sujets.id_sujet, clsAchat_sujets.id_utilisateur, clsDonnee.pvgValeurDecimale(clsAchat_sujets.montant),
+                        clsDonnee.pvgValeurDecimale(clsAchat_sujets.pourcentage), clsAchat_sujets.quantite, clsAchat_sujets.created_at);
                 default:
                     return clsDonnee.pvgExecuterRequeteValeur(
                         "DELETE FROM achat_sujets WHERE id_achat = @p0 RETURNING id_achat", clsAchat_sujets.id_achat);

@@ -20,8 +20,8 @@ namespace TelnoVex.WSBLL
                         "date_fin, montant, duree, point_total, top_actif, created_at) " +
                         "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12, @p13, @p14) RETURNING id_examen",
                         clsExamen.id_utilisateur, clsExamen.se_codessission, clsExamen.id_pays, clsExamen.id_typeexamen, clsExamen.description,
-                        clsExamen.titre, clsExamen.date_debut, clsExamen.id_niveau, clsExamen.id_serie, clsExamen.date_fin, clsExamen.montant,
-                        clsExamen.duree, clsExamen.point_total, clsExamen.top_actif, clsExamen.created_at);
+                        clsExamen.titre, clsExamen.date_debut, clsExamen.id_niveau, clsExamen.id_serie, clsExamen.date_fin, clsDonnee.pvgValeurDecimale(clsExamen.montant),
+                        clsDonnee.pvgValeurDecimale(clsExamen.duree), clsDonnee.pvgValeurDecimale(clsExamen.point_total), clsExamen.top_actif, clsExamen.created_at);
                 case "1":
                     return clsDonnee.pvgExecuterRequeteValeur(
                         "UPDATE examen SET id_utilisateur = @p1, se_codessission = @p2, id_pays = @p3, id_typeexamen = @p4, description = @p5, titre = @p6, " +
@@ -29,7 +29,7 @@ namespace TelnoVex.WSBLL
                         "top_actif = @p14, created_at = @p15 WHERE id_examen = @p0 RETURNING id_examen",
                         clsExamen.id_examen, clsExamen.id_utilisateur, clsExamen.se_codessission, clsExamen.id_pays, clsExamen.id_typeexamen,
                         clsExamen.description, clsExamen.titre, clsExamen.date_debut, clsExamen.id_niveau, clsExamen.id_serie, clsExamen.date_fin,
-                        clsExamen.montant, clsExamen.duree, clsExamen.point_total, clsExamen.top_actif, clsExamen.created_at);
+                        clsDonnee.pvgValeurDecimale(clsExamen.montant), clsDonnee.pvgValeurDecimale(clsExamen.duree), clsDonnee.pvgValeurDecimale(clsExamen.point_total), clsExamen.top_actif, clsExamen.created_at);
                 default:
                     return clsDonnee.pvgExecuterRequeteValeur(
                         "DELETE FROM examen WHERE id_examen = @p0 RETURNING id_examen", clsExamen.id_examen);

@@ -42,9 +42,9 @@ namespace TelnoVex.WSBLL
                         "VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10, @p11, @p12, @p13, @p14, @p15, @p16, @p17, @p18, @p19) RETURNING id_sujet",
                         clsDonnee.pvgValeurFacultative(clsSujets.id_utilisateur), clsDonnee.pvgValeurFacultative(clsSujets.id_typesujet), clsDonnee.pvgValeurFacultative(clsSujets.id_examen), clsSujets.description,
                         clsSujets.titre, clsSujets.texte_sujet, clsDonnee.pvgValeurFacultative(clsSujets.id_niveau), clsDonnee.pvgValeurFacultative(clsSujets.id_serie), clsDonnee.pvgValeurFacultative(clsSujets.id_matiere),
-                        clsDonnee.pvgValeurFacultative(clsSujets.id_chapitre), clsDonnee.pvgValeurFacultative(clsSujets.id_lecon), clsDonnee.pvgValeurFacultative(clsSujets.duree), clsDonnee.pvgValeurFacultative(clsSujets.point_total),
+                        clsDonnee.pvgValeurFacultative(clsSujets.id_chapitre), clsDonnee.pvgValeurFacultative(clsSujets.id_lecon), clsDonnee.pvgValeurDecimale(clsSujets.duree), clsDonnee.pvgValeurDecimale(clsSujets.point_total),
                         clsSujets.date_mel, clsSujets.top_actif, clsSujets.created_at, clsSujets.SU_PUBLICATION, clsSujets.SU_CLOTURE,
-                        clsDonnee.pvgValeurFacultative(clsSujets.su_media), clsDonnee.pvgValeurFacultative(clsSujets.Re_Coefficient));
+                        clsDonnee.pvgValeurFacultative(clsSujets.su_media), clsDonnee.pvgValeurDecimale(clsSujets.Re_Coefficient));
                 case "1":
                     return clsDonnee.pvgExecuterRequeteValeur(
                         "UPDATE sujets SET id_utilisateur = @p1, id_typesujet = @p2, id_examen = @p3, description = @p4, titre = @p5, texte_sujet = @p6, " +
@@ -53,9 +53,9 @@ namespace TelnoVex.WSBLL
                         "su_media = COALESCE(@p19, su_media), re_coefficient = @p20 WHERE id_sujet = @p0 RETURNING id_sujet",
                         clsSujets.id_sujet, clsDonnee.pvgValeurFacultative(clsSujets.id_utilisateur), clsDonnee.pvgValeurFacultative(clsSujets.id_typesujet), clsDonnee.pvgValeurFacultative(clsSujets.id_examen),
                         clsSujets.description, clsSujets.titre, clsSujets.texte_sujet, clsDonnee.pvgValeurFacultative(clsSujets.id_niveau), clsDonnee.pvgValeurFacultative(clsSujets.id_serie),
-                        clsDonnee.pvgValeurFacultative(clsSujets.id_matiere), clsDonnee.pvgValeurFacultative(clsSujets.id_chapitre), clsDonnee.pvgValeurFacultative(clsSujets.id_lecon), clsDonnee.pvgValeurFacultative(clsSujets.duree),
-                        clsDonnee.pvgValeurFacultative(clsSujets.point_total), clsSujets.date_mel, clsSujets.top_actif, clsSujets.created_at, clsSujets.SU_PUBLICATION,
-                        clsSujets.SU_CLOTURE, clsDonnee.pvgValeurFacultative(clsSujets.su_media), clsDonnee.pvgValeurFacultative(clsSujets.Re_Coefficient));
+                        clsDonnee.pvgValeurFacultative(clsSujets.id_matiere), clsDonnee.pvgValeurFacultative(clsSujets.id_chapitre), clsDonnee.pvgValeurFacultative(clsSujets.id_lecon), clsDonnee.pvgValeurDecimale(clsSujets.duree),
+                        clsDonnee.pvgValeurDecimale(clsSujets.point_total), clsSujets.date_mel, clsSujets.top_actif, clsSujets.created_at, clsSujets.SU_PUBLICATION,
+                        clsSujets.SU_CLOTURE, clsDonnee.pvgValeurFacultative(clsSujets.su_media), clsDonnee.pvgValeurDecimale(clsSujets.Re_Coefficient));
                 case "3":
                     return clsDonnee.pvgExecuterRequeteValeur(
                         "UPDATE sujets SET su_media = @p1 WHERE id_sujet = @p0 RETURNING id_sujet", clsSujets.id_sujet, clsSujets.su_media);

@@ -25,26 +25,26 @@ namespace TelnoVex.WSBLL
                         clsDonnee.pvgValeurFacultative(clsSujetsreponse.id_sujet), clsDonnee.pvgValeurFacultative(clsSujetsreponse.id_utilisateur), clsDonnee.pvgValeurFacultative(clsSujetsreponse.Re_media),
                         clsDonnee.pvgValeurFacultative(clsSujetsreponse.id_utilisateurCorrecteur),
                         clsSujetsreponse.Re_date == DateTime.MinValue ? DateTime.Now : clsSujetsreponse.Re_date,
-                        clsDonnee.pvgValeurFacultative(clsSujetsreponse.Re_Note), clsDonnee.pvgValeurFacultative(clsSujetsreponse.id_mention));
+                        clsDonnee.pvgValeurDecimale(clsSujetsreponse.Re_Note), clsDonnee.pvgValeurFacultative(clsSujetsreponse.id_mention));
                 case "1":
                     return clsDonnee.pvgExecuterRequeteValeur(
                         "UPDATE sujetsreponse SET id_sujet = @p1, id_utilisateur = @p2, re_media = COALESCE(@p3, re_media), id_utilisateurcorrecteur = @p4, " +
                         "re_date = @p5, re_note = @p6, id_mention = @p7 WHERE re_idreponse = @p0 RETURNING re_idreponse",
                         clsSujetsreponse.Re_Idreponse, clsDonnee.pvgValeurFacultative(clsSujetsreponse.id_sujet), clsDonnee.pvgValeurFacultative(clsSujetsreponse.id_utilisateur),
                         clsDonnee.pvgValeurFacultative(clsSujetsreponse.Re_media), clsDonnee.pvgValeurFacultative(clsSujetsreponse.id_utilisateurCorrecteur), clsSujetsreponse.Re_date,
-                        clsDonnee.pvgValeurFacultative(clsSujetsreponse.Re_Note), clsDonnee.pvgValeurFacultative(clsSujetsreponse.id_mention));
+                        clsDonnee.pvgValeurDecimale(clsSujetsreponse.Re_Note), clsDonnee.pvgValeurFacultative(clsSujetsreponse.id_mention));
                 case "4":
                     return clsDonnee.pvgExecuterRequeteValeur(
                         "UPDATE sujetsreponse SET id_utilisateurcorrecteur = @p1, re_note = @p2, id_mention = @p3 " +
                         "WHERE re_idreponse = @p0 RETURNING re_idreponse",
-                        clsSujetsreponse.Re_Idreponse, clsDonnee.pvgValeurFacultative(clsSujetsreponse.id_utilisateurCorrecteur), clsDonnee.pvgValeurFacultative(clsSujetsreponse.Re_Note),
+                        clsSujetsreponse.Re_Idreponse, clsDonnee.pvgValeurFacultative(clsSujetsreponse.id_utilisateurCorrecteur), clsDonnee.pvgValeurDecimale(clsSujetsreponse.Re_Note),
                         clsDonnee.pvgValeurFacultative(clsSujetsreponse.id_mention));
                 case "5":
                     return clsDonnee.pvgExecuterRequeteValeur(
                         "UPDATE sujetsreponse SET re_mediacorrection = @p1, id_utilisateurcorrecteur = COALESCE(@p2, id_utilisateurcorrecteur), " +
                         "re_note = COALESCE(@p3, re_note), id_mention = COALESCE(@p4, id_mention) WHERE re_idreponse = @p0 RETURNING re_idreponse",
                         clsSujetsreponse.Re_Idreponse, clsDonnee.pvgValeurFacultative(clsSujetsreponse.Re_media), clsDonnee.pvgValeurFacultative(clsSujetsreponse.id_utilisateurCorrecteur),
-                        clsDonnee.pvgValeurFacultative(clsSujetsreponse.Re_Note), clsDonnee.pvgValeurFacultative(clsSujetsreponse.id_mention));
+                        clsDonnee.pvgValeurDecimale(clsSujetsreponse.Re_Note), clsDonnee.pvgValeurFacultative(clsSujetsreponse.id_mention));
                 default:
                     return clsDonnee.pvgExecuterRequeteValeur(
                         "DELETE FROM sujetsreponse WHERE re_idreponse = @p0 RETURNING re_idreponse", clsSujetsreponse.Re_Idreponse);

@@ -93,6 +93,15 @@ namespace TelnoVex.WSTOOLS
             return string.IsNullOrEmpty(vppValeur) ? null : vppValeur;
         }
 
+        /// <summary>
+        ///   Nombre decimal ecrit avec une virgule (fr-FR, comme les listes le rendent) ou avec un point :
+        ///   envoye avec un point, que le serveur lit ; null (NULL en base) s'il est vide.
+        /// </summary>
+        public static object pvgValeurDecimale(string vppValeur)
+        {
+            return pvgValeurFacultative(vppValeur?.Replace(',', '.'));
+        }
+
         /// <summary>Execute la requete et renvoie la premiere valeur lue, ou "" s'il n'y en a pas.</summary>
         public string pvgExecuterRequeteValeur(string vppRequete, params object[] vppValeurs)
         {
