@@ -172,8 +172,8 @@ namespace TelnoVex.WCF
         /// item is checked before the transaction opens, so a single invalid item rejects the whole
         /// batch and nothing is written. Only the first entry of the result list is returned. When
         /// every item succeeds, each adds its own success entry, but the caller sees only the first
-        /// of them. If a later item throws, its error entry lands after the earlier success entries
-        /// and is not returned.
+        /// of them. If a later item throws, its error entry is placed ahead of the earlier success
+        /// entries and is the one returned.
         /// </summary>
         public clsNiveaux pvgMajNiveau(List<clsNiveaux> Objets)
         {
@@ -299,7 +299,7 @@ namespace TelnoVex.WCF
                     // what the finally block uses to decide between commit and rollback.
                     Retour.SetValue(true, elsNiveaux.pvgMiseajour(clsDonnee, klsNiveaux, OeConsulter), "Opération effectuée avec succès !!!");
                     // There is no else branch, so an item whose Retour comes back false adds no
-                    // entry. An empty list here is indexed by the final return.
+                    // entry. An empty list is answered by the final return as missing input.
                     if (Retour.OR_BOOLEEN)
                     {
 
@@ -318,7 +318,8 @@ namespace TelnoVex.WCF
                 kAgence.clsResultat = new clsResultat();
                 kAgence.clsResultat.SL_RESULTAT = "FALSE";
                 kAgence.clsResultat.SL_MESSAGE = SqlCliException.Message;
-                llstAgence_.Add(kAgence);
+                llstAgence_.Insert(0, kAgence);
+                Retour = new clsObjetRetour();
             }
             catch (Exception CliException)
             {
@@ -326,7 +327,8 @@ namespace TelnoVex.WCF
                 kAgence.clsResultat = new clsResultat();
                 kAgence.clsResultat.SL_RESULTAT = "FALSE";
                 kAgence.clsResultat.SL_MESSAGE = CliException.Message;
-                llstAgence_.Add(kAgence);
+                llstAgence_.Insert(0, kAgence);
+                Retour = new clsObjetRetour();
             }
             finally
             {
@@ -335,7 +337,7 @@ namespace TelnoVex.WCF
             }
 
             //Retour
-            return llstAgence_[0];
+            return llstAgence_.Count > 0 ? llstAgence_[0] : new clsNiveaux { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
         /// <summary>
         /// Lists levels with all their columns, running one query per request item. The validation
