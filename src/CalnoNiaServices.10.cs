@@ -352,6 +352,7 @@ namespace TelnoVex.WCF
                     return listData[0];
                 }
             }
+            bool vlbErreur = false;
             try
             {
                 clsDonnee.pvgDemarrerTransaction();
@@ -387,29 +388,31 @@ namespace TelnoVex.WCF
             }
             catch (SqlException ex)
             {
+                vlbErreur = true;
                 clsLecons objResult = new clsLecons();
                 objResult.clsResultat = new clsResultat();
                 objResult.clsResultat.SL_RESULTAT = "FALSE";
                 objResult.clsResultat.SL_MESSAGE = ex.Message;
-                listData.Add(objResult);
+                listData.Insert(0, objResult);
             }
             catch (Exception ex)
             {
+                vlbErreur = true;
                 clsLecons objResult = new clsLecons();
                 objResult.clsResultat = new clsResultat();
                 objResult.clsResultat.SL_RESULTAT = "FALSE";
                 objResult.clsResultat.SL_MESSAGE = ex.Message;
-                listData.Add(objResult);
+                listData.Insert(0, objResult);
             }
             finally
             {
                 // Every write in the batch shares this transaction, and how it ends depends on the
-                // OR_BOOLEEN of the last item processed.
-                clsDonnee.pvgTerminerTransaction(!(clsObjetRetour.OR_BOOLEEN));
+                // OR_BOOLEEN of the last item processed and on whether an exception was thrown.
+                clsDonnee.pvgTerminerTransaction(!(clsObjetRetour.OR_BOOLEEN) || vlbErreur);
             }
             // Only the first row is returned. Results for the other items in the batch are built
             // but never sent back.
-            return listData[0];
+            return listData.Count > 0 ? listData[0] : new clsLecons { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
 
         /// <summary>
