@@ -127,6 +127,7 @@ namespace TelnoVex.WCF
 
             // Every item in the batch is saved inside one transaction, so the items are committed
             // or undone together.
+            bool vlpEchec = false;
             try
             {
                 /// <summary>
@@ -170,6 +171,8 @@ namespace TelnoVex.WCF
             {
                 // A SqlException is reported through SL_MESSAGE only. SL_CODEMESSAGE is left unset
                 // on this path.
+                vlpEchec = true;
+                oMySujetRetourList.Clear();
                 var ocloModpriviLixur = new clsType_sujet();
                 ocloModpriviLixur.clsResultat = new clsResultat();
                 ocloModpriviLixur.clsResultat.SL_RESULTAT = "FALSE";
@@ -178,6 +181,8 @@ namespace TelnoVex.WCF
             }
             catch (Exception ex)
             {
+                vlpEchec = true;
+                oMySujetRetourList.Clear();
                 var ocloModpriviLixur = new clsType_sujet();
                 ocloModpriviLixur.clsResultat = new clsResultat();
                 ocloModpriviLixur.clsResultat.SL_RESULTAT = "FALSE";
@@ -187,13 +192,22 @@ namespace TelnoVex.WCF
             finally
             {
                 // The transaction is always closed here, on success, validation success followed
-                // by an exception, or failure. The argument is the negation of OR_BOOLEEN as it
-                // stood after the last SetValue. If no SetValue ran, it comes from the freshly
-                // constructed clsObjetRetour.
-                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
+                // by an exception, or failure. The argument is true when an exception was caught,
+                // otherwise the negation of OR_BOOLEEN as it stood after the last SetValue. If no
+                // SetValue ran, it comes from the freshly constructed clsObjetRetour.
+                clsDonnee.pvgTerminerTransaction(vlpEchec || !clsObjetRetour.OR_BOOLEEN);
             }
-            // Only the first result is returned. If Objets is empty, the list stays empty and
-            // indexing it throws ArgumentOutOfRangeException.
+            // Only the first result is returned. If the list is empty, an entry reporting the
+            // missing input is returned instead.
+            if (oMySujetRetourList.Count == 0)
+            {
+                var clsObjetRet = new clsType_sujet();
+                clsObjetRet.clsResultat = new clsResultat();
+                clsObjetRet.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                clsObjetRet.clsResultat.SL_RESULTAT = "FALSE";
+                clsObjetRet.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! Objets";
+                oMySujetRetourList.Add(clsObjetRet);
+            }
             return oMySujetRetourList[0];
         }
         /// <summary>
@@ -574,6 +588,7 @@ namespace TelnoVex.WCF
 
             // If any save throws, control jumps to a catch block and no further items in the batch
             // are processed.
+            bool vlpEchec = false;
             try
             {
                 /// <summary>
@@ -612,6 +627,8 @@ namespace TelnoVex.WCF
             catch (SqlException ex)
             {
                 // A SqlException is reported by message only, with no SL_CODEMESSAGE set.
+                vlpEchec = true;
+                oMyExamenRetourList.Clear();
                 var ocloModpriviLixur = new clsType_examen();
                 ocloModpriviLixur.clsResultat = new clsResultat();
                 ocloModpriviLixur.clsResultat.SL_RESULTAT = "FALSE";
@@ -620,6 +637,8 @@ namespace TelnoVex.WCF
             }
             catch (Exception ex)
             {
+                vlpEchec = true;
+                oMyExamenRetourList.Clear();
                 var ocloModpriviLixur = new clsType_examen();
                 ocloModpriviLixur.clsResultat = new clsResultat();
                 ocloModpriviLixur.clsResultat.SL_RESULTAT = "FALSE";
@@ -628,12 +647,22 @@ namespace TelnoVex.WCF
             }
             finally
             {
-                // The transaction is always ended here, with the flag taken from the last SetValue
-                // or from the initial clsObjetRetour.
-                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
+                // The transaction is always ended here, rolled back when an exception was caught,
+                // otherwise with the flag taken from the last SetValue or from the initial
+                // clsObjetRetour.
+                clsDonnee.pvgTerminerTransaction(vlpEchec || !clsObjetRetour.OR_BOOLEEN);
             }
-            // Only the first entry is returned. An empty Objets list leaves nothing to index, so
-            // this line throws.
+            // Only the first entry is returned. If the list is empty, an entry reporting the
+            // missing input is returned instead.
+            if (oMyExamenRetourList.Count == 0)
+            {
+                var clsObjetRet = new clsType_examen();
+                clsObjetRet.clsResultat = new clsResultat();
+                clsObjetRet.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                clsObjetRet.clsResultat.SL_RESULTAT = "FALSE";
+                clsObjetRet.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! Objets";
+                oMyExamenRetourList.Add(clsObjetRet);
+            }
             return oMyExamenRetourList[0];
         }
     }
