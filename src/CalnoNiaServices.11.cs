@@ -463,6 +463,8 @@ namespace TelnoVex.WCF
                 }
             }
 
+            bool vlbErreur = false;
+
             try
             {
                 #region Ouverture de la connexion
@@ -480,19 +482,19 @@ namespace TelnoVex.WCF
                     objetWSEnvoi = new clsObjetEnvoi();
                     var wsComposition = new clsCompositionWSBLL();
 
-                    // The three dates are parsed for every operation type, including "2", whose
-                    // dates were not validated. Parsing uses the current thread culture set to
-                    // fr-FR above, so text such as "05/03" reads as day 5 of month 3. Empty or
-                    // malformed text throws FormatException, which the generic catch below turns
+                    // The three dates are parsed when present; an absent date, which "2" may
+                    // omit, is left at its default value. Parsing uses the current thread culture set to
+                    // fr-FR above, so text such as "05/03" reads as day 5 of month 3. Malformed
+                    // text throws FormatException, which the generic catch below turns
                     // into the returned message.
                     var clsCompositionBOJ = new BOJ.clsComposition
                     {
                         id_composition = v.id_composition,
                         id_sujet_eleve = v.id_sujet_eleve,
-                        date_debut = DateTime.Parse(v.date_debut),
-                        date_fin = DateTime.Parse(v.date_fin),
+                        date_debut = string.IsNullOrEmpty(v.date_debut) ? default(DateTime) : DateTime.Parse(v.date_debut),
+                        date_fin = string.IsNullOrEmpty(v.date_fin) ? default(DateTime) : DateTime.Parse(v.date_fin),
                         note_obtenue = v.note_obtenue,
-                        date_fin_compo = DateTime.Parse(v.date_fin_compo),
+                        date_fin_compo = string.IsNullOrEmpty(v.date_fin_compo) ? default(DateTime) : DateTime.Parse(v.date_fin_compo),
                         note_sur_20 = v.note_sur_20,
                         mention = v.mention,
                         temps_mis = v.temps_mis,
@@ -526,6 +528,7 @@ namespace TelnoVex.WCF
             }
             catch (SqlException ex)
             {
+                vlbErreur = true;
                 var clsResultat = new clsComposition()
                 {
                     clsResultat = new clsResultat()
@@ -534,10 +537,11 @@ namespace TelnoVex.WCF
                         SL_MESSAGE = ex.Message
                     }
                 };
-                listeclsComposition.Add(clsResultat);
+                listeclsComposition.Insert(0, clsResultat);
             }
             catch (Exception ex)
             {
+                vlbErreur = true;
                 var clsResultat = new clsComposition()
                 {
                     clsResultat = new clsResultat()
@@ -546,18 +550,18 @@ namespace TelnoVex.WCF
                         SL_MESSAGE = ex.Message
                     }
                 };
-                listeclsComposition.Add(clsResultat);
+                listeclsComposition.Insert(0, clsResultat);
             }
             finally
             {
                 // As in the listing methods, the transaction is closed with the negation of the
-                // last recorded outcome.
-                this.clsDonnee.pvgTerminerTransaction(!gouvernanceOR.OR_BOOLEEN);
+                // last recorded outcome, and is rolled back when an exception was caught.
+                this.clsDonnee.pvgTerminerTransaction(!gouvernanceOR.OR_BOOLEEN || vlbErreur);
             }
 
-            // The caller receives the first entry, which is the first success if any item
-            // succeeded before an error.
-            return listeclsComposition[0];
+            // The caller receives the first entry, which is the error if an item failed,
+            // otherwise the first success.
+            return listeclsComposition.Count > 0 ? listeclsComposition[0] : new clsComposition() { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
 
         /// <summary>
