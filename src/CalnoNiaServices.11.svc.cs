@@ -425,6 +425,7 @@ namespace TelnoVex.WCF
                 }
             }
             // All items are written in one transaction, one pvgMiseajour call per item.
+            bool vlpEchec = false;
             try
             {
                 clsDonnee.pvgDemarrerTransaction();
@@ -463,6 +464,7 @@ namespace TelnoVex.WCF
             catch (SqlException ex)
             {
                 // An exception adds its entry after any success entries from earlier items.
+                vlpEchec = true;
                 clsSeries clsOj = new clsSeries();
                 clsOj.clsResultat = new clsResultat();
 
@@ -472,6 +474,7 @@ namespace TelnoVex.WCF
             }
             catch (Exception ex)
             {
+                vlpEchec = true;
                 clsSeries clsOj = new clsSeries();
                 clsOj.clsResultat = new clsResultat();
 
@@ -481,15 +484,24 @@ namespace TelnoVex.WCF
             }
             finally
             {
-                // The argument is the negation of the flag from the last pvgMiseajour call that
-                // returned. It is not changed by the catch blocks.
-                clsDonnee.pvgTerminerTransaction(!Retour.OR_BOOLEEN);
+                // The argument is true when a catch block ran, or else the negation of the flag
+                // from the last pvgMiseajour call that returned.
+                clsDonnee.pvgTerminerTransaction(vlpEchec || !Retour.OR_BOOLEEN);
             }
 
-            // Only the first entry of the list is returned. With several items, a success recorded
-            // for the first item hides an exception message appended later for another item. An
-            // empty result list makes this index throw.
-            return clsSeriesOJ[0];
+            // The last entry of the list is returned, so an exception message appended after
+            // earlier successes is the one the caller sees. An empty result list returns a
+            // single entry reporting the missing input.
+            if (clsSeriesOJ.Count == 0)
+            {
+                clsSeries clsOj = new clsSeries();
+                clsOj.clsResultat = new clsResultat();
+                clsOj.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                clsOj.clsResultat.SL_RESULTAT = "FALSE";
+                clsOj.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! Objets";
+                clsSeriesOJ.Add(clsOj);
+            }
+            return clsSeriesOJ[clsSeriesOJ.Count - 1];
         }
 
         /// <summary>
