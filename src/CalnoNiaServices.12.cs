@@ -216,6 +216,7 @@ namespace TelnoVex.WCF
                 }
             }
 
+            bool vlbEchec = false;
             try
             {
                 clsDonnee.pvgDemarrerTransaction();
@@ -243,12 +244,17 @@ namespace TelnoVex.WCF
                     clstb.id_chapitre = item.id_chapitre;
                     clstb.id_lecon = item.id_lecon;
                     clstb.duree = item.duree;
-                    clstb.point_total = int.Parse(item.point_total).ToString();
-                    clstb.date_mel = DateTime.Parse(item.date_mel);
+                    if (!string.IsNullOrEmpty(item.point_total))
+                        clstb.point_total = int.Parse(item.point_total).ToString();
+                    if (!string.IsNullOrEmpty(item.date_mel))
+                        clstb.date_mel = DateTime.Parse(item.date_mel);
                     clstb.top_actif = item.top_actif;
-                    clstb.created_at = DateTime.Parse(item.created_at);
-                    clstb.SU_PUBLICATION = DateTime.Parse(item.SU_PUBLICATION);
-                    clstb.SU_CLOTURE = DateTime.Parse(item.SU_CLOTURE);
+                    if (!string.IsNullOrEmpty(item.created_at))
+                        clstb.created_at = DateTime.Parse(item.created_at);
+                    if (!string.IsNullOrEmpty(item.SU_PUBLICATION) || item.clsObjetEnvoi.TYPEOPERATION != "2")
+                        clstb.SU_PUBLICATION = DateTime.Parse(item.SU_PUBLICATION);
+                    if (!string.IsNullOrEmpty(item.SU_CLOTURE) || item.clsObjetEnvoi.TYPEOPERATION != "2")
+                        clstb.SU_CLOTURE = DateTime.Parse(item.SU_CLOTURE);
                     clstb.su_media = item.su_media;
                     clstb.su_media = item.su_media;
                     clstb.TYPEOPERATION = item.clsObjetEnvoi.TYPEOPERATION;
@@ -274,7 +280,8 @@ namespace TelnoVex.WCF
 
                 Retour.clsResultat.SL_RESULTAT = "FALSE";
                 Retour.clsResultat.SL_MESSAGE = EX.Message;
-                ListeRetour.Add(Retour);
+                vlbEchec = true;
+                ListeRetour.Insert(0, Retour);
             }
             catch (Exception EX)
             {
@@ -283,15 +290,16 @@ namespace TelnoVex.WCF
 
                 Retour.clsResultat.SL_RESULTAT = "FALSE";
                 Retour.clsResultat.SL_MESSAGE = EX.Message;
-                ListeRetour.Add(Retour);
+                vlbEchec = true;
+                ListeRetour.Insert(0, Retour);
 
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!objR.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!objR.OR_BOOLEEN || vlbEchec);
             }
 
-            return ListeRetour[0];
+            return ListeRetour.Count > 0 ? ListeRetour[0] : new clsSujets { clsResultat = new Common.clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
         public List<clsSujets> pvgListeSujets(List<Common.clsObjetEnvoiListe> Objets)
         {
