@@ -204,17 +204,14 @@ namespace TelnoVex.WCF
             }
             finally
             {
-                // The flag passed is the negation of the last SetValue result, so it reflects only
-                // the final item processed; if an exception is thrown before any SetValue call,
-                // OR_BOOLEEN keeps the value it had when the return object was created.
-                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
+                // The transaction is rolled back when the last SetValue result is false or when any
+                // item of the batch added an error entry; otherwise it is committed.
+                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN || clsChapitresListe.Exists(x => x.clsResultat.SL_RESULTAT == "FALSE"));
             }
 
-            // Only the first accumulated entry is returned, so on a multi-item batch the caller
-            // sees one result; after a failure in a later item this is still the success entry of
-            // the first item, and the exception entry added by the catch block is not what comes
-            // back.
-            return clsChapitresListe[0];
+            // The first error entry is returned when there is one, otherwise the first success
+            // entry; an empty batch is answered as missing input.
+            return clsChapitresListe.Find(x => x.clsResultat.SL_RESULTAT == "FALSE") ?? (clsChapitresListe.Count > 0 ? clsChapitresListe[0] : new clsChapitres { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } });
         }
 
 
@@ -613,9 +610,8 @@ namespace TelnoVex.WCF
 
                     return clsExercicesListe[0];
                 }
-                // created_at is required for operations "0" and "1", yet the conversion during
-                // saving runs for every operation, so a "2" request with an empty created_at
-                // passes validation and then fails at DateTime.Parse.
+                // created_at is required for operations "0" and "1"; during saving it is converted
+                // only when present, so a "2" request may omit it.
                 if ((string.IsNullOrEmpty(clsExercices.created_at) && (clsExercices.clsObjetEnvoi.TYPEOPERATION == "0" || clsExercices.clsObjetEnvoi.TYPEOPERATION == "1")))
                 {
                     clsExercices clsExercices_Erreur = new clsExercices();
@@ -633,8 +629,8 @@ namespace TelnoVex.WCF
 
             try
             {
-                // All exercises share one transaction, and the finally block ends it using the
-                // last recorded outcome.
+                // All exercises share one transaction, and the finally block ends it, rolling it
+                // back when any item failed.
                 clsDonnee.pvgDemarrerTransaction();
                 foreach (clsExercices clsExercices in Objets)
                 {
@@ -652,7 +648,8 @@ namespace TelnoVex.WCF
                     // earlier, so a day-first text such as "03/04/2024" becomes 3 April; text that
                     // cannot be parsed throws FormatException, which lands in the general catch
                     // block.
-                    clsObjetExercices.created_at = DateTime.Parse( clsExercices.created_at);
+                    if (!string.IsNullOrEmpty(clsExercices.created_at))
+                        clsObjetExercices.created_at = DateTime.Parse( clsExercices.created_at);
                     
 
                     clsObjetExercices.TYPEOPERATION = clsExercices.clsObjetEnvoi.TYPEOPERATION;
@@ -695,12 +692,12 @@ namespace TelnoVex.WCF
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN || clsExercicesListe.Exists(x => x.clsResultat.SL_RESULTAT == "FALSE"));
             }
 
-            // The same first-entry rule applies here: with an empty Objets list the indexer
-            // throws, and a later failure is hidden behind the first item's success entry.
-            return clsExercicesListe[0];
+            // The same rule applies here: the first error entry is returned when there is one,
+            // otherwise the first success entry; an empty batch is answered as missing input.
+            return clsExercicesListe.Find(x => x.clsResultat.SL_RESULTAT == "FALSE") ?? (clsExercicesListe.Count > 0 ? clsExercicesListe[0] : new clsExercices { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } });
         }
 
        
