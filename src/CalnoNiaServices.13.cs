@@ -115,6 +115,7 @@ namespace TelnoVex.WCF
             }
             catch (SqlException sqlex)
             {
+                clsObjetRetour = new clsObjetRetour();
                 clsSessionexamen _clsSessionexamen = new clsSessionexamen();
                 _clsSessionexamen.clsResultat = new clsResultat();
                 _clsSessionexamen.clsResultat.SL_RESULTAT = "FALSE";
@@ -123,6 +124,7 @@ namespace TelnoVex.WCF
             }
             catch (Exception ex)
             {
+                clsObjetRetour = new clsObjetRetour();
                 clsSessionexamen _clsSessionexamen = new clsSessionexamen();
                 _clsSessionexamen.clsResultat = new clsResultat();
                 _clsSessionexamen.clsResultat.SL_RESULTAT = "FALSE";
@@ -135,7 +137,7 @@ namespace TelnoVex.WCF
 
             }
 
-            return Liste[0];
+            return Liste.Count > 0 ? Liste[Liste.Count - 1] : new clsSessionexamen { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
     }
 }
