@@ -437,6 +437,7 @@ namespace TelnoVex.WCF
 
             }
 
+            bool vlbErreur = false;
             try
             {
                 // Every series in Objets is written within one transaction opened here.
@@ -476,30 +477,32 @@ namespace TelnoVex.WCF
             }
             catch (SqlException e)
             {
-                // If an earlier series already succeeded, its success entry sits at index 0, so
-                // the caller receives that entry rather than this error.
+                // The error entry is placed at index 0, so the caller receives it even if an
+                // earlier series already succeeded.
+                vlbErreur = true;
                 clsSeries Resultat = new clsSeries();
                 Resultat.clsResultat = new DTO.Common.clsResultat();
                 Resultat.clsResultat.SL_RESULTAT = "FALSE";
                 Resultat.clsResultat.SL_MESSAGE = e.Message;
-                vListeResultatObjet.Add(Resultat);
+                vListeResultatObjet.Insert(0, Resultat);
             }
             catch (Exception e)
             {
+                vlbErreur = true;
                 clsSeries Resultat = new clsSeries();
                 Resultat.clsResultat = new DTO.Common.clsResultat();
                 Resultat.clsResultat.SL_RESULTAT = "FALSE";
                 Resultat.clsResultat.SL_MESSAGE = e.Message;
-                vListeResultatObjet.Add(Resultat);
+                vListeResultatObjet.Insert(0, Resultat);
             }
             finally
             {
-                // Closed according to the outcome recorded for the last series processed.
-                clsDonnee.pvgTerminerTransaction(!objRetour.OR_BOOLEEN);
+                // Closed according to the outcome recorded for the last series processed, and
+                // rolled back if any series raised an exception.
+                clsDonnee.pvgTerminerTransaction(!objRetour.OR_BOOLEEN || vlbErreur);
             }
-            // Index 0 is either the first success or the first error, depending on which was added
-            // first.
-            return vListeResultatObjet[0];
+            // Index 0 is the error if one occurred, otherwise the first success.
+            return vListeResultatObjet.Count > 0 ? vListeResultatObjet[0] : new clsSeries { clsResultat = new DTO.Common.clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
         /// <summary>
         /// Liste des séries 
