@@ -282,6 +282,8 @@ namespace TelnoVex.WCF
             }
             #endregion
 
+            bool vlbErreur = true;
+
             try
             {
                 clsDonnee.pvgDemarrerTransaction();
@@ -297,7 +299,8 @@ namespace TelnoVex.WCF
                     objectSujets_eleves.id_sujet = objSujets_eleves.id_sujet;
                     objectSujets_eleves.id_utilisateur = objSujets_eleves.id_utilisateur;
                     objectSujets_eleves.top_compo = objSujets_eleves.top_compo;
-                    objectSujets_eleves.created_at = DateTime.Parse(objSujets_eleves.created_at);
+                    if (!string.IsNullOrEmpty(objSujets_eleves.created_at))
+                        objectSujets_eleves.created_at = DateTime.Parse(objSujets_eleves.created_at);
 
                     objectSujets_eleves.TYPEOPERATION = objSujets_eleves.clsObjetEnvoi.TYPEOPERATION;
 
@@ -315,6 +318,7 @@ namespace TelnoVex.WCF
                         ObjetResult.Add(objsujets_elevesResult);
                     }
                 }
+                vlbErreur = false;
             }
             catch (SqlException ex)
             {
@@ -338,9 +342,20 @@ namespace TelnoVex.WCF
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!objObjetRetour.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(vlbErreur || !objObjetRetour.OR_BOOLEEN);
             }
-            return ObjetResult[0];
+            if (ObjetResult.Count == 0)
+            {
+                clsSujets_eleves objsujets_elevesResult = new clsSujets_eleves();
+                objsujets_elevesResult.clsResultat = new clsResultat();
+
+                objsujets_elevesResult.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                objsujets_elevesResult.clsResultat.SL_RESULTAT = "FALSE";
+                objsujets_elevesResult.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! Objets";
+
+                ObjetResult.Add(objsujets_elevesResult);
+            }
+            return ObjetResult[ObjetResult.Count - 1];
         }
 
         #endregion maj
