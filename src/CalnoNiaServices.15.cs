@@ -174,10 +174,10 @@ namespace TelnoVex.WCF
                     // This round trip normalises the number. For example, " 007" becomes "7". A
                     // value such as "7,5" or "abc" throws FormatException, and the generic catch
                     // below turns that into a FALSE result.
-                    objTypechat.points = int.Parse(Param.points).ToString();
+                    if (!string.IsNullOrEmpty(Param.points)) objTypechat.points = int.Parse(Param.points).ToString();
                     // This is parsed under fr-FR, so a string with the day first is read that way.
                     // An unparsable string throws and ends the whole batch.
-                    objTypechat.created_at = DateTime.Parse(Param.created_at);
+                    if (!string.IsNullOrEmpty(Param.created_at)) objTypechat.created_at = DateTime.Parse(Param.created_at);
                     objTypechat.TYPEOPERATION = Param.clsObjetEnvoi.TYPEOPERATION;
 
 
@@ -207,12 +207,13 @@ namespace TelnoVex.WCF
             catch (SqlException ex)
             {
                 // A SqlException ends the loop, so later items are not attempted. The error text
-                // is appended after any success results already added.
+                // is placed before any success results already added.
                 clsQuestions objEtat = new clsQuestions();
                 objEtat.clsResultat = new clsResultat();
                 objEtat.clsResultat.SL_RESULTAT = "FALSE";
                 objEtat.clsResultat.SL_MESSAGE = ex.Message;
-                objListe.Add(objEtat);
+                OR.OR_BOOLEEN = false;
+                objListe.Insert(0, objEtat);
             }
             catch (Exception ex)
             {
@@ -220,7 +221,8 @@ namespace TelnoVex.WCF
                 objEtat.clsResultat = new clsResultat();
                 objEtat.clsResultat.SL_RESULTAT = "FALSE";
                 objEtat.clsResultat.SL_MESSAGE = ex.Message;
-                objListe.Add(objEtat);
+                OR.OR_BOOLEEN = false;
+                objListe.Insert(0, objEtat);
             }
             finally
             {
@@ -228,9 +230,9 @@ namespace TelnoVex.WCF
                 // recorded outcome is false. This runs on success and on exceptions alike.
                 clsDonnee.pvgTerminerTransaction(!OR.OR_BOOLEEN);
             }
-            // When a success result has already been added, an error appended by a catch block
-            // sits behind it at a later index, so it is not the one returned.
-            return objListe[0];
+            // When a catch block has run, its error entry is placed at index 0, so it is the one
+            // returned.
+            return objListe.Count > 0 ? objListe[0] : new clsQuestions { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
         #endregion
 
@@ -293,7 +295,8 @@ namespace TelnoVex.WCF
                 objEtat.clsResultat = new clsResultat();
                 objEtat.clsResultat.SL_RESULTAT = "FALSE";
                 objEtat.clsResultat.SL_MESSAGE = ex.Message;
-                objListe.Add(objEtat);
+                objListe.Insert(0, objEtat);
+                OR.OR_BOOLEEN = false;
             }
             catch (Exception ex)
             {
@@ -301,14 +304,15 @@ namespace TelnoVex.WCF
                 objEtat.clsResultat = new clsResultat();
                 objEtat.clsResultat.SL_RESULTAT = "FALSE";
                 objEtat.clsResultat.SL_MESSAGE = ex.Message;
-                objListe.Add(objEtat);
+                objListe.Insert(0, objEtat);
+                OR.OR_BOOLEEN = false;
             }
             finally
             {
                 clsDonnee.pvgTerminerTransaction(!OR.OR_BOOLEEN);
             }
             // Returns the result for the first item.
-            return objListe[0];
+            return objListe.Count > 0 ? objListe[0] : new clsQuestions { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
         /// <summary>
         /// Lists questions for each request in the batch inside one transaction. The response can
