@@ -209,6 +209,7 @@ namespace TelnoVex.WCF
                     return mListeObjets[0];
                 }
             }
+            bool vlbTermine = false;
             try
             {
                 clsDonnee.pvgDemarrerTransaction();
@@ -224,15 +225,18 @@ namespace TelnoVex.WCF
                     mclsExamen.id_typeexamen = item.id_typeexamen;
                     mclsExamen.description = item.description;
                     mclsExamen.titre = item.titre;
-                    mclsExamen.date_debut = DateTime.Parse(item.date_debut);
+                    if (!string.IsNullOrEmpty(item.date_debut))
+                        mclsExamen.date_debut = DateTime.Parse(item.date_debut);
                     mclsExamen.id_niveau = item.id_niveau;
                     mclsExamen.id_serie = item.id_serie;
-                    mclsExamen.date_fin = DateTime.Parse(item.date_fin);
+                    if (!string.IsNullOrEmpty(item.date_fin))
+                        mclsExamen.date_fin = DateTime.Parse(item.date_fin);
                     mclsExamen.montant = item.montant;
                     mclsExamen.duree = item.duree;
                     mclsExamen.point_total = item.point_total;
                     mclsExamen.top_actif = item.top_actif;
-                    mclsExamen.created_at = DateTime.Parse(item.created_at);
+                    if (!string.IsNullOrEmpty(item.created_at))
+                        mclsExamen.created_at = DateTime.Parse(item.created_at);
                     mclsExamen.TYPEOPERATION = item.clsObjetEnvoi.TYPEOPERATION;
                     mobjetRetour.SetValue(true, mclsExamenWSBLL.pvgMiseajour(clsDonnee, mclsExamen, mobjetEnvoi), "Opération effectuée avec succès !!!");
                     if (mobjetRetour.OR_BOOLEEN)
@@ -245,6 +249,7 @@ namespace TelnoVex.WCF
                         mListeObjets.Add(mclsExamenDTO);
                     }
                 }
+                vlbTermine = true;
             }
             catch (SqlException mex)
             {
@@ -264,9 +269,9 @@ namespace TelnoVex.WCF
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!mobjetRetour.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!vlbTermine || !mobjetRetour.OR_BOOLEEN);
             }
-            return mListeObjets[0];
+            return mListeObjets.Count > 0 ? mListeObjets[mListeObjets.Count - 1] : new TelnoVex.DTO.clsExamen { clsResultat = new TelnoVex.DTO.Common.clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
 
         public List<TelnoVex.DTO.clsExamen> pvgListeExamen(List<clsObjetEnvoiListe> Objets)
