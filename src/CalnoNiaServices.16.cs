@@ -447,6 +447,8 @@ namespace TelnoVex.WCF
 
             #region TRANSACTION
 
+            bool vlbErreur = false;
+
             try
             {
                 clsDonnee.pvgDemarrerTransaction();
@@ -490,7 +492,8 @@ namespace TelnoVex.WCF
 
                 pMaCel.clsResultat.SL_RESULTAT = "FALSE";
                 pMaCel.clsResultat.SL_MESSAGE = ex.Message;
-                lMaListe.Add(pMaCel);
+                vlbErreur = true;
+                lMaListe.Insert(0, pMaCel);
             }
             catch (Exception ex)
             {
@@ -499,16 +502,17 @@ namespace TelnoVex.WCF
 
                 pMaCel.clsResultat.SL_RESULTAT = "FALSE";
                 pMaCel.clsResultat.SL_MESSAGE = ex.Message;
-                lMaListe.Add(pMaCel);
+                vlbErreur = true;
+                lMaListe.Insert(0, pMaCel);
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!lObRetour.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!lObRetour.OR_BOOLEEN || vlbErreur);
             }
 
             #endregion
 
-            return lMaListe[0];
+            return lMaListe.Count > 0 ? lMaListe[0] : new DTO.clsCinetpay { clsResultat = new DTO.Common.clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
 
         /// <summary>
