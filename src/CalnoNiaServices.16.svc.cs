@@ -143,6 +143,7 @@ clsDonneeunique.titre = retour["titre"].ToString();
 
         public DTO.clsExamen    pvgMajGenererBulletin(List<DTO.clsExamen> Objets)
         {
+            bool                            vlbErreur = false;
             BOJ.clsObjetRetour              clsRetour;
             BOJ.clsObjetEnvoi               clsEnvoi;
             WSBLL.clsExamenWSBLL            clsMetier;
@@ -297,34 +298,37 @@ clsEnvoiobjet.id_utilisateur = clsListe.id_utilisateur;
             }
             catch (SqlException SQLEx)
             {
+                vlbErreur = true;
                 DTO.clsExamen    clsDonneeUnique;
                 clsDonneeUnique = new DTO.clsExamen();
                 clsDonneeUnique.clsResultat = new DTO.Common.clsResultat();
                 clsDonneeUnique.clsResultat.SL_RESULTAT = "FALSE";
                 clsDonneeUnique.clsResultat.SL_MESSAGE = SQLEx.Message;
-                clsListeRetour.Add(clsDonneeUnique);
+                clsListeRetour.Insert(0, clsDonneeUnique);
             }
             catch (Exception examen)
             {
+                vlbErreur = true;
                 DTO.clsExamen    clsDonneeUnique;
                 clsDonneeUnique = new DTO.clsExamen();
                 clsDonneeUnique.clsResultat = new DTO.Common.clsResultat();
                 clsDonneeUnique.clsResultat.SL_RESULTAT = "FALSE";
                 clsDonneeUnique.clsResultat.SL_MESSAGE = examen.Message;
-                clsListeRetour.Add(clsDonneeUnique);
+                clsListeRetour.Insert(0, clsDonneeUnique);
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!clsRetour.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!clsRetour.OR_BOOLEEN || vlbErreur);
             }
 
-            return clsListeRetour[0];
+            return clsListeRetour.Count > 0 ? clsListeRetour[0] : new DTO.clsExamen { clsResultat = new DTO.Common.clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
 
         //examen_eleve
 
         public DTO.clsExamen_eleve    pvgMajExamenEleve(List<DTO.clsExamen_eleve> Objets)
         {
+            bool                            vlbErreur = false;
             BOJ.clsObjetRetour              clsRetour;
             BOJ.clsObjetEnvoi               clsEnvoi;
             WSBLL.clsExamen_eleveWSBLL            clsMetier;
@@ -457,7 +461,7 @@ clsEnvoiobjet.id_utilisateur = clsListe.id_utilisateur;
 clsEnvoiobjet.id_examen = clsListe.id_examen;
 clsEnvoiobjet.id_utilisateur = clsListe.id_utilisateur;
 clsEnvoiobjet.top_compo = clsListe.top_compo;
-clsEnvoiobjet.created_at = System.DateTime.Parse(clsListe.created_at);
+if (!string.IsNullOrEmpty(clsListe.created_at)) clsEnvoiobjet.created_at = System.DateTime.Parse(clsListe.created_at);
 
                     clsEnvoiobjet.TYPEOPERATION = clsListe.clsObjetEnvoi.TYPEOPERATION;
 
@@ -479,28 +483,30 @@ clsEnvoiobjet.created_at = System.DateTime.Parse(clsListe.created_at);
             }
             catch (SqlException SQLEx)
             {
+                vlbErreur = true;
                 DTO.clsExamen_eleve    clsDonneeUnique;
                 clsDonneeUnique = new DTO.clsExamen_eleve();
                 clsDonneeUnique.clsResultat = new DTO.Common.clsResultat();
                 clsDonneeUnique.clsResultat.SL_RESULTAT = "FALSE";
                 clsDonneeUnique.clsResultat.SL_MESSAGE = SQLEx.Message;
-                clsListeRetour.Add(clsDonneeUnique);
+                clsListeRetour.Insert(0, clsDonneeUnique);
             }
             catch (Exception examen_eleve)
             {
+                vlbErreur = true;
                 DTO.clsExamen_eleve    clsDonneeUnique;
                 clsDonneeUnique = new DTO.clsExamen_eleve();
                 clsDonneeUnique.clsResultat = new DTO.Common.clsResultat();
                 clsDonneeUnique.clsResultat.SL_RESULTAT = "FALSE";
                 clsDonneeUnique.clsResultat.SL_MESSAGE = examen_eleve.Message;
-                clsListeRetour.Add(clsDonneeUnique);
+                clsListeRetour.Insert(0, clsDonneeUnique);
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!clsRetour.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!clsRetour.OR_BOOLEEN || vlbErreur);
             }
 
-            return clsListeRetour[0];
+            return clsListeRetour.Count > 0 ? clsListeRetour[0] : new DTO.clsExamen_eleve { clsResultat = new DTO.Common.clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
 
         public List<DTO.clsExamen_eleve>  pvgListeExamenEleve(List<DTO.Common.clsObjetEnvoiListe> Objets)
