@@ -358,6 +358,7 @@ namespace TelnoVex.WCF
             }
             #endregion
 
+            bool vlbErreur = false;
             try
             {
                 clsDonnee.pvgDemarrerTransaction();
@@ -371,7 +372,8 @@ namespace TelnoVex.WCF
                                                     _clsDiplomes.annee_obtention = itmclsDiplomes.annee_obtention;
                                                     _clsDiplomes.intitule_diplome = itmclsDiplomes.intitule_diplome;
                                                     _clsDiplomes.fichier_diplome = itmclsDiplomes.fichier_diplome;
-                                                    _clsDiplomes.created_at = DateTime.Parse(itmclsDiplomes.created_at);
+                                                    if (!string.IsNullOrEmpty(itmclsDiplomes.created_at))
+                                                        _clsDiplomes.created_at = DateTime.Parse(itmclsDiplomes.created_at);
                                                     _clsDiplomes.TYPEOPERATION = itmclsDiplomes.clsObjetEnvoi.TYPEOPERATION;
                                          clsObjetRetour.SetValue(true, _clsDiplomesBLL.pvgMiseajour(clsDonnee,_clsDiplomes, clsObjetEnvoi), "Opération effectuée avec succès !!!");
 
@@ -388,6 +390,7 @@ namespace TelnoVex.WCF
             }
             catch (SqlException sqlExp)
             {
+                vlbErreur = true;
                 clsDiplomes _clsDiplomesReponse = new clsDiplomes();
                 _clsDiplomesReponse.clsResultat = new clsResultat();
                 _clsDiplomesReponse.clsResultat.SL_RESULTAT = "FALSE";
@@ -396,6 +399,7 @@ namespace TelnoVex.WCF
             }
             catch (Exception exp)
             {
+                vlbErreur = true;
                 clsDiplomes _clsDiplomesReponse = new clsDiplomes();
                 _clsDiplomesReponse.clsResultat = new clsResultat();
                 _clsDiplomesReponse.clsResultat.SL_RESULTAT = "FALSE";
@@ -404,9 +408,9 @@ namespace TelnoVex.WCF
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN || vlbErreur);
             }
-            return lstTDiplomes[0];
+            return lstTDiplomes.Count > 0 ? lstTDiplomes[lstTDiplomes.Count - 1] : new clsDiplomes { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
         public List<clsDiplomes> pvgListeDiplomes(List<clsObjetEnvoiListe> Objets)
         {
