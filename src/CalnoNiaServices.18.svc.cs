@@ -140,10 +140,10 @@ namespace TelnoVex.WCF
                     TelnoVex.BOJ.clsCelpay lclsCelpayBOJ = new TelnoVex.BOJ.clsCelpay();
 
                     lclsCelpayBOJ.id_celpay = lclsCelpay.id_celpay;
-                    lclsCelpayBOJ.solde = double.Parse(lclsCelpay.solde);
+                    if (!string.IsNullOrEmpty(lclsCelpay.solde)) lclsCelpayBOJ.solde = double.Parse(lclsCelpay.solde);
                     lclsCelpayBOJ.id_utilisateur = lclsCelpay.id_utilisateur;
-                    lclsCelpayBOJ.updated_at = DateTime.Parse(lclsCelpay.updated_at);
-                    lclsCelpayBOJ.created_at = DateTime.Parse(lclsCelpay.created_at);
+                    if (!string.IsNullOrEmpty(lclsCelpay.updated_at)) lclsCelpayBOJ.updated_at = DateTime.Parse(lclsCelpay.updated_at);
+                    if (!string.IsNullOrEmpty(lclsCelpay.created_at)) lclsCelpayBOJ.created_at = DateTime.Parse(lclsCelpay.created_at);
                     lclsCelpayBOJ.TYPEOPERATION = lclsCelpay.clsObjetEnvoi.TYPEOPERATION;
 
                     lclsObjetReponse.SetValue(true, lclsCelpayWSBLL.pvgMiseajour(clsDonnee, lclsCelpayBOJ, lclsObjetEnvoi), "Opération effectuée avec succès !!!");
@@ -166,7 +166,7 @@ namespace TelnoVex.WCF
                 lclsCelpay_retour.clsResultat = new clsResultat();
                 lclsCelpay_retour.clsResultat.SL_RESULTAT = "FALSE";
                 lclsCelpay_retour.clsResultat.SL_MESSAGE = ex.Message;
-                lclsCelpay_Liste.Add(lclsCelpay_retour);
+                lclsCelpay_Liste.Insert(0, lclsCelpay_retour);
             }
             catch (Exception ex)
             {
@@ -174,14 +174,14 @@ namespace TelnoVex.WCF
                 lclsCelpay_retour.clsResultat = new clsResultat();
                 lclsCelpay_retour.clsResultat.SL_RESULTAT = "FALSE";
                 lclsCelpay_retour.clsResultat.SL_MESSAGE = ex.Message;
-                lclsCelpay_Liste.Add(lclsCelpay_retour);
+                lclsCelpay_Liste.Insert(0, lclsCelpay_retour);
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!lclsObjetReponse.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!lclsObjetReponse.OR_BOOLEEN || lclsCelpay_Liste.Exists(x => x.clsResultat.SL_RESULTAT == "FALSE"));
             }
 
-            return lclsCelpay_Liste[0];
+            return lclsCelpay_Liste.Count > 0 ? lclsCelpay_Liste[0] : new clsCelpay { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
 
         /// <summary>
@@ -565,8 +565,8 @@ namespace TelnoVex.WCF
                     lclsCelpay_transactionsBOJ.id_transaction = lclsCelpay_transactions.id_transaction;
                     lclsCelpay_transactionsBOJ.id_utilisateur_expediteur = lclsCelpay_transactions.id_utilisateur_expediteur;
                     lclsCelpay_transactionsBOJ.id_utilisateur_beneficiaire = lclsCelpay_transactions.id_utilisateur_beneficiaire;
-                    lclsCelpay_transactionsBOJ.montant = double.Parse(lclsCelpay_transactions.montant);
-                    lclsCelpay_transactionsBOJ.created_at = DateTime.Parse(lclsCelpay_transactions.created_at);
+                    if (!string.IsNullOrEmpty(lclsCelpay_transactions.montant)) lclsCelpay_transactionsBOJ.montant = double.Parse(lclsCelpay_transactions.montant);
+                    if (!string.IsNullOrEmpty(lclsCelpay_transactions.created_at)) lclsCelpay_transactionsBOJ.created_at = DateTime.Parse(lclsCelpay_transactions.created_at);
                     lclsCelpay_transactionsBOJ.TYPEOPERATION = lclsCelpay_transactions.clsObjetEnvoi.TYPEOPERATION;
 
                     lclsObjetReponse.SetValue(true, lclsCelpay_transactionsWSBLL.pvgMiseajour(clsDonnee, lclsCelpay_transactionsBOJ, lclsObjetEnvoi), "Opération effectuée avec succès !!!");
@@ -592,7 +592,7 @@ namespace TelnoVex.WCF
                 lclsCelpay_retour.clsResultat = new clsResultat();
                 lclsCelpay_retour.clsResultat.SL_RESULTAT = "FALSE";
                 lclsCelpay_retour.clsResultat.SL_MESSAGE = ex.Message;
-                lclsCelpay_transactions_Liste.Add(lclsCelpay_retour);
+                lclsCelpay_transactions_Liste.Insert(0, lclsCelpay_retour);
             }
             catch (Exception ex)
             {
@@ -600,14 +600,14 @@ namespace TelnoVex.WCF
                 lclsCelpay_retour.clsResultat = new clsResultat();
                 lclsCelpay_retour.clsResultat.SL_RESULTAT = "FALSE";
                 lclsCelpay_retour.clsResultat.SL_MESSAGE = ex.Message;
-                lclsCelpay_transactions_Liste.Add(lclsCelpay_retour);
+                lclsCelpay_transactions_Liste.Insert(0, lclsCelpay_retour);
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!lclsObjetReponse.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!lclsObjetReponse.OR_BOOLEEN || lclsCelpay_transactions_Liste.Exists(x => x.clsResultat.SL_RESULTAT == "FALSE"));
             }
 
-            return lclsCelpay_transactions_Liste[0];
+            return lclsCelpay_transactions_Liste.Count > 0 ? lclsCelpay_transactions_Liste[0] : new clsCelpay_transactions { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
 
         #endregion
