@@ -311,6 +311,7 @@ namespace TelnoVex.WCF
             }
             #endregion
 
+            bool vlbTermine = false;
             try
             {
                 // One transaction covers every item in the list. pvgMiseajour runs for each item
@@ -346,6 +347,7 @@ namespace TelnoVex.WCF
                     }
                 }
                 #endregion
+                vlbTermine = true;
             }
             catch (SqlException ex)
             {
@@ -354,7 +356,7 @@ namespace TelnoVex.WCF
                 grclsResultatError.clsResultat = new clsResultat();
                 grclsResultatError.clsResultat.SL_RESULTAT = "FALSE";
                 grclsResultatError.clsResultat.SL_MESSAGE = ex.Message;
-                grclsListeCarteMotif.Add(grclsResultatError);
+                grclsListeCarteMotif.Insert(0, grclsResultatError);
                 #endregion
             }
             catch (Exception ex)
@@ -364,16 +366,26 @@ namespace TelnoVex.WCF
                 grclsResultatError.clsResultat = new clsResultat();
                 grclsResultatError.clsResultat.SL_RESULTAT = "FALSE";
                 grclsResultatError.clsResultat.SL_MESSAGE = ex.Message;
-                grclsListeCarteMotif.Add(grclsResultatError);
+                grclsListeCarteMotif.Insert(0, grclsResultatError);
                 #endregion
             }
             finally
             {
-                // The argument depends only on the status of the last item that reached SetValue.
-                clsDonnee.pvgTerminerTransaction(!plsObjetRetour.OR_BOOLEEN);
+                // The argument depends on the status of the last item that reached SetValue and on
+                // whether the loop ran to its end.
+                clsDonnee.pvgTerminerTransaction(!plsObjetRetour.OR_BOOLEEN || !vlbTermine);
             }
-            // Element 0 is the first entry added in the transaction block. It is the success entry
-            // of the first item, or an error entry if nothing was added before the exception.
+            if (grclsListeCarteMotif.Count == 0)
+            {
+                clsType_mouvement grclsResultat = new clsType_mouvement();
+                grclsResultat.clsResultat = new clsResultat();
+                grclsResultat.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                grclsResultat.clsResultat.SL_RESULTAT = "FALSE";
+                grclsResultat.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! Objets";
+                grclsListeCarteMotif.Add(grclsResultat);
+            }
+            // Element 0 is the error entry when an exception was caught, put ahead of the success
+            // entries, or else the success entry of the first item.
             return grclsListeCarteMotif[0];
         }
 
@@ -789,6 +801,7 @@ namespace TelnoVex.WCF
             }
             #endregion
 
+            bool vlbTermine = false;
             try
             {
                 // All detail items share one transaction on clsDonnee, opened only after every
@@ -823,6 +836,7 @@ namespace TelnoVex.WCF
                     }
                 }
                 #endregion
+                vlbTermine = true;
             }
             catch (SqlException ex)
             {
@@ -831,7 +845,7 @@ namespace TelnoVex.WCF
                 grclsResultatError.clsResultat = new clsResultat();
                 grclsResultatError.clsResultat.SL_RESULTAT = "FALSE";
                 grclsResultatError.clsResultat.SL_MESSAGE = ex.Message;
-                grclsListeClientDetail.Add(grclsResultatError);
+                grclsListeClientDetail.Insert(0, grclsResultatError);
                 #endregion
             }
             catch (Exception ex)
@@ -841,14 +855,23 @@ namespace TelnoVex.WCF
                 grclsResultatError.clsResultat = new clsResultat();
                 grclsResultatError.clsResultat.SL_RESULTAT = "FALSE";
                 grclsResultatError.clsResultat.SL_MESSAGE = ex.Message;
-                grclsListeClientDetail.Add(grclsResultatError);
+                grclsListeClientDetail.Insert(0, grclsResultatError);
                 #endregion
             }
             finally
             {
-                // The end of the transaction follows the last item's status, negated, and ignores
-                // the earlier items.
-                clsDonnee.pvgTerminerTransaction(!plsObjetRetour.OR_BOOLEEN);
+                // The end of the transaction follows the last item's status, negated, and whether
+                // the loop ran to its end.
+                clsDonnee.pvgTerminerTransaction(!plsObjetRetour.OR_BOOLEEN || !vlbTermine);
+            }
+            if (grclsListeClientDetail.Count == 0)
+            {
+                clsType_mouvement_detail grclsResultat = new clsType_mouvement_detail();
+                grclsResultat.clsResultat = new clsResultat();
+                grclsResultat.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                grclsResultat.clsResultat.SL_RESULTAT = "FALSE";
+                grclsResultat.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! Objets";
+                grclsListeClientDetail.Add(grclsResultat);
             }
             // Only the first entry is returned. With several items, the results of the later items
             // are collected but not sent back.
