@@ -249,6 +249,7 @@ namespace TelnoVex.WCF
                     return list[0];
                 }
             }
+            bool v_bTraitementTermine = false;
             try
             {
                 this.clsDonnee.pvgDemarrerTransaction();
@@ -261,11 +262,12 @@ namespace TelnoVex.WCF
                     v_clsCinetpay_success.id_cinetrans = item.id_cinetrans;
                     v_clsCinetpay_success.id_utilisateur = item.id_utilisateur;
                     v_clsCinetpay_success.id_transaction = item.id_transaction;
-                    v_clsCinetpay_success.montant = double.Parse(item.montant);
+                    if (!string.IsNullOrEmpty(item.montant)) v_clsCinetpay_success.montant = double.Parse(item.montant);
                     v_clsCinetpay_success.moyen_paiement = item.moyen_paiement;
                     v_clsCinetpay_success.id_operateur = item.id_operateur;
-                    v_clsCinetpay_success.date_paiement = DateTime.Parse(item.date_paiement);
-                    v_clsCinetpay_success.created_at = DateTime.Parse(item.created_at);
+                    if (!string.IsNullOrEmpty(item.date_paiement)) v_clsCinetpay_success.date_paiement = DateTime.Parse(item.date_paiement);
+                    if (!string.IsNullOrEmpty(item.created_at))
+                        v_clsCinetpay_success.created_at = DateTime.Parse(item.created_at);
                     v_clsCinetpay_success.TYPEOPERATION = item.clsObjetEnvoi.TYPEOPERATION;
                     v_clsObjetRetour.SetValue(true, clsCinetpay_successWSBLL.pvgMiseajour(this.clsDonnee, v_clsCinetpay_success, v_clsObjetEnvoi), "Opération effectuée avec succès !!!");
                     if (v_clsObjetRetour.OR_BOOLEEN)
@@ -278,6 +280,7 @@ namespace TelnoVex.WCF
                         list.Add(objetRetour);
                     }
                 }
+                v_bTraitementTermine = true;
             }
             catch (SqlException ex)
             {
@@ -297,9 +300,9 @@ namespace TelnoVex.WCF
             }
             finally
             {
-                this.clsDonnee.pvgTerminerTransaction(!v_clsObjetRetour.OR_BOOLEEN);
+                this.clsDonnee.pvgTerminerTransaction(!(v_clsObjetRetour.OR_BOOLEEN && v_bTraitementTermine));
             }
-            return list[0];
+            return list.Count > 0 ? list[list.Count - 1] : new clsCinetpay_success { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
 
         public List<clsCinetpay_success> pvgListeCinetpaySuccess(List<clsObjetEnvoiListe> Objets)
