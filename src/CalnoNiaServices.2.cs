@@ -168,8 +168,10 @@ namespace TelnoVex.WCF
                     objDTOAntenne.AN_EMAIL = Objet.AN_EMAIL;
                     objDTOAntenne.AN_MOTDEPASSEEMAIL = Objet.AN_MOTDEPASSEEMAIL;
                     objDTOAntenne.AN_ADRESSEGEOGRAPHIQUE = Objet.AN_ADRESSEGEOGRAPHIQUE;
-                    objDTOAntenne.AN_DATECREATION = DateTime.Parse(Objet.AN_DATECREATION);
-                    objDTOAntenne.AN_DATESAISIE = DateTime.Parse(Objet.AN_DATESAISIE);
+                    if (!String.IsNullOrEmpty(Objet.AN_DATECREATION))
+                        objDTOAntenne.AN_DATECREATION = DateTime.Parse(Objet.AN_DATECREATION);
+                    if (!String.IsNullOrEmpty(Objet.AN_DATESAISIE))
+                        objDTOAntenne.AN_DATESAISIE = DateTime.Parse(Objet.AN_DATESAISIE);
 
                     objDTOAntenne.TYPEOPERATION = Objet.clsObjetEnvoi.TYPEOPERATION;
                     objclsResultatRetour.SetValue(true, objclsAntenneWSBLL.pvgMiseajour(clsDonnee, objDTOAntenne, objclsResultatEnvoi), "Opération effectuée avec succès !!!");
@@ -203,9 +205,9 @@ namespace TelnoVex.WCF
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!objclsResultatRetour.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!objclsResultatRetour.OR_BOOLEEN || lstclsDTOAntenne.Exists(x => x.clsResultat.SL_RESULTAT == "FALSE"));
             }
-            return lstclsDTOAntenne[0];
+            return lstclsDTOAntenne.Count > 0 ? lstclsDTOAntenne[lstclsDTOAntenne.Count - 1] : new clsAntenne { clsResultat = new DTO.Common.clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
 
         /// <summary>
