@@ -358,7 +358,7 @@ namespace TelnoVex.WCF
                 clsCompte.clsResultat = new DTO.Common.clsResultat();
                 clsCompte.clsResultat.SL_RESULTAT = "FALSE";
                 clsCompte.clsResultat.SL_MESSAGE = ex.Message;
-                njson.Add(clsCompte);
+                njson.Insert(0, clsCompte);
             }
             catch (Exception ex)
             {
@@ -366,13 +366,13 @@ namespace TelnoVex.WCF
                 clsCompte.clsResultat = new DTO.Common.clsResultat();
                 clsCompte.clsResultat.SL_RESULTAT = "FALSE";
                 clsCompte.clsResultat.SL_MESSAGE = ex.Message;
-                njson.Add(clsCompte);
+                njson.Insert(0, clsCompte);
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN || (njson.Count > 0 && njson[0].clsResultat.SL_RESULTAT == "FALSE"));
             }
-            return njson[0];
+            return njson.Count > 0 ? njson[0] : new clsCompte { clsResultat = new DTO.Common.clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
 
         /// <summary>
