@@ -348,7 +348,7 @@ namespace TelnoVex.WCF
                     // les DTO de la liste
                     TelnoVex.BOJ.clsTemoignage clsTemoignage = new TelnoVex.BOJ.clsTemoignage();
                     clsTemoignage.id_temoignage = item.id_temoignage;
-                    clsTemoignage.date_temoignage = DateTime.Parse(item.date_temoignage);
+                    if (!string.IsNullOrEmpty(item.date_temoignage)) clsTemoignage.date_temoignage = DateTime.Parse(item.date_temoignage);
                     clsTemoignage.id_utilisateur = item.id_utilisateur;
                     clsTemoignage.libelle_temoignage = item.libelle_temoignage;
                     clsTemoignage.TYPEOPERATION = item.clsObjetEnvoi.TYPEOPERATION;
@@ -370,7 +370,7 @@ namespace TelnoVex.WCF
                 clsTemoignage.clsResultat = new Common.clsResultat();
                 clsTemoignage.clsResultat.SL_RESULTAT = "FALSE";
                 clsTemoignage.clsResultat.SL_MESSAGE = ex.Message;
-                O_E.Add(clsTemoignage);
+                O_E.Insert(0, clsTemoignage);
             }
             catch (Exception ex)
             {
@@ -378,13 +378,13 @@ namespace TelnoVex.WCF
                 clsTemoignage.clsResultat = new Common.clsResultat();
                 clsTemoignage.clsResultat.SL_RESULTAT = "FALSE";
                 clsTemoignage.clsResultat.SL_MESSAGE = ex.Message;
-                O_E.Add(clsTemoignage);
+                O_E.Insert(0, clsTemoignage);
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!(clsOR.OR_BOOLEEN));
+                clsDonnee.pvgTerminerTransaction(!(clsOR.OR_BOOLEEN) || (O_E.Count > 0 && O_E[0].clsResultat.SL_RESULTAT == "FALSE"));
             }
-            return O_E[0];
+            return O_E.Count > 0 ? O_E[0] : new clsTemoignage { clsResultat = new Common.clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
         #endregion
         #region LISTE DES ENREGISTREMENTS
