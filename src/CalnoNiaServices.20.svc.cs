@@ -258,6 +258,7 @@ namespace TelnoVex.WCF
 
             }
 
+            bool vlbErreur = false;
             try
             {
                 clsDonnee.pvgDemarrerTransaction();
@@ -271,7 +272,8 @@ namespace TelnoVex.WCF
                     loclsCinetpay_transactions.id_cinetrans = oclsObjetCinetpayTransactions.id_cinetrans;
                     loclsCinetpay_transactions.id_cinetpay = oclsObjetCinetpayTransactions.id_cinetpay;
                     loclsCinetpay_transactions.id_utilisateur = oclsObjetCinetpayTransactions.id_utilisateur;
-                    loclsCinetpay_transactions.montant = double.Parse(oclsObjetCinetpayTransactions.montant.Replace(".", ","));
+                    if (!string.IsNullOrEmpty(oclsObjetCinetpayTransactions.montant))
+                        loclsCinetpay_transactions.montant = double.Parse(oclsObjetCinetpayTransactions.montant.Replace(".", ","));
                     loclsCinetpay_transactions.transaction_id = oclsObjetCinetpayTransactions.transaction_id;
                     loclsCinetpay_transactions.payment_token = oclsObjetCinetpayTransactions.payment_token;
                     loclsCinetpay_transactions.payment_url = oclsObjetCinetpayTransactions.payment_url;
@@ -283,7 +285,8 @@ namespace TelnoVex.WCF
                     loclsCinetpay_transactions.id_type_mouvement = oclsObjetCinetpayTransactions.id_type_mouvement;
                     loclsCinetpay_transactions.payment_method = oclsObjetCinetpayTransactions.payment_method;
                     loclsCinetpay_transactions.messagess = oclsObjetCinetpayTransactions.messagess;
-                    loclsCinetpay_transactions.created_at = DateTime.Parse(oclsObjetCinetpayTransactions.created_at);
+                    if (!string.IsNullOrEmpty(oclsObjetCinetpayTransactions.created_at))
+                        loclsCinetpay_transactions.created_at = DateTime.Parse(oclsObjetCinetpayTransactions.created_at);
                     loclsCinetpay_transactions.ts_codeTest = oclsObjetCinetpayTransactions.ts_codeTest;
                     loclsCinetpay_transactions.TYPEOPERATION = oclsObjetCinetpayTransactions.clsObjetEnvoi.TYPEOPERATION;
                     lclsObjetRetour.SetValue(true, oclsCinetpay_transactionsWSBLL.pvgMiseajour(clsDonnee, loclsCinetpay_transactions, lclsObjetEnvoi), "Opération effectuée avec succès !!!");
@@ -302,27 +305,29 @@ namespace TelnoVex.WCF
             }
             catch (SqlException ex)
             {
+                vlbErreur = true;
                 clsCinetpay_transactions loclsCinetpayTransactions = new clsCinetpay_transactions();
                 loclsCinetpayTransactions.clsResultat = new clsResultat();
 
                 loclsCinetpayTransactions.clsResultat.SL_RESULTAT = "FALSE";
                 loclsCinetpayTransactions.clsResultat.SL_MESSAGE = ex.Message;
-                loclsListeCinetpayTransactions.Add(loclsCinetpayTransactions);
+                loclsListeCinetpayTransactions.Insert(0, loclsCinetpayTransactions);
             }
             catch (Exception ex)
             {
+                vlbErreur = true;
                 clsCinetpay_transactions loclsCinetpayTransactions = new clsCinetpay_transactions();
                 loclsCinetpayTransactions.clsResultat = new clsResultat();
 
                 loclsCinetpayTransactions.clsResultat.SL_RESULTAT = "FALSE";
                 loclsCinetpayTransactions.clsResultat.SL_MESSAGE = ex.Message;
-                loclsListeCinetpayTransactions.Add(loclsCinetpayTransactions);
+                loclsListeCinetpayTransactions.Insert(0, loclsCinetpayTransactions);
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!lclsObjetRetour.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!lclsObjetRetour.OR_BOOLEEN || vlbErreur);
             }
-            return loclsListeCinetpayTransactions[0];
+            return loclsListeCinetpayTransactions.Count > 0 ? loclsListeCinetpayTransactions[0] : new clsCinetpay_transactions { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
 
         public List<clsCinetpay_transactions> pvgListeCinetpayTransactions(List<clsObjetEnvoiListe> Objets)
