@@ -171,7 +171,7 @@ namespace TelnoVex.WCF
                         SL_MESSAGE = sqlEx.Message
                     }
                 };
-                lisObjet.Add(errorMessage);
+                lisObjet.Insert(0, errorMessage);
             }
             catch (Exception ex)
             {
@@ -183,13 +183,13 @@ namespace TelnoVex.WCF
                         SL_MESSAGE = ex.Message
                     }
                 };
-                lisObjet.Add(errorMessage);
+                lisObjet.Insert(0, errorMessage);
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN || lisObjet[0].clsResultat.SL_RESULTAT != "TRUE");
             }
-            return lisObjet[0];
+            return lisObjet.Count > 0 ? lisObjet[0] : new clsSuggestion { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
         public List<clsSuggestion> pvgListeSuggestion(List<clsObjetEnvoiListe> Objets)
         {
@@ -637,7 +637,7 @@ namespace TelnoVex.WCF
                         SL_MESSAGE = sqlEx.Message
                     }
                 };
-                lisObjet.Add(errorMessage);
+                lisObjet.Insert(0, errorMessage);
             }
             catch (Exception ex)
             {
@@ -649,13 +649,13 @@ namespace TelnoVex.WCF
                         SL_MESSAGE = ex.Message
                     }
                 };
-                lisObjet.Add(errorMessage);
+                lisObjet.Insert(0, errorMessage);
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN || lisObjet[0].clsResultat.SL_RESULTAT != "TRUE");
             }
-            return lisObjet[0];
+            return lisObjet.Count > 0 ? lisObjet[0] : new clsNotification { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
         #endregion
         #endregion
