@@ -188,6 +188,7 @@ namespace TelnoVex.WCF
                     return lstClsType_demande[0];
                 }
             }
+            bool vlbErreur = false;
             try
             {
                 clsDonnee.pvgDemarrerTransaction();
@@ -213,25 +214,27 @@ namespace TelnoVex.WCF
             }
             catch (SqlException sqlEx)
             {
+                vlbErreur = true;
                 var clsType_demande = new clsType_demande();
                 clsType_demande.clsResultat = new clsResultat();
                 clsType_demande.clsResultat.SL_RESULTAT = "FALSE";
                 clsType_demande.clsResultat.SL_MESSAGE = sqlEx.Message;
-                lstClsType_demande.Add(clsType_demande);
+                lstClsType_demande.Insert(0, clsType_demande);
             }
             catch (Exception ex)
             {
+                vlbErreur = true;
                 var clsType_demande = new clsType_demande();
                 clsType_demande.clsResultat = new clsResultat();
                 clsType_demande.clsResultat.SL_RESULTAT = "FALSE";
                 clsType_demande.clsResultat.SL_MESSAGE = ex.Message;
-                lstClsType_demande.Add(clsType_demande);
+                lstClsType_demande.Insert(0, clsType_demande);
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN || vlbErreur);
             }
-            return lstClsType_demande[0];
+            return lstClsType_demande.Count > 0 ? lstClsType_demande[0] : new clsType_demande { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
         public List<clsType_demande> pvgListeTypeDemande(List<clsObjetEnvoiListe> Objets)
         {
@@ -521,6 +524,7 @@ namespace TelnoVex.WCF
                     return lstClsDemande[0];
                 }
             }
+            bool vlbErreur = false;
             try
             {
                 clsDonnee.pvgDemarrerTransaction();
@@ -530,7 +534,8 @@ namespace TelnoVex.WCF
                     var demande = new clsDemandeWSBLL();
                     var clsDemande = new TelnoVex.BOJ.clsDemande();
                     clsDemande.id_demande = objet.id_demande;
-                    clsDemande.date_demande = DateTime.Parse(objet.date_demande);
+                    if (!string.IsNullOrEmpty(objet.date_demande))
+                        clsDemande.date_demande = DateTime.Parse(objet.date_demande);
                     clsDemande.id_utilisateur = objet.id_utilisateur;
                     clsDemande.id_type_demande = objet.id_type_demande;
                     clsDemande.libelle_demande = objet.libelle_demande;
@@ -549,11 +554,12 @@ namespace TelnoVex.WCF
             }
             catch (SqlException sqlEx)
             {
+                vlbErreur = true;
                 var clsDemande = new clsDemande();
                 clsDemande.clsResultat = new clsResultat();
                 clsDemande.clsResultat.SL_RESULTAT = "FALSE";
                 clsDemande.clsResultat.SL_MESSAGE = sqlEx.Message;
-                lstClsDemande.Add(clsDemande);
+                lstClsDemande.Insert(0, clsDemande);
             }
             catch (Exception ex)
             {
@@ -561,13 +567,14 @@ namespace TelnoVex.WCF
                 clsDemande.clsResultat = new clsResultat();
                 clsDemande.clsResultat.SL_RESULTAT = "FALSE";
                 clsDemande.clsResultat.SL_MESSAGE = ex.Message;
-                lstClsDemande.Add(clsDemande);
+                lstClsDemande.Insert(0, clsDemande);
+                vlbErreur = true;
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN || vlbErreur);
             }
-            return lstClsDemande[0];
+            return lstClsDemande.Count > 0 ? lstClsDemande[0] : new clsDemande { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
     }
 }
