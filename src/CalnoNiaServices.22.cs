@@ -133,7 +133,8 @@ namespace TelnoVex.WCF
                 objt.clsResultat = new DTO.Common.clsResultat();
                 objt.clsResultat.SL_RESULTAT = "FALSE";
                 objt.clsResultat.SL_MESSAGE = ex.Message;
-                listObjet.Add(objt);
+                listObjet.Insert(0, objt);
+                objetRetour.OR_BOOLEEN = false;
             }
             catch (Exception exr)
             {
@@ -141,7 +142,8 @@ namespace TelnoVex.WCF
                 objt.clsResultat = new DTO.Common.clsResultat();
                 objt.clsResultat.SL_RESULTAT = "FALSE";
                 objt.clsResultat.SL_MESSAGE = exr.Message;
-                listObjet.Add(objt);
+                listObjet.Insert(0, objt);
+                objetRetour.OR_BOOLEEN = false;
             }
             finally
             {
@@ -152,7 +154,7 @@ namespace TelnoVex.WCF
 
             // Only the first collected entry is returned, even when the batch held several entries
             // and each one appended a result.
-            return listObjet[0];
+            return listObjet.Count > 0 ? listObjet[0] : new DTO.clsStatutparent { clsResultat = new DTO.Common.clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
 
         /// <summary>
@@ -502,7 +504,8 @@ namespace TelnoVex.WCF
                 objt.clsResultat = new DTO.Common.clsResultat();
                 objt.clsResultat.SL_RESULTAT = "FALSE";
                 objt.clsResultat.SL_MESSAGE = ex.Message;
-                listObjet.Add(objt);
+                listObjet.Insert(0, objt);
+                objetRetour.OR_BOOLEEN = false;
             }
             catch (Exception exr)
             {
@@ -510,7 +513,8 @@ namespace TelnoVex.WCF
                 objt.clsResultat = new DTO.Common.clsResultat();
                 objt.clsResultat.SL_RESULTAT = "FALSE";
                 objt.clsResultat.SL_MESSAGE = exr.Message;
-                listObjet.Add(objt);
+                listObjet.Insert(0, objt);
+                objetRetour.OR_BOOLEEN = false;
             }
             finally
             {
@@ -518,7 +522,7 @@ namespace TelnoVex.WCF
             }
 
             // Only the first collected entry is returned to the caller.
-            return listObjet[0];
+            return listObjet.Count > 0 ? listObjet[0] : new DTO.clsGenre { clsResultat = new DTO.Common.clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
 
         /// <summary>
