@@ -370,6 +370,7 @@ namespace TelnoVex.WCF
 
             }
 
+            bool vlbErreur = false;
             try
             {
                 clsDonnee.pvgDemarrerTransaction();
@@ -409,6 +410,7 @@ namespace TelnoVex.WCF
                 lsclsPanier.clsResultat.SL_RESULTAT = "FALSE";
                 lsclsPanier.clsResultat.SL_MESSAGE = ex.Message;
                 ListResultats.Add(lsclsPanier);
+                vlbErreur = true;
 
             }
             catch (Exception ex)
@@ -418,12 +420,13 @@ namespace TelnoVex.WCF
                 lsclsPanier.clsResultat.SL_RESULTAT = "FALSE";
                 lsclsPanier.clsResultat.SL_MESSAGE = ex.Message;
                 ListResultats.Add(lsclsPanier);
+                vlbErreur = true;
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!loObjetRetour.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!loObjetRetour.OR_BOOLEEN || vlbErreur);
             }
-            return ListResultats[0];
+            return ListResultats.Count > 0 ? ListResultats[ListResultats.Count - 1] : new clsPanier { clsResultat = new Common.clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
 
         public List<clsPanier> pvgListePanier(List<Common.clsObjetEnvoiListe> Objets)
