@@ -481,6 +481,7 @@ namespace TelnoVex.WCF
                     return Resultat[0];
                 }
             }
+            bool vlbErreur = false;
             try
             {
                 // Flag makes sure the code "3" operation runs once, on the first item only.
@@ -495,7 +496,8 @@ namespace TelnoVex.WCF
                     TelnoVex.BOJ.clsQuestionspropositionreponse clsQuestionspropositionreponse2 = new BOJ.clsQuestionspropositionreponse();
                     // pr_numeroordre is converted with Int32.Parse. A non-numeric value throws
                     // FormatException, which the general catch below turns into a "FALSE" entry.
-                    clsQuestionspropositionreponse2.pr_index = Obj.pr_index;clsQuestionspropositionreponse2.id_question = Obj.id_question;clsQuestionspropositionreponse2.pr_proposition_reponse = Obj.pr_proposition_reponse;clsQuestionspropositionreponse2.pr_statut = Obj.pr_statut;clsQuestionspropositionreponse2.pr_numeroordre =Int32.Parse(Obj.pr_numeroordre);
+                    clsQuestionspropositionreponse2.pr_index = Obj.pr_index;clsQuestionspropositionreponse2.id_question = Obj.id_question;clsQuestionspropositionreponse2.pr_proposition_reponse = Obj.pr_proposition_reponse;clsQuestionspropositionreponse2.pr_statut = Obj.pr_statut;
+                    if (!String.IsNullOrEmpty(Obj.pr_numeroordre)) clsQuestionspropositionreponse2.pr_numeroordre =Int32.Parse(Obj.pr_numeroordre);
                     // The code "3" operation is built from the first item's field values and runs
                     // before that item's own operation. The first item therefore reaches the data
                     // layer twice.
@@ -546,7 +548,8 @@ namespace TelnoVex.WCF
                 clsQuestionspropositionreponse1.clsResultat = new TelnoVex.DTO.Common.clsResultat();
                 clsQuestionspropositionreponse1.clsResultat.SL_RESULTAT = "FALSE";
                 clsQuestionspropositionreponse1.clsResultat.SL_MESSAGE = sqlex.Message;
-                Resultat.Add(clsQuestionspropositionreponse1);
+                Resultat.Insert(0, clsQuestionspropositionreponse1);
+                vlbErreur = true;
             }
             catch (Exception ex)
             {
@@ -554,17 +557,18 @@ namespace TelnoVex.WCF
                 clsQuestionspropositionreponse1.clsResultat = new TelnoVex.DTO.Common.clsResultat();
                 clsQuestionspropositionreponse1.clsResultat.SL_RESULTAT = "FALSE";
                 clsQuestionspropositionreponse1.clsResultat.SL_MESSAGE = ex.Message;
-                Resultat.Add(clsQuestionspropositionreponse1);
+                Resultat.Insert(0, clsQuestionspropositionreponse1);
+                vlbErreur = true;
             }
             finally
             {
-                // The transaction is ended with the negation of the last recorded success flag,
-                // which covers every item processed in this call.
-                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
+                // The transaction is rolled back when an exception was caught or when the last
+                // recorded success flag is false.
+                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN || vlbErreur);
             }
             // Only the first entry is returned. Results for the later items are built but never
             // sent back to the caller.
-            return Resultat[0];
+            return Resultat.Count > 0 ? Resultat[0] : new TelnoVex.DTO.clsQuestionspropositionreponse { clsResultat = new TelnoVex.DTO.Common.clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
         #endregion
         #endregion
