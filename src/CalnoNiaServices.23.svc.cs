@@ -149,9 +149,18 @@ namespace TelnoVex.WCF
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN || clsReponsesListe.Exists(r => r.clsResultat.SL_RESULTAT == "FALSE"));
             }
-            return clsReponsesListe[0];
+            if (clsReponsesListe.Count == 0)
+            {
+                clsQuestionspropositionreponseeleve clsReponse = new clsQuestionspropositionreponseeleve();
+                clsReponse.clsResultat = new clsResultat();
+                clsReponse.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                clsReponse.clsResultat.SL_RESULTAT = "FALSE";
+                clsReponse.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! Objets";
+                clsReponsesListe.Add(clsReponse);
+            }
+            return clsReponsesListe[clsReponsesListe.Count - 1];
         }
 
         public List<clsQuestionspropositionreponseeleve> pvgListeReponseDetail(List<clsObjetEnvoiListe> Objets)
@@ -508,9 +517,18 @@ namespace TelnoVex.WCF
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN || clsMouvementsListe.Exists(m => m.clsResultat.SL_RESULTAT == "FALSE"));
             }
-            return clsMouvementsListe[0];
+            if (clsMouvementsListe.Count == 0)
+            {
+                clsMouvement clsMouvement = new clsMouvement();
+                clsMouvement.clsResultat = new clsResultat();
+                clsMouvement.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                clsMouvement.clsResultat.SL_RESULTAT = "FALSE";
+                clsMouvement.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! Objets";
+                clsMouvementsListe.Add(clsMouvement);
+            }
+            return clsMouvementsListe[clsMouvementsListe.Count - 1];
         }
     }
 }
