@@ -323,6 +323,7 @@ namespace TelnoVex.WCF
                 }
             }
 
+            bool vlbErreur = false;
             try
             {
                 clsDonnee.pvgDemarrerTransaction();
@@ -358,27 +359,29 @@ namespace TelnoVex.WCF
             }
             catch (System.Data.SqlClient.SqlException ex)
             {
+                vlbErreur = true;
                 clsQuestions_reponses _report = new clsQuestions_reponses();
                 _report.clsResultat = new clsResultat();
                 _report.clsResultat.SL_RESULTAT = "FALSE";
                 _report.clsResultat.SL_MESSAGE = ex.Message;
-                lstresultat.Add(_report);
+                lstresultat.Insert(0, _report);
             }
             catch (Exception Ex)
             {
+                vlbErreur = true;
                 clsQuestions_reponses _report = new clsQuestions_reponses();
                 _report.clsResultat = new clsResultat();
                 _report.clsResultat.SL_RESULTAT = "FALSE";
                 _report.clsResultat.SL_MESSAGE = Ex.Message;
-                lstresultat.Add(_report);
+                lstresultat.Insert(0, _report);
 
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!_ObjRetour.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(vlbErreur || !_ObjRetour.OR_BOOLEEN);
             }
 
-            return lstresultat[0];
+            return lstresultat.Count > 0 ? lstresultat[0] : new clsQuestions_reponses { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
 
         public List<clsQuestions_reponses> pvgListeReponse(List<clsObjetEnvoiListe> Objets)
