@@ -76,7 +76,7 @@ namespace TelnoVex.WCF
                 ClsMouvement.clsResultat = new clsResultat();
                 ClsMouvement.clsResultat.SL_RESULTAT = "FALSE";
                 ClsMouvement.clsResultat.SL_MESSAGE = sqlException.Message;
-                lstDTO.Add(ClsMouvement);
+                lstDTO.Insert(0, ClsMouvement);
             }
             catch (Exception exception)
             {
@@ -84,13 +84,13 @@ namespace TelnoVex.WCF
                 ClsMouvement.clsResultat = new clsResultat();
                 ClsMouvement.clsResultat.SL_RESULTAT = "FALSE";
                 ClsMouvement.clsResultat.SL_MESSAGE = exception.Message;
-                lstDTO.Add(ClsMouvement);
+                lstDTO.Insert(0, ClsMouvement);
             }
             finally
             {
                 clsDonnee.pvgTerminerTransaction(!objetRetour.OR_BOOLEEN);
             }
-            return lstDTO[0];
+            return lstDTO.Count > 0 ? lstDTO[0] : new clsMouvement { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
 
         public List<clsCinetpay> pvgDemendetoken(clsCinetpaytoken clsCinetpaytoken)
@@ -180,6 +180,7 @@ namespace TelnoVex.WCF
             catch (Exception ex)
             {
                 var err = ex.Message;
+                clscloturer = null;
             }
             return clscloturer;
         }
@@ -231,9 +232,9 @@ namespace TelnoVex.WCF
             {
                 clsSoldecompteTransfertCinetpay solde = new clsSoldecompteTransfertCinetpay();
                 solde = pvgSOLDE_COMPTE_TRANSFERT_CINET_PAY(clsDataTokens.token);
-                if(solde == null) { try { throw new Exception("Echec du service de vérification du solde du compte de transfert (00) !!!"); } catch { } }
+                if(solde == null) { throw new Exception("Echec du service de vérification du solde du compte de transfert (00) !!!"); }
                 var availables = solde.data.available.Replace(".", ",");
-                if(double.Parse(ListclsCinetpayMoneyContac[0].amount) > double.Parse(availables)) { throw new Exception("Le solde du compte de transfert est insuffisant (00) !!!"); }
+                if(double.Parse(ListclsCinetpayMoneyContac[0].amount) > double.Parse(availables, CultureInfo.GetCultureInfo("fr-FR"))) { throw new Exception("Le solde du compte de transfert est insuffisant (00) !!!"); }
                 List<clsCinetpay> reponses = new List<clsCinetpay>();
                 clsCinetpaytoken clscinetpay = new clsCinetpaytoken();
                 List<clsDataContact> listtdatacontact = new List<clsDataContact>();
@@ -247,13 +248,13 @@ namespace TelnoVex.WCF
                 ListclsCinetpayContact.Add(clsCinetpayContac);
                 listtdatacontact = pvgAddContact(ListclsCinetpayContact, clsDataTokens);
                 messageReponses = pvgAddTransfert(ListclsCinetpayMoneyContac, clsDataTokens);
-                if(messageReponses.Count == 0) { try { throw new Exception("Le service de l'opérateur mobile money n'est pas disponible (00) !!!"); } catch { } }
+                if(messageReponses.Count == 0) { throw new Exception("Le service de l'opérateur mobile money n'est pas disponible (00) !!!"); }
                 if (messageReponses[0].message == "OPERATION_SUCCES")
                 {
                 }
                 else
                 {
-                    try { throw new Exception("Le service de l'opérateur mobile money n'est pas disponible (00) !!!"); } catch { }
+                    throw new Exception("Le service de l'opérateur mobile money n'est pas disponible (00) !!!");
                 }
             }
             catch (Exception ex)
