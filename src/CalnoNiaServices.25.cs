@@ -131,6 +131,7 @@ namespace TelnoVex.WCF
         {
             clsObjetRetour clsObjetRetour = new clsObjetRetour();
             string id_qr = "";
+            bool vlbErreur = false;
             clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
 
             clsObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
@@ -231,7 +232,8 @@ namespace TelnoVex.WCF
                     clsQuestions_reponses.id_composition = clsObjetEnvoiListe.id_composition;
                     clsQuestions_reponses.id_utilisateur = clsObjetEnvoiListe.id_utilisateur;
                     clsQuestions_reponses.id_question = clsObjetEnvoiListe.id_question;
-                    clsQuestions_reponses.points_obtenus = decimal.Parse(clsObjetEnvoiListe.points_obtenus);
+                    if (!string.IsNullOrEmpty(clsObjetEnvoiListe.points_obtenus))
+                        clsQuestions_reponses.points_obtenus = decimal.Parse(clsObjetEnvoiListe.points_obtenus);
                     clsQuestions_reponses.libelle_reponse = clsObjetEnvoiListe.libelle_reponse;
                     clsQuestions_reponses.qr_doc = clsObjetEnvoiListe.qr_doc;
                     clsQuestions_reponses.TYPEOPERATION = clsObjetEnvoiListe.clsObjetEnvoi.TYPEOPERATION;
@@ -295,6 +297,7 @@ namespace TelnoVex.WCF
             }
             catch (SqlException ex)
             {
+                vlbErreur = true;
                 clsQuestions_reponsesDetail clsQuestions_reponses = new clsQuestions_reponsesDetail();
                 clsQuestions_reponses.clsResultat = new clsResultat();
                 clsQuestions_reponses.clsResultat.SL_RESULTAT = "FALSE";
@@ -303,14 +306,24 @@ namespace TelnoVex.WCF
             }
             catch (Exception ex)
             {
+                vlbErreur = true;
                 clsQuestions_reponsesDetail clsQuestions_reponses = new clsQuestions_reponsesDetail();
                 clsQuestions_reponses.clsResultat = new clsResultat();
                 clsQuestions_reponses.clsResultat.SL_RESULTAT = "FALSE";
                 clsQuestions_reponses.clsResultat.SL_MESSAGE = ex.Message;
                 clsQuestions_reponsess.Add(clsQuestions_reponses);
             }
-            finally { clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN); }
-            return clsQuestions_reponsess[0];
+            finally { clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN || vlbErreur); }
+            if (clsQuestions_reponsess.Count == 0)
+            {
+                clsQuestions_reponsesDetail clsQuestions_reponsesVide = new clsQuestions_reponsesDetail();
+                clsQuestions_reponsesVide.clsResultat = new clsResultat();
+                clsQuestions_reponsesVide.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                clsQuestions_reponsesVide.clsResultat.SL_RESULTAT = "FALSE";
+                clsQuestions_reponsesVide.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! Objets";
+                return clsQuestions_reponsesVide;
+            }
+            return clsQuestions_reponsess.Find(x => x.clsResultat.SL_RESULTAT == "FALSE") ?? clsQuestions_reponsess[0];
         }
         public DTO.clsQuestions_reponses pvgUPloadFile3()
         {
