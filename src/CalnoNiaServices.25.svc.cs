@@ -255,6 +255,8 @@ namespace TelnoVex.WCF
 
             }
 
+            bool vlbEchec = false;
+
             try
             {
 
@@ -283,11 +285,11 @@ namespace TelnoVex.WCF
                     TestBOJ.ts_statutTest = objet.ts_statutTest;
                     TestBOJ.ts_descriptionTest = objet.ts_descriptionTest;
                     TestBOJ.id_utilisateur = objet.id_utilisateur;
-                    TestBOJ.ts_datePublication = DateTime.Parse(objet.ts_datePublication);
-                    TestBOJ.ts_ordreAffichage = int.Parse(objet.ts_ordreAffichage);
-                    TestBOJ.ts_prix = Double.Parse(objet.ts_prix);
-                    TestBOJ.ts_nbrequestin = Double.Parse(objet.ts_nbrequestin);
-                    TestBOJ.ts_duree = Double.Parse(objet.ts_duree);
+                    TestBOJ.ts_datePublication = string.IsNullOrEmpty(objet.ts_datePublication) ? default(DateTime) : DateTime.Parse(objet.ts_datePublication);
+                    TestBOJ.ts_ordreAffichage = string.IsNullOrEmpty(objet.ts_ordreAffichage) ? 0 : int.Parse(objet.ts_ordreAffichage);
+                    TestBOJ.ts_prix = string.IsNullOrEmpty(objet.ts_prix) ? 0 : Double.Parse(objet.ts_prix);
+                    TestBOJ.ts_nbrequestin = string.IsNullOrEmpty(objet.ts_nbrequestin) ? 0 : Double.Parse(objet.ts_nbrequestin);
+                    TestBOJ.ts_duree = string.IsNullOrEmpty(objet.ts_duree) ? 0 : Double.Parse(objet.ts_duree);
 
 
 
@@ -314,6 +316,7 @@ namespace TelnoVex.WCF
             }
             catch (System.Data.SqlClient.SqlException clsSqlException)
             {
+                vlbEchec = true;
                 var clsTestExeption = new TelnoVex.DTO.clsTest();
                 clsTestExeption.clsResultat = new Common.clsResultat();
                 clsTestExeption.clsResultat.SL_RESULTAT = "FALSE";
@@ -322,6 +325,7 @@ namespace TelnoVex.WCF
             }
             catch (Exception clsException)
             {
+                vlbEchec = true;
                 var clsTestExeption = new TelnoVex.DTO.clsTest();
                 clsTestExeption.clsResultat = new Common.clsResultat();
                 clsTestExeption.clsResultat.SL_RESULTAT = "FALSE";
@@ -332,11 +336,11 @@ namespace TelnoVex.WCF
             {
 
                 // On ferme dans tous les cas la transaction
-                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN || vlbEchec);
             }
 
 
-            return clsTests[0];
+            return clsTests.Count > 0 ? clsTests[clsTests.Count - 1] : new clsTest { clsResultat = new Common.clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
 
 
         }
