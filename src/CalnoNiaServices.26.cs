@@ -130,6 +130,7 @@ namespace TelnoVex.WCF
                     return r_AList[0];
                 }
             }
+            bool vlbErreur = false;
             //Traiter donnees
             try
             {
@@ -153,7 +154,8 @@ namespace TelnoVex.WCF
 
                     clsSujetsreponse.id_utilisateurCorrecteur = Objet.id_utilisateurCorrecteur;
 
-                    clsSujetsreponse.Re_date = DateTime.Parse (Objet.Re_date);
+                    if (!String.IsNullOrEmpty(Objet.Re_date))
+                        clsSujetsreponse.Re_date = DateTime.Parse (Objet.Re_date);
 
                     clsSujetsreponse.Re_Note = Objet.Re_Note;
 
@@ -179,6 +181,7 @@ namespace TelnoVex.WCF
             }
             catch (SqlException ex)
             {
+                vlbErreur = true;
                 clsSujetsreponse r_A = new clsSujetsreponse();
                 r_A.clsResultat = new DTO.Common.clsResultat();
                 r_A.clsResultat.SL_RESULTAT = "FALSE";
@@ -187,6 +190,7 @@ namespace TelnoVex.WCF
             }
             catch (Exception ex)
             {
+                vlbErreur = true;
                 clsSujetsreponse r_A = new clsSujetsreponse();
                 r_A.clsResultat = new DTO.Common.clsResultat(); 
                 r_A.clsResultat.SL_RESULTAT = "FALSE";
@@ -195,9 +199,9 @@ namespace TelnoVex.WCF
             }
             finally
             {
-                this.clsDonnee.pvgTerminerTransaction(!OR.OR_BOOLEEN);
+                this.clsDonnee.pvgTerminerTransaction(!OR.OR_BOOLEEN || vlbErreur);
             }
-            return r_AList[0];
+            return r_AList.Count > 0 ? r_AList[vlbErreur ? r_AList.Count - 1 : 0] : new clsSujetsreponse { clsResultat = new DTO.Common.clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
 
 
