@@ -159,9 +159,9 @@ namespace TelnoVex.WCF
         }//Fin List<clsTestquestion> pvgChargerDansDataSetPourComboQuestionPrincipale
 
         /// <summary>
-        /// Validates and then applies each answer-choice item in one transaction. Only Table[0] is
-        /// returned, so the caller sees the first entry alone: either the first validation error or
-        /// the first item's result.
+        /// Validates and then applies each answer-choice item in one transaction. Only one entry is
+        /// returned: either the first validation error or the last entry recorded during the
+        /// update.
         /// </summary>
         public clsTestquestionreponse pvgMajTestQuestionReponse(List<clsTestquestionreponse> Objets)
         {
@@ -176,6 +176,8 @@ namespace TelnoVex.WCF
 
             System.Globalization.CultureInfo ObjContexteClient = new System.Globalization.CultureInfo("fr-FR");
             Thread.CurrentThread.CurrentCulture = ObjContexteClient;
+
+            bool vlpTermine = false;
 
             // Which fields are required depends on TYPEOPERATION. rt_codeReponseTest is needed for
             // "1" and "2". ts_codeTest, tq_codequestion, the label, rt_points and rt_statut are
@@ -301,15 +303,16 @@ namespace TelnoVex.WCF
                     // This is parsed with the fr-FR culture set earlier, so a comma is the decimal
                     // separator: "2,5" gives 2.5, while "2.5" is rejected with a FormatException.
                     // For types other than "0" and "1" rt_points is not checked, so an empty value
-                    // throws here and is reported through the generic catch.
-                    BOJTestquestionreponse.rt_points = decimal.Parse(OElisteItem.rt_points);
+                    // is not parsed and the field keeps its default.
+                    if (!string.IsNullOrEmpty(OElisteItem.rt_points))
+                        BOJTestquestionreponse.rt_points = decimal.Parse(OElisteItem.rt_points);
                     // TYPEOPERATION is taken from clsObjetEnvoi and passed on the BOJ, not on OE.
                     BOJTestquestionreponse.TYPEOPERATION = OElisteItem.clsObjetEnvoi.TYPEOPERATION;
                     OR.SetValue(true, BLL.pvgMiseajour(clsDonnee, BOJTestquestionreponse, OE), "Opération effectuée avec succès !!!");
 
                     // A success entry is added for each applied item, and there is no else branch.
-                    // Because only Table[0] is returned, a multi-item call reports the first
-                    // item's success even when a later item lands in a catch.
+                    // The last entry is returned, so an error appended by a catch is the one
+                    // reported.
                     if (OR.OR_BOOLEEN == true)
                     {
 
@@ -321,6 +324,7 @@ namespace TelnoVex.WCF
                         Table.Add(lig);
                     }
                 }
+                vlpTermine = true;
             }
             catch (System.Data.SqlClient.SqlException m)
             {
@@ -340,11 +344,20 @@ namespace TelnoVex.WCF
             }
             finally
             {
-                // As in the other methods, the last recorded OR_BOOLEEN, negated, decides how the
-                // transaction ends for the whole batch.
-                clsDonnee.pvgTerminerTransaction(!OR.OR_BOOLEEN);
+                // The batch is rolled back if an item threw; otherwise the last recorded
+                // OR_BOOLEEN, negated, decides how the transaction ends for the whole batch.
+                clsDonnee.pvgTerminerTransaction(!vlpTermine || !OR.OR_BOOLEEN);
             }
-            return Table[0];
+            if (Table.Count == 0)
+            {
+                TelnoVex.DTO.clsTestquestionreponse lig = new clsTestquestionreponse();
+                lig.clsResultat = new clsResultat();
+                lig.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                lig.clsResultat.SL_RESULTAT = "FALSE";
+                lig.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! Objets";
+                Table.Add(lig);
+            }
+            return Table[Table.Count - 1];
         }//Fin clsTestquestionreponse pvgMajTestQuestionReponse
 
         /// <summary>
