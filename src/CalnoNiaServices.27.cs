@@ -149,8 +149,8 @@ namespace TelnoVex.WCF
         #region Testquestion
 
         /// <summary>
-        /// Applies every item inside one transaction and returns a single result: the first entry
-        /// added, whether it is a rejection, the first success or an error.
+        /// Applies every item inside one transaction and returns a single result: a rejection,
+        /// an error if one occurred, or else the first success.
         /// </summary>
         public DTO.clsTestquestion pvgMajTestQuestion(List<DTO.clsTestquestion> Objets)
         {
@@ -222,6 +222,7 @@ namespace TelnoVex.WCF
 
             #endregion
 
+            bool vlpEchec = false;
             try
             {
                 clsDonnee.pvgDemarrerTransaction();
@@ -241,13 +242,13 @@ namespace TelnoVex.WCF
                     clsParam.tq_codequestionPrincipale = clsItem.tq_codequestionPrincipale;
                     // Parsed under fr-FR, so "12,5" gives 12.5. Under that culture "12.5" is not
                     // read as twelve and a half.
-                    clsParam.tq_points = decimal.Parse(clsItem.tq_points);
+                    if (!string.IsNullOrEmpty(clsItem.tq_points)) clsParam.tq_points = decimal.Parse(clsItem.tq_points);
                     clsParam.id_typequestion = clsItem.id_typequestion;
                     // Parsed under fr-FR, so dates are read day first.
-                    clsParam.tq_datePublication = DateTime.Parse(clsItem.tq_datePublication);
-                    // The parse calls run for every TYPEOPERATION, so even a "2" item must carry
-                    // values that parse here, or the general catch ends the batch.
-                    clsParam.tq_ordreAffichage = Int32.Parse(clsItem.tq_ordreAffichage);
+                    if (!string.IsNullOrEmpty(clsItem.tq_datePublication)) clsParam.tq_datePublication = DateTime.Parse(clsItem.tq_datePublication);
+                    // Empty values, allowed for a "2" item, are left unset. A value that is given
+                    // must parse here, or the general catch ends the batch.
+                    if (!string.IsNullOrEmpty(clsItem.tq_ordreAffichage)) clsParam.tq_ordreAffichage = Int32.Parse(clsItem.tq_ordreAffichage);
                     clsParam.TYPEOPERATION = clsItem.clsObjetEnvoi.TYPEOPERATION;
 
                     // SetValue is given true on every success, so the flag stays true unless
@@ -268,30 +269,32 @@ namespace TelnoVex.WCF
             }
             catch (SqlException e)
             {
-                // The error entry is added after any success entries from earlier items, so the
-                // returned first entry can still read "SUCCESS" although the batch failed.
+                // The error entry is placed ahead of any success entries from earlier items, so the
+                // returned first entry reports the failure.
+                vlpEchec = true;
                 DTO.clsTestquestion clsResultat = new DTO.clsTestquestion(); clsResultat.clsResultat = new DTO.Common.clsResultat();
                 clsResultat.clsResultat.SL_RESULTAT = "FALSE";
                 clsResultat.clsResultat.SL_MESSAGE = e.Message;
-                lstResultat.Add(clsResultat);
+                lstResultat.Insert(0, clsResultat);
             }
             catch (Exception e)
             {
+                vlpEchec = true;
                 DTO.clsTestquestion clsResultat = new DTO.clsTestquestion(); clsResultat.clsResultat = new DTO.Common.clsResultat();
                 clsResultat.clsResultat.SL_RESULTAT = "FALSE";
                 clsResultat.clsResultat.SL_MESSAGE = e.Message;
-                lstResultat.Add(clsResultat);
+                lstResultat.Insert(0, clsResultat);
             }
             finally
             {
-                // The negated success flag decides how the transaction ends, so all items are kept
-                // or dropped together.
-                clsDonnee.pvgTerminerTransaction(!clsReponse.OR_BOOLEEN);
+                // The negated success flag, together with any caught error, decides how the
+                // transaction ends, so all items are kept or dropped together.
+                clsDonnee.pvgTerminerTransaction(!clsReponse.OR_BOOLEEN || vlpEchec);
             }
 
             // Only the first entry goes back to the caller. The later results are built but not
             // returned.
-            return lstResultat[0];
+            return lstResultat.Count > 0 ? lstResultat[0] : new DTO.clsTestquestion { clsResultat = new DTO.Common.clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
         #endregion
 
