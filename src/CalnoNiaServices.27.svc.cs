@@ -225,6 +225,7 @@ namespace TelnoVex.WCF
 				}
 				}
 
+            bool vlbErreur = false;
             try
             {
                 clsDonnee.pvgDemarrerTransaction();
@@ -238,8 +239,8 @@ namespace TelnoVex.WCF
 										stucture.id_test_eleve = par.id_test_eleve;
 										stucture.ts_codeTest = par.ts_codeTest;
 										stucture.id_utilisateur = par.id_utilisateur;
-										stucture.te_dateSaisie = DateTime.Parse(par.te_dateSaisie);
-										stucture.te_dateCloture = DateTime.Parse(par.te_dateCloture);
+										if (!string.IsNullOrEmpty(par.te_dateSaisie)) stucture.te_dateSaisie = DateTime.Parse(par.te_dateSaisie);
+										if (!string.IsNullOrEmpty(par.te_dateCloture)) stucture.te_dateCloture = DateTime.Parse(par.te_dateCloture);
                     stucture.TYPEOPERATION = par.clsObjetEnvoi.TYPEOPERATION;
                     
 
@@ -258,28 +259,30 @@ namespace TelnoVex.WCF
             }
             catch (SqlException sqle)
             {
+				vlbErreur = true;
 				TelnoVex.DTO.clsTesteleve clsTestelevesKO = new TelnoVex.DTO.clsTesteleve();
 				clsTestelevesKO.clsResultat = new TelnoVex.DTO.Common.clsResultat();
 				clsTestelevesKO.clsResultat.SL_RESULTAT = "FALSE";
 				clsTestelevesKO.clsResultat.SL_MESSAGE = sqle.Message;
 
-				ListedclsTesteleve.Add(clsTestelevesKO);
+				ListedclsTesteleve.Insert(0, clsTestelevesKO);
             }
             catch (Exception e)
             {
+				vlbErreur = true;
 				TelnoVex.DTO.clsTesteleve clsTestelevesKO = new TelnoVex.DTO.clsTesteleve();
 				clsTestelevesKO.clsResultat = new TelnoVex.DTO.Common.clsResultat();
 				clsTestelevesKO.clsResultat.SL_RESULTAT = "FALSE";
 				clsTestelevesKO.clsResultat.SL_MESSAGE = e.Message;
 
-				ListedclsTesteleve.Add(clsTestelevesKO);
+				ListedclsTesteleve.Insert(0, clsTestelevesKO);
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN || vlbErreur);
             }
 
-                           return ListedclsTesteleve[0];
+                           return ListedclsTesteleve.Count > 0 ? ListedclsTesteleve[0] : new TelnoVex.DTO.clsTesteleve { clsResultat = new TelnoVex.DTO.Common.clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
 
 
