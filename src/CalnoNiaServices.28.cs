@@ -32,6 +32,7 @@ namespace TelnoVex.WCF
             clsDonnee.vogUtilisateur = objS.OE_X;
             List<clsTestquestion> lstResultat = new List<clsTestquestion>();
             var se = "";
+            var vlbEchec = false;
             var culture = new CultureInfo("fr-FR");
             // The culture is set on the request thread before any parsing; moving it below the
             // parsing in the try block would change how decimals and dates are read.
@@ -227,12 +228,12 @@ namespace TelnoVex.WCF
                     // Numbers and dates are parsed under the fr-FR culture set at the top, so
                     // "12,5" gives 12.5 points while "12.5" throws; a parse failure on any
                     // question lands in the general catch and no later question is processed.
-                    obj.tq_points = decimal.Parse(tp.tq_points);
+                    if (!string.IsNullOrEmpty(tp.tq_points)) obj.tq_points = decimal.Parse(tp.tq_points);
                     obj.id_typequestion = tp.id_typequestion;
                     // DateTime.Parse also follows fr-FR, so "03/04/2024" reads day first (3
                     // April); a text that cannot be parsed raises FormatException.
-                    obj.tq_datePublication = DateTime.Parse(tp.tq_datePublication);
-                    obj.tq_ordreAffichage = int.Parse(tp.tq_ordreAffichage);
+                    if (!string.IsNullOrEmpty(tp.tq_datePublication)) obj.tq_datePublication = DateTime.Parse(tp.tq_datePublication);
+                    if (!string.IsNullOrEmpty(tp.tq_ordreAffichage)) obj.tq_ordreAffichage = int.Parse(tp.tq_ordreAffichage);
                     obj.TYPEOPERATION = tp.clsObjetEnvoi.TYPEOPERATION;
                     objR.SetValue(true, objWS.pvgMiseajour(clsDonnee, obj, objS), "Opération effectuée avec succès !!!");
                     // se is overwritten for every question, so it must be read before the next
@@ -260,7 +261,7 @@ namespace TelnoVex.WCF
                             // types "1" and "2" require tq_codequestion).
                             obje.tq_codequestion = se;
                             obje.rt_libelleReponseTest = tps.rt_libelleReponseTest;
-                            obje.rt_points = decimal.Parse(tps.rt_points);
+                            if (!string.IsNullOrEmpty(tps.rt_points)) obje.rt_points = decimal.Parse(tps.rt_points);
                             obje.rt_statut = tps.rt_statut;
                             // First pass: every answer of the question is sent with TYPEOPERATION
                             // "4" before any is written again, so that old answers are cleared;
@@ -278,7 +279,7 @@ namespace TelnoVex.WCF
                             obje.ts_codeTest = tps.ts_codeTest;
                             obje.tq_codequestion = se;
                             obje.rt_libelleReponseTest = tps.rt_libelleReponseTest;
-                            obje.rt_points = decimal.Parse(tps.rt_points);
+                            if (!string.IsNullOrEmpty(tps.rt_points)) obje.rt_points = decimal.Parse(tps.rt_points);
                             obje.rt_statut = tps.rt_statut;
                             // Second pass: the answers are written again with the operation type
                             // each answer carries, after the clearing pass has run for the same
@@ -306,7 +307,8 @@ namespace TelnoVex.WCF
                 clsRetour.clsResultat = new clsResultat();
                 clsRetour.clsResultat.SL_RESULTAT = "FALSE";
                 clsRetour.clsResultat.SL_MESSAGE = (ex.Message);
-                lstResultat.Add(clsRetour);
+                vlbEchec = true;
+                lstResultat.Insert(0, clsRetour);
             }
             catch (Exception ex)
             {
@@ -314,19 +316,21 @@ namespace TelnoVex.WCF
                 clsRetour.clsResultat = new clsResultat();
                 clsRetour.clsResultat.SL_RESULTAT = "FALSE";
                 clsRetour.clsResultat.SL_MESSAGE = (ex.Message);
-                lstResultat.Add(clsRetour);
+                vlbEchec = true;
+                lstResultat.Insert(0, clsRetour);
             }
             finally
             {
-                // The flag passed is the negation of the last objR.OR_BOOLEEN, so the
+                // After an exception the transaction is rolled back; otherwise the flag passed is
+                // the negation of the last objR.OR_BOOLEEN, so the
                 // transaction's outcome follows whatever SetValue last recorded; when no question
                 // was processed (empty list), objR keeps its initial state and that state alone
                 // decides the outcome.
-                clsDonnee.pvgTerminerTransaction(!objR.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(vlbEchec || !objR.OR_BOOLEEN);
             }
             // If Objets is empty, or no question save succeeded and no exception was raised,
-            // lstResultat stays empty and indexing it throws ArgumentOutOfRangeException.
-            return lstResultat[0];
+            // lstResultat stays empty and is answered as missing input.
+            return lstResultat.Count > 0 ? lstResultat[0] : new clsTestquestion { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
 
         /// <summary>
