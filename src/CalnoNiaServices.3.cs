@@ -226,6 +226,7 @@ namespace TelnoVex.WCF
 
             // Every object is sent inside a single transaction started here;
             // pvgTerminerTransaction in the finally block ends it.
+            bool vlbErreur = false;
             try
             {
                 clsDonnee.pvgDemarrerTransaction();
@@ -241,18 +242,17 @@ namespace TelnoVex.WCF
                      clsExerciceBOJ.EX_EXERCICE = Objet.EX_EXERCICE;
                      // DateTime.Parse reads the string using the fr-FR culture set above, so
                      // day/month order and separators must match that culture. Type "2" is not
-                     // required to send this or the other date fields checked earlier. For such an
-                     // object, a null value makes Parse throw, and the exception is caught below
-                     // as a general failure.
-                     clsExerciceBOJ.JT_DATEJOURNEETRAVAIL = DateTime.Parse(Objet.JT_DATEJOURNEETRAVAIL);
-                     clsExerciceBOJ.EX_DATEDEBUT = DateTime.Parse(Objet.EX_DATEDEBUT);
-                     clsExerciceBOJ.EX_DATEFIN = DateTime.Parse(Objet.EX_DATEFIN);
+                     // required to send this or the other date fields checked earlier. An empty
+                     // value is not parsed, and the field keeps its default.
+                     if (!string.IsNullOrEmpty(Objet.JT_DATEJOURNEETRAVAIL)) clsExerciceBOJ.JT_DATEJOURNEETRAVAIL = DateTime.Parse(Objet.JT_DATEJOURNEETRAVAIL);
+                     if (!string.IsNullOrEmpty(Objet.EX_DATEDEBUT)) clsExerciceBOJ.EX_DATEDEBUT = DateTime.Parse(Objet.EX_DATEDEBUT);
+                     if (!string.IsNullOrEmpty(Objet.EX_DATEFIN)) clsExerciceBOJ.EX_DATEFIN = DateTime.Parse(Objet.EX_DATEFIN);
                      clsExerciceBOJ.EX_DESCEXERCICE = Objet.EX_DESCEXERCICE;
-                     clsExerciceBOJ.EX_DATEDEBUTBILAN = DateTime.Parse(Objet.EX_DATEDEBUTBILAN);
-                     clsExerciceBOJ.EX_DATEFINBILAN = DateTime.Parse(Objet.EX_DATEFINBILAN);
+                     if (!string.IsNullOrEmpty(Objet.EX_DATEDEBUTBILAN)) clsExerciceBOJ.EX_DATEDEBUTBILAN = DateTime.Parse(Objet.EX_DATEDEBUTBILAN);
+                     if (!string.IsNullOrEmpty(Objet.EX_DATEFINBILAN)) clsExerciceBOJ.EX_DATEFINBILAN = DateTime.Parse(Objet.EX_DATEFINBILAN);
                      clsExerciceBOJ.EX_ETATEXERCICE = Objet.EX_ETATEXERCICE;
                      clsExerciceBOJ.EX_DOUBLEEXERCICE = Objet.EX_DOUBLEEXERCICE;
-                     clsExerciceBOJ.EX_DATESAISIE = DateTime.Parse(Objet.EX_DATESAISIE);
+                     if (!string.IsNullOrEmpty(Objet.EX_DATESAISIE)) clsExerciceBOJ.EX_DATESAISIE = DateTime.Parse(Objet.EX_DATESAISIE);
                                           
                      // The operation type is copied onto the BOJ object, so pvgMiseajour decides
                      // whether to insert, update or delete. The validation above only tells which
@@ -282,19 +282,21 @@ namespace TelnoVex.WCF
             }
             catch (SqlException ex)
             {
+                vlbErreur = true;
                 var erreur = new clsExercice();
                 erreur.clsResultat = new clsResultat();
                 erreur.clsResultat.SL_RESULTAT = "FALSE";
                 erreur.clsResultat.SL_MESSAGE = ex.Message;
-                liste.Add(erreur);
+                liste.Insert(0, erreur);
             }
             catch (Exception ex)
             {
+                vlbErreur = true;
                 var erreur = new clsExercice();
                 erreur.clsResultat = new clsResultat();
                 erreur.clsResultat.SL_RESULTAT = "FALSE";
                 erreur.clsResultat.SL_MESSAGE = ex.Message;
-                liste.Add(erreur);
+                liste.Insert(0, erreur);
  
             }
             finally
@@ -302,17 +304,16 @@ namespace TelnoVex.WCF
                 // The argument is the negation of OR_BOOLEEN. OR_BOOLEEN starts false and only
                 // SetValue at the update step changes it, so if an exception is thrown before any
                 // object reaches that step, the transaction ends with true. If a later object
-                // throws after an earlier one succeeded, it ends with false. What each flag value
+                // throws after an earlier one succeeded, it also ends with true. What each flag value
                 // means is decided inside pvgTerminerTransaction.
-                clsDonnee.pvgTerminerTransaction(!clsRetour.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!clsRetour.OR_BOOLEEN || vlbErreur);
 
             }
 
-            // Only the first entry is returned. When the first object succeeds and a later one
-            // throws, the caller gets the success entry and never sees the exception entry
-            // appended after it. An empty Objets list never enters either loop, so liste stays
-            // empty and this indexing throws.
-            return liste[0];
+            // Only the first entry is returned. When an object throws, its exception entry is
+            // placed first, ahead of any success entries. An empty Objets list never enters either loop, so liste stays
+            // empty and is answered as missing input.
+            return liste.Count > 0 ? liste[0] : new clsExercice { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
         
 	    /// <summary>
