@@ -121,6 +121,7 @@ namespace TelnoVex.WCF
 
             // All items share one transaction, so the batch is committed or ended together in the
             // finally block.
+            bool vlbErreur = false;
             try
             {
                 clsDonnee.pvgDemarrerTransaction();
@@ -162,6 +163,8 @@ namespace TelnoVex.WCF
             }
             catch (System.Data.SqlClient.SqlException vpaSqlException)
             {
+                vlbErreur = true;
+                listeRetour.Clear();
                 clsExperiences resultat = new clsExperiences();
                 resultat.clsResultat = new DTO.Common.clsResultat();
                 resultat.clsResultat.SL_RESULTAT = "FALSE";
@@ -170,6 +173,8 @@ namespace TelnoVex.WCF
             }
             catch (Exception ex)
             {
+                vlbErreur = true;
+                listeRetour.Clear();
                 clsExperiences resultat = new clsExperiences();
                 resultat.clsResultat = new DTO.Common.clsResultat();
                 resultat.clsResultat.SL_RESULTAT = "FALSE";
@@ -178,15 +183,14 @@ namespace TelnoVex.WCF
             }
             finally
             {
-                // The flag is the negation of OR_BOOLEEN from the most recent SetValue only, so it
-                // reflects the last item processed.
-                clsDonnee.pvgTerminerTransaction(!vpaObjetRetour.OR_BOOLEEN);
+                // The transaction is ended without commit when any item threw or when the most
+                // recent SetValue did not report success.
+                clsDonnee.pvgTerminerTransaction(vlbErreur || !vpaObjetRetour.OR_BOOLEEN);
             }
 
             // Only the first collected entry is returned. With several successful items the caller
-            // sees one SUCCESS, and an error raised after an earlier success is appended behind it
-            // rather than returned.
-            return listeRetour[0];
+            // sees one SUCCESS, and an error replaces any earlier entries so it is the one returned.
+            return listeRetour.Count > 0 ? listeRetour[0] : new clsExperiences { clsResultat = new DTO.Common.clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
 
         }
 
@@ -559,8 +563,9 @@ namespace TelnoVex.WCF
 
             }
 
-            // All items share one transaction, which the finally block ends according to the last
-            // item's outcome.
+            // All items share one transaction, which the finally block ends according to the
+            // outcome of the batch.
+            bool vlbErreur = false;
             try
             {
                 clsDonnee.pvgDemarrerTransaction();
@@ -600,6 +605,8 @@ namespace TelnoVex.WCF
             }
             catch (System.Data.SqlClient.SqlException vpaSqlException)
             {
+                vlbErreur = true;
+                listeRetour.Clear();
                 clsEnseignement resultat = new clsEnseignement();
                 resultat.clsResultat = new DTO.Common.clsResultat();
                 resultat.clsResultat.SL_RESULTAT = "FALSE";
@@ -608,6 +615,8 @@ namespace TelnoVex.WCF
             }
             catch (Exception ex)
             {
+                vlbErreur = true;
+                listeRetour.Clear();
                 clsEnseignement resultat = new clsEnseignement();
                 resultat.clsResultat = new DTO.Common.clsResultat();
                 resultat.clsResultat.SL_RESULTAT = "FALSE";
@@ -616,12 +625,12 @@ namespace TelnoVex.WCF
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!vpaObjetRetour.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(vlbErreur || !vpaObjetRetour.OR_BOOLEEN);
             }
 
-            // Only the first collected entry is returned. An error that follows an earlier success
-            // in the same batch is placed behind it and is not the entry returned.
-            return listeRetour[0];
+            // Only the first collected entry is returned. An error replaces any earlier entries in
+            // the same batch, so it is the entry returned.
+            return listeRetour.Count > 0 ? listeRetour[0] : new clsEnseignement { clsResultat = new DTO.Common.clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
 
         }
 
