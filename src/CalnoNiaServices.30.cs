@@ -136,6 +136,7 @@ namespace TelnoVex.WCF
         }
       }
 
+      bool vlbEchec = false;
       try
       {
         clsDonnee.pvgDemarrerTransaction();
@@ -155,7 +156,7 @@ namespace TelnoVex.WCF
           Objet.ts_codeTest =  item.ts_codeTest;
           Objet.tq_codequestion =  item.tq_codequestion;
           Objet.rt_codeReponseTest =  item.rt_codeReponseTest;
-          Objet.re_points = Decimal.Parse(item.re_points);
+          Objet.re_points = String.IsNullOrEmpty(item.re_points) ? 0m : Decimal.Parse(item.re_points);
           Objet.id_utilisateur = item.id_utilisateur;
           Objet.re_statut = item.re_statut;
 
@@ -183,26 +184,28 @@ namespace TelnoVex.WCF
       }
       catch (System.Data.SqlClient.SqlException ex)
       {
+        vlbEchec = true;
         clsTestquestionreponseeleve OObjet = new clsTestquestionreponseeleve();
         OObjet.clsResultat = new TelnoVex.DTO.Common.clsResultat();
         OObjet.clsResultat.SL_RESULTAT = "FALSE";
         OObjet.clsResultat.SL_MESSAGE = ex.Message;
-        ListObjet.Add(OObjet);
+        ListObjet.Insert(0, OObjet);
       }
       catch (System.Exception ex)
       {
+        vlbEchec = true;
         clsTestquestionreponseeleve OObjet = new clsTestquestionreponseeleve();
         OObjet.clsResultat = new TelnoVex.DTO.Common.clsResultat();
         OObjet.clsResultat.SL_RESULTAT = "FALSE";
         OObjet.clsResultat.SL_MESSAGE = ex.Message;
-        ListObjet.Add(OObjet);
+        ListObjet.Insert(0, OObjet);
       }
       finally
       {
-        clsDonnee.pvgTerminerTransaction(!lclsObjetRetour.OR_BOOLEEN);
+        clsDonnee.pvgTerminerTransaction(!lclsObjetRetour.OR_BOOLEEN || vlbEchec);
       }
 
-      return ListObjet[0];
+      return ListObjet.Count > 0 ? ListObjet[0] : new clsTestquestionreponseeleve { clsResultat = new TelnoVex.DTO.Common.clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
     }
 
     public List<clsTestquestionreponseeleve> pvgListeTestQuestionReponseEleve(List<TelnoVex.DTO.Common.clsObjetEnvoiListe> Objets)
