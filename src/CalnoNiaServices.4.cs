@@ -388,12 +388,11 @@ namespace TelnoVex.WCF
             //***** Fin des controles et affectations*************//
             #endregion
 
+            bool vlbSucces = false;
             try
             {
-                // One transaction covers every element. The flag given to pvgTerminerTransaction
-                // in finally comes from the last SetValue call, so a caught exception commits or
-                // rolls back according to the previous element's result. If the first call throws,
-                // that flag is the initial one from clsObjetRetour.
+                // One transaction covers every element. It is committed only when every element
+                // has been updated; a caught exception rolls back the whole transaction.
                 clsDonnee.pvgDemarrerTransaction();
 
                 foreach (clsType_piece objl in Objets)
@@ -426,6 +425,7 @@ namespace TelnoVex.WCF
                     }
 
                 }
+                vlbSucces = true;
             }
             catch (SqlException x)
             {
@@ -447,14 +447,22 @@ namespace TelnoVex.WCF
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!objObjetRetour.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!vlbSucces);
             }
 
 
-            // Only the first item is returned. With three elements and a failure on the third, the
-            // caller sees the first SUCCESS item and the error is not reported. With an empty
-            // input, Liste is empty and this index throws.
-            return Liste[0];
+            // The last item is returned: the error item when an element failed, otherwise the
+            // SUCCESS item of the last element. With an empty input, a GNE0001 item is returned.
+            if (Liste.Count == 0)
+            {
+                clsType_piece objO = new clsType_piece();
+                objO.clsResultat = new clsResultat();
+                objO.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                objO.clsResultat.SL_RESULTAT = "FALSE";
+                objO.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! Objets";
+                Liste.Add(objO);
+            }
+            return Liste[Liste.Count - 1];
         }
 
         /// <summary>
