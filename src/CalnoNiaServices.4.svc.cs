@@ -173,6 +173,7 @@ namespace TelnoVex.WCF
                 if (string.IsNullOrEmpty(renvoi.code_iso) && (renvoi.clsObjetEnvoi.TYPEOPERATION == "0" || renvoi.clsObjetEnvoi.TYPEOPERATION == "1")) { clsPays1 vl = new clsPays1(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! code_iso"; lstColDotation.Add(vl); return lstColDotation[0]; }
             }
 
+            bool vlbErreur = false;
             try
             {
                 clsDonnee.pvgDemarrerTransaction();
@@ -215,6 +216,7 @@ namespace TelnoVex.WCF
                 vl.clsResultat.SL_RESULTAT = "FALSE";
                 vl.clsResultat.SL_MESSAGE = ex.Message;
                 lstColDotation.Add(vl);
+                vlbErreur = true;
             }
             catch (Exception ex)
             {
@@ -223,19 +225,20 @@ namespace TelnoVex.WCF
                 vl.clsResultat.SL_RESULTAT = "FALSE";
                 vl.clsResultat.SL_MESSAGE = ex.Message;
                 lstColDotation.Add(vl);
+                vlbErreur = true;
             }
             finally
             {
-                // The rollback flag comes from the last SetValue. A caught exception does not
-                // reset OR_BOOLEEN, so a failure after an earlier successful row still passes
-                // false to pvgTerminerTransaction.
-                clsDonnee.pvgTerminerTransaction(!ObjetRetour.OR_BOOLEEN);
+                // The rollback flag comes from the last SetValue. A caught exception sets
+                // vlbErreur, so a failure after an earlier successful row passes true to
+                // pvgTerminerTransaction.
+                clsDonnee.pvgTerminerTransaction(!ObjetRetour.OR_BOOLEEN || vlbErreur);
             }
-            // Only the first result is returned. When several countries are sent and all succeed,
+            // Only the last result is returned. When several countries are sent and all succeed,
             // the caller gets one SUCCESS entry for the whole batch. When an exception is caught
-            // after some entries succeeded, the FALSE entry is appended after them and is not the
+            // after some entries succeeded, the FALSE entry is appended after them and is the
             // one returned.
-            return lstColDotation[0];
+            return lstColDotation.Count > 0 ? lstColDotation[lstColDotation.Count - 1] : new clsPays1 { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
         /// <summary>
         /// Lists countries in full. Each data row maps id_pays, code_pays and the other columns
