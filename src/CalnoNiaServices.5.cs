@@ -126,6 +126,7 @@ namespace TelnoVex.WCF
                 }
             }
 
+            bool vlpLotTermine = false;
             // All items share one transaction, so a failure on any item leaves the outcome to the
             // flag passed in finally.
             try
@@ -159,11 +160,12 @@ namespace TelnoVex.WCF
                         clsMatieresDtoRetour.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                         clsMatieresDtoRetour.clsResultat.SL_RESULTAT = "TRUE";
                         clsMatieresDtoRetour.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                        // One success entry is added per item. Only the first is returned, so a
+                        // One success entry is added per item. Only the last is returned, so a
                         // batch of three successful items still reports once.
                         vlpListMatieres.Add(clsMatieresDtoRetour); 
                     }        
                 }
+                vlpLotTermine = true;
             }
             catch (SqlException e)
             {
@@ -185,13 +187,13 @@ namespace TelnoVex.WCF
             }
             finally
             {
-                // The rollback flag is the negation of the last recorded OR_BOOLEEN. It reflects
-                // the last SetValue that completed, not every item.
-                clsDonnee.pvgTerminerTransaction(!vlpObjetRetour.OR_BOOLEEN);
+                // The transaction is rolled back when the loop did not finish or when the last
+                // recorded OR_BOOLEEN is false.
+                clsDonnee.pvgTerminerTransaction(!vlpLotTermine || !vlpObjetRetour.OR_BOOLEEN);
             }
-            // Only the first entry is returned, whether it is a success entry or the error entry
-            // from a catch block.
-            return vlpListMatieres[0];
+            // Only the last entry is returned: the error entry from a catch block if there is
+            // one, otherwise the success entry of the last item.
+            return vlpListMatieres.Count > 0 ? vlpListMatieres[vlpListMatieres.Count - 1] : new clsMatieres { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
 
         /// <summary>
@@ -331,7 +333,7 @@ namespace TelnoVex.WCF
             }
             finally
             {
-                // As in the update method, the rollback flag follows the last completed SetValue.
+                // The rollback flag follows the last completed SetValue.
                 clsDonnee.pvgTerminerTransaction(!vlpObjetRetour.OR_BOOLEEN);
             }
             return vlpListMatieres;
