@@ -68,6 +68,7 @@ namespace TelnoVex.WCF
                     return loDonnees;
                 }
             }
+            bool vlbSucces = false;
             // One transaction covers all items. An exception on any item stops the loop, so the
             // result holds the entries for earlier items plus one error entry.
             try
@@ -141,6 +142,7 @@ namespace TelnoVex.WCF
                         loDonnees.Add(vsoItemErreur);
                     }
                 }
+                vlbSucces = true;
             }
             catch (SqlException ex)
             {
@@ -161,8 +163,8 @@ namespace TelnoVex.WCF
             finally
             {
                 // Passing !OR_BOOLEEN selects the transaction outcome from the last SetValue. A
-                // catch block does not change it, so after a fault it holds whatever was last set.
-                clsDonnee.pvgTerminerTransaction(!loVarObjetRetour.OR_BOOLEEN);
+                // fault before the loop ends leaves vlbSucces false, so the transaction rolls back.
+                clsDonnee.pvgTerminerTransaction(!(vlbSucces && loVarObjetRetour.OR_BOOLEEN));
             }
 
             return loDonnees;
@@ -216,6 +218,7 @@ namespace TelnoVex.WCF
                     return loDonnees;
                 }
             }
+            bool vlbSucces = false;
             try
             {
                 clsDonnee.pvgDemarrerTransaction();
@@ -276,6 +279,7 @@ namespace TelnoVex.WCF
                         loDonnees.Add(vsoItemErreur);
                     }
                 }
+                vlbSucces = true;
             }
             catch (SqlException ex)
             {
@@ -295,9 +299,9 @@ namespace TelnoVex.WCF
             }
             finally
             {
-                // The rollback or commit flag comes from the last item's OR_BOOLEEN, exactly as in
-                // pvgLogin.
-                clsDonnee.pvgTerminerTransaction(!loVarObjetRetour.OR_BOOLEEN);
+                // The rollback or commit flag comes from the last item's OR_BOOLEEN and vlbSucces,
+                // exactly as in pvgLogin.
+                clsDonnee.pvgTerminerTransaction(!(vlbSucces && loVarObjetRetour.OR_BOOLEEN));
             }
 
             return loDonnees;
