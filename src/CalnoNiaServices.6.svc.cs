@@ -284,6 +284,7 @@ namespace TelnoVex.WCF
                 }
 
             }
+            bool vlpEchec = false;
             try
             {
                 clsDonnee.pvgDemarrerTransaction();
@@ -295,7 +296,8 @@ namespace TelnoVex.WCF
                     clsUtilisateurs.id_utilisateur = clsO.clsUtilisateurs.id_utilisateur;
                     clsUtilisateurs.identifiant = clsO.clsUtilisateurs.identifiant;
                     clsUtilisateurs.nom_prenom = clsO.clsUtilisateurs.nom_prenom;
-                    clsUtilisateurs.date_naissance = DateTime.Parse(clsO.clsUtilisateurs.date_naissance);
+                    if (!string.IsNullOrEmpty(clsO.clsUtilisateurs.date_naissance))
+                        clsUtilisateurs.date_naissance = DateTime.Parse(clsO.clsUtilisateurs.date_naissance);
                     clsUtilisateurs.telephone = clsO.clsUtilisateurs.telephone;
                     clsUtilisateurs.email = clsO.clsUtilisateurs.email;
                     clsUtilisateurs.telephone2 = clsO.clsUtilisateurs.telephone2;
@@ -305,8 +307,10 @@ namespace TelnoVex.WCF
                     clsUtilisateurs.genre = clsO.clsUtilisateurs.genre;
                     clsUtilisateurs.mdp = clsO.clsUtilisateurs.mdp;
                     clsUtilisateurs.top_user = "4";
-                    clsUtilisateurs.top_actif = Int32.Parse(clsO.clsUtilisateurs.top_actif);
-                    clsUtilisateurs.created_at = DateTime.Parse(clsO.clsUtilisateurs.created_at);
+                    if (!string.IsNullOrEmpty(clsO.clsUtilisateurs.top_actif))
+                        clsUtilisateurs.top_actif = Int32.Parse(clsO.clsUtilisateurs.top_actif);
+                    if (!string.IsNullOrEmpty(clsO.clsUtilisateurs.created_at))
+                        clsUtilisateurs.created_at = DateTime.Parse(clsO.clsUtilisateurs.created_at);
                     clsUtilisateurs.remember_token = clsO.clsUtilisateurs.remember_token;
                     clsUtilisateurs.url_photo = clsO.clsUtilisateurs.url_photo;
                     clsUtilisateurs.TYPEOPERATION = clsO.clsUtilisateurs.clsObjetEnvoi.TYPEOPERATION;
@@ -374,7 +378,7 @@ namespace TelnoVex.WCF
                             {
                                 clsParents clsParent_S = new clsParents();
                                 clsParent_S.clsResultat = new clsResultat();
-                                clsParent_S.id_utilisateur_parent = (Double.Parse(clsO.id_utilisateur_parent)).ToString();
+                                clsParent_S.id_utilisateur_parent = string.IsNullOrEmpty(clsO.id_utilisateur_parent) ? clsO.clsUtilisateurs.id_utilisateur : (Double.Parse(clsO.id_utilisateur_parent)).ToString();
                                 // recuperation de l'identifiant et du mot de passe
                                 clsParent_S.clsUtilisateurs = new clsUtilisateurs();
                                 TelnoVex.BOJ.clsUtilisateurs clsUtilisateurs1 = new TelnoVex.BOJ.clsUtilisateurs();
@@ -398,27 +402,29 @@ namespace TelnoVex.WCF
             }
             catch (System.Data.SqlClient.SqlException ex)
             {
+                vlpEchec = true;
                 clsParents clsParent_S = new clsParents();
                 clsParent_S.clsResultat = new clsResultat();
                 clsParent_S.clsResultat.SL_RESULTAT = "FALSE";
                 clsParent_S.clsResultat.SL_MESSAGE = ex.Message;
-                listes1.Add(clsParent_S);
+                listes1.Insert(0, clsParent_S);
 
             }
             catch (Exception ex)
             {
+                vlpEchec = true;
                 clsParents clsParent_S = new clsParents();
                 clsParent_S.clsResultat = new clsResultat();
                 clsParent_S.clsResultat.SL_RESULTAT = "FALSE";
                 clsParent_S.clsResultat.SL_MESSAGE = ex.Message;
-                listes1.Add(clsParent_S);
+                listes1.Insert(0, clsParent_S);
             }
             finally
             {
                 // Rollback si Echec ou commit Si Sucсés
-                clsDonnee.pvgTerminerTransaction(!clsOEnvoi.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(vlpEchec || !clsOEnvoi.OR_BOOLEEN);
             }
-            return listes1[0];
+            return listes1.Count > 0 ? listes1[0] : new clsParents { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
     }
 }
