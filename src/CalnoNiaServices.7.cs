@@ -299,6 +299,7 @@ namespace TelnoVex.WCF
 
             #endregion
 
+            bool vlpEchec = false;
             try
             {
                 //Demarrage de la transaction a chaque debut d'enregistrement
@@ -316,7 +317,7 @@ namespace TelnoVex.WCF
                     clsUtilisateurs.id_utilisateur = Objet.clsUtilisateurs.id_utilisateur;
                     clsUtilisateurs.identifiant = Objet.clsUtilisateurs.identifiant;
                     clsUtilisateurs.nom_prenom = Objet.clsUtilisateurs.nom_prenom;
-                    clsUtilisateurs.date_naissance = DateTime.Parse(Objet.clsUtilisateurs.date_naissance);
+                    if (!string.IsNullOrEmpty(Objet.clsUtilisateurs.date_naissance)) clsUtilisateurs.date_naissance = DateTime.Parse(Objet.clsUtilisateurs.date_naissance);
                     clsUtilisateurs.telephone = Objet.clsUtilisateurs.telephone;
                     clsUtilisateurs.email = Objet.clsUtilisateurs.email;
                     clsUtilisateurs.telephone2 = Objet.clsUtilisateurs.telephone2;
@@ -326,8 +327,8 @@ namespace TelnoVex.WCF
                     clsUtilisateurs.genre = Objet.clsUtilisateurs.genre;
                     clsUtilisateurs.mdp = Objet.clsUtilisateurs.mdp;
                     clsUtilisateurs.top_user = "2";
-                    clsUtilisateurs.top_actif = int.Parse(Objet.clsUtilisateurs.top_actif);
-                    clsUtilisateurs.created_at = DateTime.Parse(Objet.clsUtilisateurs.created_at);
+                    if (!string.IsNullOrEmpty(Objet.clsUtilisateurs.top_actif)) clsUtilisateurs.top_actif = int.Parse(Objet.clsUtilisateurs.top_actif);
+                    if (!string.IsNullOrEmpty(Objet.clsUtilisateurs.created_at)) clsUtilisateurs.created_at = DateTime.Parse(Objet.clsUtilisateurs.created_at);
                     clsUtilisateurs.remember_token = Objet.clsUtilisateurs.remember_token;
                     clsUtilisateurs.url_photo = Objet.clsUtilisateurs.url_photo;
 
@@ -399,7 +400,7 @@ namespace TelnoVex.WCF
                             {
                                 clsEleves ObjetRetour = new clsEleves();
                                 ObjetRetour.clsResultat = new clsResultat();
-                                if (Objet.id_utilisateur_eleve != "")
+                                if (!string.IsNullOrEmpty(Objet.id_utilisateur_eleve))
                                 {
                                     ObjetRetour.id_utilisateur_eleve = double.Parse(Objet.id_utilisateur_eleve).ToString();
                                 }
@@ -427,27 +428,29 @@ namespace TelnoVex.WCF
             }
             catch (SqlException ex)
             {
+                vlpEchec = true;
                 clsEleves ObjetRetour = new clsEleves();
                 ObjetRetour.clsResultat = new clsResultat();
                 ObjetRetour.clsResultat.SL_RESULTAT = "FALSE";
                 ObjetRetour.clsResultat.SL_MESSAGE = ex.Message;
-                ListesObjetsRetours.Add(ObjetRetour);
+                ListesObjetsRetours.Insert(0, ObjetRetour);
             }
             catch (Exception ex)
             {
+                vlpEchec = true;
                 clsEleves ObjetRetour = new clsEleves();
                 ObjetRetour.clsResultat = new clsResultat();
                 ObjetRetour.clsResultat.SL_RESULTAT = "FALSE";
                 ObjetRetour.clsResultat.SL_MESSAGE = ex.Message;
-                ListesObjetsRetours.Add(ObjetRetour);
+                ListesObjetsRetours.Insert(0, ObjetRetour);
             }
             finally
             {
                 //Arreter la transaction
-                this.clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
+                this.clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN || vlpEchec);
             }
 
-            return ListesObjetsRetours[0];
+            return ListesObjetsRetours.Count > 0 ? ListesObjetsRetours[0] : new clsEleves { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
     }
 }
