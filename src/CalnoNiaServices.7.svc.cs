@@ -22,6 +22,7 @@ namespace TelnoVex.WCF
             clsDonnee.vogCleCryptage = cObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = cObjetEnvoi.OE_X;
             List<DTO.clsElevesInscription> oListeObjets = new List<DTO.clsElevesInscription>();
+            bool bErreur = false;
             var culture = new CultureInfo("fr-FR");
             System.Threading.Thread.CurrentThread.CurrentCulture = culture;            
             foreach (DTO.clsElevesInscription sollclsElevesInscription in Objets)
@@ -462,7 +463,8 @@ namespace TelnoVex.WCF
                 oDTO_RECU.clsResultat = new DTO.Common.clsResultat();                
                 oDTO_RECU.clsResultat.SL_RESULTAT = "FALSE";
                 oDTO_RECU.clsResultat.SL_MESSAGE = spcEX.Message;
-                oListeObjets.Add(oDTO_RECU);
+                oListeObjets.Insert(0, oDTO_RECU);
+                bErreur = true;
             }
             catch (System.Exception spcErr)
             {
@@ -470,11 +472,21 @@ namespace TelnoVex.WCF
                 oDTO_RECU.clsResultat = new DTO.Common.clsResultat();                
                 oDTO_RECU.clsResultat.SL_RESULTAT = "FALSE";
                 oDTO_RECU.clsResultat.SL_MESSAGE = spcErr.Message;
-                oListeObjets.Add(oDTO_RECU);
+                oListeObjets.Insert(0, oDTO_RECU);
+                bErreur = true;
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!cOJ.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!cOJ.OR_BOOLEEN || bErreur);
+            }
+            if (oListeObjets.Count == 0)
+            {
+                DTO.clsElevesInscription oDTO_RECU = new DTO.clsElevesInscription();
+                oDTO_RECU.clsResultat = new DTO.Common.clsResultat();
+                oDTO_RECU.clsResultat.SL_CODEMESSAGE = "GNE0001";
+                oDTO_RECU.clsResultat.SL_RESULTAT = "FALSE";
+                oDTO_RECU.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! Objets";
+                oListeObjets.Add(oDTO_RECU);
             }
             return oListeObjets[0];
         }
