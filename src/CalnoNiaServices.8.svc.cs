@@ -27,6 +27,7 @@ namespace TelnoVex.WCF
             string Message1 = "";
             string Message2 = "";
             string Transaction_id = "";
+            bool blnErreur = false;
             clsObjetRetour clsObjetRetour = new clsObjetRetour();
             clsObjetEnvoi clsObjetEnvoi = new clsObjetEnvoi();
             clsObjetEnvoi.OE_D = ConfigurationManager.AppSettings["OE_D"];
@@ -49,7 +50,7 @@ namespace TelnoVex.WCF
                     retour.Add(Resultat);
                     return retour[0];
                 }
-                if (Objet.clsEleves.clsUtilisateurs == null)
+                if (Objet.clsEleves == null || Objet.clsEleves.clsUtilisateurs == null)
                 {
                     var Resultat = new clsElevesInscription();
                     Resultat.clsResultat = new clsResultat();
@@ -350,8 +351,10 @@ namespace TelnoVex.WCF
                     clsTesteleve.id_test_eleve = Objet.clsTesteleve.id_test_eleve;
                     clsTesteleve.ts_codeTest = Objet.clsTesteleve.ts_codeTest;
                     clsTesteleve.id_utilisateur = Objet.clsTesteleve.id_utilisateur;
-                    clsTesteleve.te_dateSaisie = DateTime.Parse(Objet.clsTesteleve.te_dateSaisie);
-                    clsTesteleve.te_dateCloture = DateTime.Parse(Objet.clsTesteleve.te_dateCloture);
+                    if (!string.IsNullOrEmpty(Objet.clsTesteleve.te_dateSaisie))
+                        clsTesteleve.te_dateSaisie = DateTime.Parse(Objet.clsTesteleve.te_dateSaisie);
+                    if (!string.IsNullOrEmpty(Objet.clsTesteleve.te_dateCloture))
+                        clsTesteleve.te_dateCloture = DateTime.Parse(Objet.clsTesteleve.te_dateCloture);
 
                     clsTesteleve.TYPEOPERATION = Objet.clsTesteleve.clsObjetEnvoi.TYPEOPERATION;
                     clsObjetRetour.SetValue(true, clsTesteleveWSBLL.pvgMiseajour(clsDonnee, clsTesteleve, clsObjetEnvoi), "Opération effectuée avec succès !!!");
@@ -369,7 +372,8 @@ namespace TelnoVex.WCF
                     clsCinetpay_transactions.id_cinetrans = Objet.clsCinetpay_transactions.id_cinetrans;
                     clsCinetpay_transactions.id_cinetpay = Objet.clsCinetpay_transactions.id_cinetpay;
                     clsCinetpay_transactions.id_utilisateur = Objet.clsCinetpay_transactions.id_utilisateur;
-                    clsCinetpay_transactions.montant = double.Parse(Objet.clsCinetpay_transactions.montant.Replace(".", ","));
+                    if (!string.IsNullOrEmpty(Objet.clsCinetpay_transactions.montant))
+                        clsCinetpay_transactions.montant = double.Parse(Objet.clsCinetpay_transactions.montant.Replace(".", ","));
                     clsCinetpay_transactions.transaction_id = Objet.clsCinetpay_transactions.transaction_id;
                     clsCinetpay_transactions.payment_token = Objet.clsCinetpay_transactions.payment_token;
                     clsCinetpay_transactions.payment_url = Objet.clsCinetpay_transactions.payment_url;
@@ -385,7 +389,8 @@ namespace TelnoVex.WCF
                     clsCinetpay_transactions.messagess = Objet.clsCinetpay_transactions.messagess;
                     clsCinetpay_transactions.ts_codeTest = Objet.clsCinetpay_transactions.ts_codeTest;
                     clsCinetpay_transactions.id_type_mouvement = Objet.clsCinetpay_transactions.id_type_mouvement;
-                    clsCinetpay_transactions.created_at = DateTime.Parse(Objet.clsCinetpay_transactions.created_at);
+                    if (!string.IsNullOrEmpty(Objet.clsCinetpay_transactions.created_at))
+                        clsCinetpay_transactions.created_at = DateTime.Parse(Objet.clsCinetpay_transactions.created_at);
 
                     clsCinetpay_transactions.TYPEOPERATION = Objet.clsCinetpay_transactions.clsObjetEnvoi.TYPEOPERATION;
                     clsObjetRetour.SetValue(true, clsCinetpay_transactionsWSBLL.pvgMiseajour(clsDonnee, clsCinetpay_transactions, clsObjetEnvoi), "Opération effectuée avec succès !!!");
@@ -405,32 +410,34 @@ namespace TelnoVex.WCF
             }
             catch (SqlException ex)
             {
+                blnErreur = true;
                 var Resultat = new clsElevesInscription();
                 Resultat.clsResultat = new clsResultat();
 
                 Resultat.clsResultat.SL_RESULTAT = "FALSE";
                 Resultat.clsResultat.SL_MESSAGE = ex.Message;
        
-                retour.Add(Resultat);
+                retour.Insert(0, Resultat);
             }
             catch (Exception ex)
             {
+                blnErreur = true;
                 var Resultat = new clsElevesInscription();
                 Resultat.clsResultat = new clsResultat();
 
                 Resultat.clsResultat.SL_RESULTAT = "FALSE";
                 Resultat.clsResultat.SL_MESSAGE = ex.Message;
 
-                retour.Add(Resultat);
+                retour.Insert(0, Resultat);
             }
             finally
             {
                 
-                        clsDonnee.pvgTerminerTransaction(!(clsObjetRetour.OR_BOOLEEN));
+                        clsDonnee.pvgTerminerTransaction(!(clsObjetRetour.OR_BOOLEEN) || blnErreur);
                 
             }
 
-            return retour[0];
+            return retour.Count > 0 ? retour[0] : new clsElevesInscription { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
                public List<clsDecompte> pvgChargerDansDataSetDecompte(List<clsObjetEnvoiListe> Objets)
         {

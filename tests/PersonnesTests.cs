@@ -34,9 +34,9 @@ namespace TelnoVex.Tests
             clsUtilisateurs = Compte("0", Outils.Unique("E"), vppNom)
         };
 
-        private static clsCinetpay_transactions Paiement(string vppUtilisateur, string vppTransaction, string vppExamen = null) => new clsCinetpay_transactions
+        private static clsCinetpay_transactions Paiement(string vppUtilisateur, string vppTransaction, string vppExamen = null, string vppMontant = "2000") => new clsCinetpay_transactions
         {
-            clsObjetEnvoi = Outils.Op("0"), id_cinetpay = "1", id_utilisateur = vppUtilisateur, transaction_id = vppTransaction, montant = "2000", id_examen = vppExamen,
+            clsObjetEnvoi = Outils.Op("0"), id_cinetpay = "1", id_utilisateur = vppUtilisateur, transaction_id = vppTransaction, montant = vppMontant, id_examen = vppExamen,
             payment_token = "jeton", payment_url = "http://paiement", statuss = "ACCEPTED", code = "00", messagess = "SUCCES", payment_method = "OM",
             operator_id = "op", api_response_id = "api", cel_phone_num = "0700000000", created_at = Outils.Aujourdhui
         };
@@ -75,14 +75,14 @@ namespace TelnoVex.Tests
             { clsObjetEnvoi = Outils.Op("0"), id_examen = vppExamen, id_utilisateur = vppEleve, top_compo = "0", created_at = Outils.Aujourdhui })).clsResultat.SL_RESULTAT);
 
         /// <summary>Inscription a un test payee, sans creation de compte.</summary>
-        private static clsElevesInscription InscriptionTest(string vppTest, string vppEleve, string vppTransaction) =>
+        private static clsElevesInscription InscriptionTest(string vppTest, string vppEleve, string vppTransaction, string vppMontant = "2000") =>
             Outils.Services.pvgMajElevesInscriptionTestSansCreationCompte(Outils.Un(new clsElevesInscription
             {
                 clsObjetEnvoi = Outils.Op("0"),
                 clsEleves = new clsEleves { clsUtilisateurs = new clsUtilisateurs() },
                 clsTesteleve = new clsTesteleve
                 { clsObjetEnvoi = Outils.Op("0"), id_test_eleve = "0", ts_codeTest = vppTest, id_utilisateur = vppEleve, te_dateSaisie = Outils.Aujourdhui, te_dateCloture = Demain },
-                clsCinetpay_transactions = Paiement(vppEleve, vppTransaction)
+                clsCinetpay_transactions = Paiement(vppEleve, vppTransaction, null, vppMontant)
             }));
 
         private static string Lire(string vppRequete, params object[] vppValeurs)
@@ -278,6 +278,11 @@ namespace TelnoVex.Tests
             Assert.Equal("TRUE", vloReponse.clsResultat.SL_RESULTAT);
             Assert.Equal(vlsCandidat, Outils.Services.pvgListeTestEleve(Outils.Parametres("", vlsTest, "")).Single().id_utilisateur);
             Assert.Equal(vlsTest, Lire("SELECT ts_codetest FROM cinetpay_transactions WHERE id_cinetrans::text = @p0", vloReponse.transaction_id));
+
+            // Un paiement au montant illisible fait revenir l'inscription en erreur, et le test n'est pas acquis
+            string vlsTestRefuse = new Random(Guid.NewGuid().GetHashCode()).Next(100000000, 999999999).ToString();
+            Assert.Equal("FALSE", InscriptionTest(vlsTestRefuse, vlsCandidat, Outils.Unique("T"), "deux mille").clsResultat.SL_RESULTAT);
+            Assert.Equal("GNE0280", Outils.Services.pvgListeTestEleve(Outils.Parametres("", vlsTestRefuse, "")).Single().clsResultat.SL_CODEMESSAGE);
         }
 
         [Fact]
