@@ -496,6 +496,7 @@ public DTO.clsEnseignants pvgMajEnseignants(List<DTO.clsEnseignants> Objets)
     }
 
     //Action sur l'entité
+    bool vlbErreur = false;
     try
     {
         clsDonnee.pvgDemarrerTransaction();
@@ -511,7 +512,8 @@ public DTO.clsEnseignants pvgMajEnseignants(List<DTO.clsEnseignants> Objets)
                                                             objclsUtilisateurs.id_utilisateur = objEnseignants.clsUtilisateurs.id_utilisateur;
                                                                 objclsUtilisateurs.identifiant = objEnseignants.clsUtilisateurs.identifiant;
                                                                 objclsUtilisateurs.nom_prenom = objEnseignants.clsUtilisateurs.nom_prenom;
-                                                                objclsUtilisateurs.date_naissance = DateTime.Parse(objEnseignants.clsUtilisateurs.date_naissance);
+                                                                if (!string.IsNullOrEmpty(objEnseignants.clsUtilisateurs.date_naissance))
+                                                                    objclsUtilisateurs.date_naissance = DateTime.Parse(objEnseignants.clsUtilisateurs.date_naissance);
                                                                 objclsUtilisateurs.telephone = objEnseignants.clsUtilisateurs.telephone;
                                                                 objclsUtilisateurs.email = objEnseignants.clsUtilisateurs.email;
                                                                 objclsUtilisateurs.telephone2 = objEnseignants.clsUtilisateurs.telephone2;
@@ -521,8 +523,10 @@ public DTO.clsEnseignants pvgMajEnseignants(List<DTO.clsEnseignants> Objets)
                                                                 objclsUtilisateurs.genre = objEnseignants.clsUtilisateurs.genre;
                                                                 objclsUtilisateurs.mdp = objEnseignants.clsUtilisateurs.mdp;
                                                                 objclsUtilisateurs.top_user = "3";
-                                                                objclsUtilisateurs.top_actif = Int32.Parse(objEnseignants.clsUtilisateurs.top_actif);
-                                                                objclsUtilisateurs.created_at = DateTime.Parse(objEnseignants.clsUtilisateurs.created_at);
+                                                                if (!string.IsNullOrEmpty(objEnseignants.clsUtilisateurs.top_actif))
+                                                                    objclsUtilisateurs.top_actif = Int32.Parse(objEnseignants.clsUtilisateurs.top_actif);
+                                                                if (!string.IsNullOrEmpty(objEnseignants.clsUtilisateurs.created_at))
+                                                                    objclsUtilisateurs.created_at = DateTime.Parse(objEnseignants.clsUtilisateurs.created_at);
                                                                 objclsUtilisateurs.remember_token = objEnseignants.clsUtilisateurs.remember_token;
                                                                 objclsUtilisateurs.url_photo = objEnseignants.clsUtilisateurs.url_photo;
                                                                  objclsUtilisateurs.TYPEOPERATION = objEnseignants.clsUtilisateurs.clsObjetEnvoi.TYPEOPERATION;
@@ -617,25 +621,27 @@ public DTO.clsEnseignants pvgMajEnseignants(List<DTO.clsEnseignants> Objets)
     }
     catch (SqlException ex)
     {
+        vlbErreur = true;
         DTO.clsEnseignants objEnseignants = new DTO.clsEnseignants();
         objEnseignants.clsResultat = new DTO.Common.clsResultat();
         objEnseignants.clsResultat.SL_RESULTAT = "FALSE";
         objEnseignants.clsResultat.SL_MESSAGE = ex.Message;
-        lstLstEnseignants.Add(objEnseignants);
+        lstLstEnseignants.Insert(0, objEnseignants);
     }
     catch (Exception ex)
     {
+        vlbErreur = true;
         DTO.clsEnseignants objEnseignants = new DTO.clsEnseignants();
         objEnseignants.clsResultat = new DTO.Common.clsResultat();
         objEnseignants.clsResultat.SL_RESULTAT = "FALSE";
         objEnseignants.clsResultat.SL_MESSAGE = ex.Message;
-        lstLstEnseignants.Add(objEnseignants);
+        lstLstEnseignants.Insert(0, objEnseignants);
     }
     finally
     {
-        clsDonnee.pvgTerminerTransaction(!objObjetRetour.OR_BOOLEEN);
+        clsDonnee.pvgTerminerTransaction(!objObjetRetour.OR_BOOLEEN || vlbErreur);
     }
-    return lstLstEnseignants[0];
+    return lstLstEnseignants.Count > 0 ? lstLstEnseignants[0] : new DTO.clsEnseignants { clsResultat = new DTO.Common.clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
 }
 
 #endregion
