@@ -147,6 +147,7 @@ namespace TelnoVex.WCF
             }
 
             #endregion
+            bool vlbToutesReussies = false;
             try
             {
                 clsDonnee.pvgDemarrerTransaction();
@@ -161,8 +162,10 @@ namespace TelnoVex.WCF
                     mParamatreBOJ.ET_EMAIL = mObjetDTO.ET_EMAIL;
                     mParamatreBOJ.ET_MOTDEPASSEEMAIL = mObjetDTO.ET_MOTDEPASSEEMAIL;
                     mParamatreBOJ.ET_ADRESSEGEOGRAPHIQUE = mObjetDTO.ET_ADRESSEGEOGRAPHIQUE;
-                    mParamatreBOJ.ET_DATECREATION = DateTime.Parse(mObjetDTO.ET_DATECREATION);
-                    mParamatreBOJ.ET_DATESAISIE = DateTime.Parse(mObjetDTO.ET_DATESAISIE);
+                    if (!string.IsNullOrEmpty(mObjetDTO.ET_DATECREATION))
+                        mParamatreBOJ.ET_DATECREATION = DateTime.Parse(mObjetDTO.ET_DATECREATION);
+                    if (!string.IsNullOrEmpty(mObjetDTO.ET_DATESAISIE))
+                        mParamatreBOJ.ET_DATESAISIE = DateTime.Parse(mObjetDTO.ET_DATESAISIE);
                     mParamatreBOJ.TYPEOPERATION = mObjetDTO.clsObjetEnvoi.TYPEOPERATION;
                     loR_retour.SetValue(true, loC_UtilisateurBLL.pvgMiseajour(clsDonnee, mParamatreBOJ, loC_objetEnvoi), "Opération effectuée avec succès !!!");
                     if (loR_retour.OR_BOOLEEN)
@@ -175,6 +178,7 @@ namespace TelnoVex.WCF
                         lsoC_DTOs.Add(loC_DTO);
                     }
                 }
+                vlbToutesReussies = true;
 
             }
             catch (SqlException ex)
@@ -195,9 +199,9 @@ namespace TelnoVex.WCF
             }
             finally
             {
-                clsDonnee.pvgTerminerTransaction(!loR_retour.OR_BOOLEEN);
+                clsDonnee.pvgTerminerTransaction(!(loR_retour.OR_BOOLEEN && vlbToutesReussies));
             }
-            return lsoC_DTOs[0];
+            return lsoC_DTOs.Count > 0 ? lsoC_DTOs[lsoC_DTOs.Count - 1] : new clsEtablissement { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
 
         public List<clsEtablissement> pvgListeEtablissement(List<clsObjetEnvoiListe> Objets)

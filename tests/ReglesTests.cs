@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using TelnoVex.DTO;
 using TelnoVex.DTO.Common;
@@ -33,6 +34,27 @@ namespace TelnoVex.Tests
             vloSansLibelle.ET_LIBELLEETABLISSEMENT = "";
             AssertSaisieObligatoire(Outils.Services.pvgMajEtablissement(Outils.Un(vloSansLibelle)).clsResultat, "ET_LIBELLEETABLISSEMENT");
             AssertSaisieObligatoire(Outils.Services.pvgListeEtablissement(Outils.Un(new clsObjetEnvoiListe())).Single().clsResultat, "clsObjetEnvoi");
+            AssertSaisieObligatoire(Outils.Services.pvgMajEtablissement(new List<clsEtablissement>()).clsResultat, "Objets");
+        }
+
+        [Fact]
+        public void UnLotDontUnElementEchoueNEcritRienEtRenvoieLErreur()
+        {
+            clsEtablissement vloPremier = Etablissement("0"), vloSecond = Etablissement("0");
+            vloSecond.ET_DATECREATION = "31/02/2020";
+            clsResultat vloResultat = Outils.Services.pvgMajEtablissement(new List<clsEtablissement> { vloPremier, vloSecond }).clsResultat;
+            Assert.Equal("FALSE", vloResultat.SL_RESULTAT);
+            Assert.DoesNotContain(Outils.Services.pvgListeEtablissement(Outils.Parametres("")), e => e.ET_LIBELLEETABLISSEMENT == vloPremier.ET_LIBELLEETABLISSEMENT);
+        }
+
+        [Fact]
+        public void UneSuppressionNeDemandeQueLaCle()
+        {
+            clsEtablissement vloEtablissement = Etablissement("0");
+            Outils.Reussi(Outils.Services.pvgMajEtablissement(Outils.Un(vloEtablissement)).clsResultat);
+            string vlsCode = Outils.Services.pvgListeEtablissement(Outils.Parametres("")).Single(e => e.ET_LIBELLEETABLISSEMENT == vloEtablissement.ET_LIBELLEETABLISSEMENT).ET_CODEETABLISSEMENT;
+            Outils.Reussi(Outils.Services.pvgMajEtablissement(Outils.Un(new clsEtablissement { clsObjetEnvoi = Outils.Op("2"), ET_CODEETABLISSEMENT = vlsCode })).clsResultat);
+            Assert.DoesNotContain(Outils.Services.pvgListeEtablissement(Outils.Parametres("")), e => e.ET_CODEETABLISSEMENT == vlsCode);
         }
 
         [Fact]
