@@ -129,15 +129,15 @@ namespace TelnoVex.WCF
                     clsObj.id_pays = clsObjTemp.id_pays;
                     clsObj.nom_ville = clsObjTemp.nom_ville;
                     // int.Parse runs under the fr-FR culture set above. A value such as "1"
-                    // becomes 1, while "oui" or "" throws and ends up as a FALSE entry from the
-                    // general catch.
-                    clsObj.top_actif = int.Parse(clsObjTemp.top_actif);
+                    // becomes 1, while "oui" throws and ends up as a FALSE entry from the general
+                    // catch. An empty value, which a delete may send, is not parsed.
+                    if (!string.IsNullOrEmpty(clsObjTemp.top_actif)) clsObj.top_actif = int.Parse(clsObjTemp.top_actif);
 
                     clsObj.TYPEOPERATION = clsObjTemp.clsObjetEnvoi.TYPEOPERATION;
                     // The result is stored in the one objRetour shared by the whole loop, so the
                     // flag passed at the end of the transaction reflects only the last city
-                    // processed. If an exception is thrown here, OR_BOOLEEN keeps whatever value
-                    // the previous city left.
+                    // processed. If an exception is thrown, the catch blocks set OR_BOOLEEN to
+                    // false, so the whole batch is rolled back.
                     objRetour.SetValue(true, clsService.pvgMiseajour(clsDonnee, clsObj, objEnvoi), "Opération effectuée avec succès !!!");
                     if (objRetour.OR_BOOLEEN)
                     {
@@ -157,7 +157,8 @@ namespace TelnoVex.WCF
                 clsObjRetourErreur.clsResultat = new clsResultat();
                 clsObjRetourErreur.clsResultat.SL_RESULTAT = "FALSE";
                 clsObjRetourErreur.clsResultat.SL_MESSAGE = ex.Message;
-                ListeRetour.Add(clsObjRetourErreur);
+                ListeRetour.Insert(0, clsObjRetourErreur);
+                objRetour.OR_BOOLEEN = false;
             }
             catch (Exception ex)
             {
@@ -165,7 +166,8 @@ namespace TelnoVex.WCF
                 clsObjRetourErreur.clsResultat = new clsResultat();
                 clsObjRetourErreur.clsResultat.SL_RESULTAT = "FALSE";
                 clsObjRetourErreur.clsResultat.SL_MESSAGE = ex.Message;
-                ListeRetour.Add(clsObjRetourErreur);
+                ListeRetour.Insert(0, clsObjRetourErreur);
+                objRetour.OR_BOOLEEN = false;
             }
             finally
             {
@@ -173,9 +175,9 @@ namespace TelnoVex.WCF
                 clsDonnee.pvgTerminerTransaction(!objRetour.OR_BOOLEEN);
             }
             // Only the first entry is returned, even though one SUCCESS entry is added per city.
-            // If an exception follows earlier successes, the error entry is appended after them,
-            // so the caller still receives the first SUCCESS entry.
-            return ListeRetour[0];
+            // If an exception follows earlier successes, the error entry is put ahead of them,
+            // so the caller receives the error.
+            return ListeRetour.Count > 0 ? ListeRetour[0] : new clsVilles { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
 
         /// <summary>
