@@ -439,7 +439,7 @@ namespace TelnoVex.WCF
                     ObjBLLBOJ.montant         = objListe.montant;
                     ObjBLLBOJ.pourcentage     = objListe.pourcentage;
                     ObjBLLBOJ.quantite        = objListe.quantite;
-                    ObjBLLBOJ.created_at      = DateTime.Parse(objListe.created_at);
+                    if (!string.IsNullOrEmpty(objListe.created_at)) ObjBLLBOJ.created_at      = DateTime.Parse(objListe.created_at);
                     ObjBLLBOJ.TYPEOPERATION   = objListe.clsObjetEnvoi.TYPEOPERATION;
 
                     ObjetRetour.SetValue(true, ObjBLL.pvgMiseajour(clsDonnee, ObjBLLBOJ, ObjetEnvoi), "Opération effectuée avec succès !!!");
@@ -461,7 +461,8 @@ namespace TelnoVex.WCF
                 item.clsResultat = new clsResultat();
                 item.clsResultat.SL_RESULTAT = "FALSE";
                 item.clsResultat.SL_MESSAGE = exSQL.Message;
-                Lstquestions.Add(item);
+                Lstquestions.Insert(0, item);
+                ObjetRetour.OR_BOOLEEN = false;
             }
             catch (Exception ex)
             {
@@ -469,14 +470,15 @@ namespace TelnoVex.WCF
                 item.clsResultat = new clsResultat();
                 item.clsResultat.SL_RESULTAT = "FALSE";
                 item.clsResultat.SL_MESSAGE = ex.Message;
-                Lstquestions.Add(item);
+                Lstquestions.Insert(0, item);
+                ObjetRetour.OR_BOOLEEN = false;
             }
             finally // S'exécute toujours lors de la sortie de try
             {
                 clsDonnee.pvgTerminerTransaction(!ObjetRetour.OR_BOOLEEN);
             }
 
-            return Lstquestions[0];
+            return Lstquestions.Count > 0 ? Lstquestions[0] : new clsAchat_sujets { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
 
         public List<clsAchat_sujets> pvgListeAchatSujets(List<clsObjetEnvoiListe> Objets)
