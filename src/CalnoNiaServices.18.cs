@@ -133,7 +133,7 @@ namespace TelnoVex.WCF
                     lMention.id_mention = aClsMention.id_mention;
                     // note must hold an integer; a non-numeric value throws here and is reported
                     // through the general Exception branch.
-                    lMention.note = int.Parse(aClsMention.note);
+                    if (!string.IsNullOrEmpty(aClsMention.note)) lMention.note = int.Parse(aClsMention.note);
                     lMention.libelle = aClsMention.libelle;
                     lMention.top_actif = aClsMention.top_actif;
                     lMention.TYPEOPERATION = aClsMention.clsObjetEnvoi.TYPEOPERATION;
@@ -158,7 +158,8 @@ namespace TelnoVex.WCF
                 liste1.clsResultat = new clsResultat();
                 liste1.clsResultat.SL_RESULTAT = "FALSE";
                 liste1.clsResultat.SL_MESSAGE = e.Message;
-                liste.Add(liste1);
+                liste.Insert(0, liste1);
+                lObjetRetour.OR_BOOLEEN = false;
             }
             catch (Exception e)
             {
@@ -166,7 +167,8 @@ namespace TelnoVex.WCF
                 liste1.clsResultat = new clsResultat();
                 liste1.clsResultat.SL_RESULTAT = "FALSE";
                 liste1.clsResultat.SL_MESSAGE = e.Message;
-                liste.Add(liste1);
+                liste.Insert(0, liste1);
+                lObjetRetour.OR_BOOLEEN = false;
             }
             finally
             {
@@ -174,9 +176,9 @@ namespace TelnoVex.WCF
                 // true otherwise.
                 clsDonnee.pvgTerminerTransaction(lObjetRetour.OR_BOOLEEN == true ? false : true);
             }
-            // Error entries are appended after earlier successes, so when an exception follows a
-            // success the caller still receives the first SUCCESS entry.
-            return liste[0];
+            // Error entries are put ahead of earlier successes, so when an exception follows a
+            // success the caller receives the error.
+            return liste.Count > 0 ? liste[0] : new clsMention { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
 
 
         }
@@ -554,9 +556,9 @@ namespace TelnoVex.WCF
                     lMontant.libelle_montant = aClsMontant.libelle_montant;
                     // top_recharge, top_transfert and top_actif must hold integers; a non-numeric value throws
                     // and ends the batch through the general Exception branch.
-                    lMontant.top_recharge = int.Parse(aClsMontant.top_recharge);
-                    lMontant.top_transfert = int.Parse(aClsMontant.top_transfert);
-                    lMontant.top_actif = int.Parse(aClsMontant.top_actif);
+                    if (!string.IsNullOrEmpty(aClsMontant.top_recharge)) lMontant.top_recharge = int.Parse(aClsMontant.top_recharge);
+                    if (!string.IsNullOrEmpty(aClsMontant.top_transfert)) lMontant.top_transfert = int.Parse(aClsMontant.top_transfert);
+                    if (!string.IsNullOrEmpty(aClsMontant.top_actif)) lMontant.top_actif = int.Parse(aClsMontant.top_actif);
                     lMontant.TYPEOPERATION = aClsMontant.clsObjetEnvoi.TYPEOPERATION;
                     lObjetRetour.SetValue(true, lMontantWSBLL.pvgMiseajour(clsDonnee, lMontant, lObjetEnvoi), "Opération effectuée avec succès !!!");
                     if (lObjetRetour.OR_BOOLEEN == true)
@@ -577,7 +579,8 @@ namespace TelnoVex.WCF
                 liste1.clsResultat = new clsResultat();
                 liste1.clsResultat.SL_RESULTAT = "FALSE";
                 liste1.clsResultat.SL_MESSAGE = e.Message;
-                liste.Add(liste1);
+                liste.Insert(0, liste1);
+                lObjetRetour.OR_BOOLEEN = false;
             }
             catch (Exception e)
             {
@@ -585,7 +588,8 @@ namespace TelnoVex.WCF
                 liste1.clsResultat = new clsResultat();
                 liste1.clsResultat.SL_RESULTAT = "FALSE";
                 liste1.clsResultat.SL_MESSAGE = e.Message;
-                liste.Add(liste1);
+                liste.Insert(0, liste1);
+                lObjetRetour.OR_BOOLEEN = false;
             }
             finally
             {
@@ -593,7 +597,7 @@ namespace TelnoVex.WCF
                 clsDonnee.pvgTerminerTransaction(lObjetRetour.OR_BOOLEEN == true ? false : true);
             }
             // Only the first result is returned, even when several items were updated.
-            return liste[0];
+            return liste.Count > 0 ? liste[0] : new clsMontant { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
 
         /// <summary>
