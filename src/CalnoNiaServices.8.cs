@@ -947,7 +947,8 @@ namespace TelnoVex.WCF
                 Message.clsResultat = new DTO.Common.clsResultat();
                 Message.clsResultat.SL_RESULTAT = "FALSE";
                 Message.clsResultat.SL_MESSAGE = Ex.Message;
-                Retour.Add(Message);
+                Retour.Insert(0, Message);
+                leRetour.OR_BOOLEEN = false;
             }
             catch (Exception Ex)
             {
@@ -955,13 +956,14 @@ namespace TelnoVex.WCF
                 Message.clsResultat = new DTO.Common.clsResultat();
                 Message.clsResultat.SL_RESULTAT = "FALSE";
                 Message.clsResultat.SL_MESSAGE = Ex.Message;
-                Retour.Add(Message);
+                Retour.Insert(0, Message);
+                leRetour.OR_BOOLEEN = false;
             }
             finally
             {
                 clsDonnee.pvgTerminerTransaction(!leRetour.OR_BOOLEEN);
             }
-            return Retour[0];
+            return Retour.Count > 0 ? Retour[0] : new clsElevesInscription { clsResultat = new DTO.Common.clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
         
     }
