@@ -156,7 +156,7 @@ namespace TelnoVex.WCF
                     // The thread culture was set to fr-FR above, so this parse reads the date
                     // string day first, as dd/MM/yyyy; moving the culture change after this line
                     // changes how ambiguous dates are read.
-                    json.JT_DATEJOURNEETRAVAIL = DateTime.Parse(p.JT_DATEJOURNEETRAVAIL);
+                    if (!string.IsNullOrEmpty(p.JT_DATEJOURNEETRAVAIL)) json.JT_DATEJOURNEETRAVAIL = DateTime.Parse(p.JT_DATEJOURNEETRAVAIL);
                     json.JT_STATUT = p.JT_STATUT;
                     json.AG_CODEAGENT = p.AG_CODEAGENT;
                     json.TYPEOPERATION = p.clsObjetEnvoi.TYPEOPERATION;
@@ -193,7 +193,8 @@ namespace TelnoVex.WCF
                 s.clsResultat.SL_RESULTAT = "FALSE";
                 s.clsResultat.SL_MESSAGE = e.Message;
 
-                all.Add(s);
+                all.Insert(0, s);
+                r.OR_BOOLEEN = false;
             }
             catch (Exception e)
             {
@@ -204,19 +205,20 @@ namespace TelnoVex.WCF
                 s.clsResultat.SL_RESULTAT = "FALSE";
                 s.clsResultat.SL_MESSAGE = e.Message;
 
-                all.Add(s);
+                all.Insert(0, s);
+                r.OR_BOOLEEN = false;
             }
             finally
             {
                 // The flag passed is the negation of the last result recorded in r, so the commit
-                // or rollback of the whole batch follows the most recent SetValue call. An
-                // exception thrown before any SetValue leaves r as it was when it was created.
+                // or rollback of the whole batch follows the most recent SetValue call; the catch
+                // blocks set it to false, so an exception rolls the batch back.
                 clsDonnee.pvgTerminerTransaction(!r.OR_BOOLEEN);
             }
 
-            // The reply is always the first entry: the first item's success, or the error caught
-            // when no success came before it.
-            return all[0];
+            // The reply is always the first entry: the error caught, put ahead of any success, or
+            // the first item's success.
+            return all.Count > 0 ? all[0] : new clsJourneetravail { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
 
         /// <summary>
@@ -671,7 +673,8 @@ namespace TelnoVex.WCF
                 s.clsResultat.SL_RESULTAT = "FALSE";
                 s.clsResultat.SL_MESSAGE = e.Message;
 
-                all.Add(s);
+                all.Insert(0, s);
+                r.OR_BOOLEEN = false;
             }
             catch (Exception e)
             {
@@ -682,7 +685,8 @@ namespace TelnoVex.WCF
                 s.clsResultat.SL_RESULTAT = "FALSE";
                 s.clsResultat.SL_MESSAGE = e.Message;
 
-                all.Add(s);
+                all.Insert(0, s);
+                r.OR_BOOLEEN = false;
             }
             finally
             {
@@ -690,7 +694,7 @@ namespace TelnoVex.WCF
             }
 
             // As with working days, only the first reply in the list goes back to the caller.
-            return all[0];
+            return all.Count > 0 ? all[0] : new clsComptecollectif { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
 
         #endregion
