@@ -254,7 +254,8 @@ clsAchat_sujets.montant = dr["montant"].ToString();
                 clsAdministrateursErreur.clsResultat = new DTO.Common.clsResultat();
                 clsAdministrateursErreur.clsResultat.SL_RESULTAT = "FALSE";
                 clsAdministrateursErreur.clsResultat.SL_MESSAGE = ex.Message;
-                clsListclsAdministrateurs.Add(clsAdministrateursErreur);
+                clsListclsAdministrateurs.Insert(0, clsAdministrateursErreur);
+                clsObjetRetour.OR_BOOLEEN = false;
 
             }
             catch (Exception ex)
@@ -263,14 +264,15 @@ clsAchat_sujets.montant = dr["montant"].ToString();
                 clsAdministrateursErreur.clsResultat = new DTO.Common.clsResultat();
                 clsAdministrateursErreur.clsResultat.SL_RESULTAT = "FALSE";
                 clsAdministrateursErreur.clsResultat.SL_MESSAGE = ex.Message;
-                clsListclsAdministrateurs.Add(clsAdministrateursErreur);
+                clsListclsAdministrateurs.Insert(0, clsAdministrateursErreur);
+                clsObjetRetour.OR_BOOLEEN = false;
 
             }
             finally
             {
                 clsDonnee.pvgTerminerTransaction(!clsObjetRetour.OR_BOOLEEN);
             }
-            return clsListclsAdministrateurs[0];
+            return clsListclsAdministrateurs.Count > 0 ? clsListclsAdministrateurs[0] : new DTO.clsAdministrateurs { clsResultat = new DTO.Common.clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
 
         /// <summary>
