@@ -267,7 +267,7 @@ namespace TelnoVex.WCF
                     ObjetBOJ.id_utilisateur = objet.id_utilisateur;
                     ObjetBOJ.identifiant = objet.identifiant;
                     ObjetBOJ.nom_prenom = objet.nom_prenom;
-                    ObjetBOJ.date_naissance = DateTime.Parse(objet.date_naissance);
+                    if (!string.IsNullOrEmpty(objet.date_naissance)) ObjetBOJ.date_naissance = DateTime.Parse(objet.date_naissance);
                     ObjetBOJ.telephone = objet.telephone;
                     ObjetBOJ.email = objet.email;
                     ObjetBOJ.telephone2 = objet.telephone2;
@@ -277,8 +277,8 @@ namespace TelnoVex.WCF
                     ObjetBOJ.genre = objet.genre;
                     ObjetBOJ.mdp = objet.mdp;
                     ObjetBOJ.top_user = objet.top_user;
-                    ObjetBOJ.top_actif = int.Parse(objet.top_actif);
-                    ObjetBOJ.created_at = DateTime.Parse(objet.created_at);
+                    if (!string.IsNullOrEmpty(objet.top_actif)) ObjetBOJ.top_actif = int.Parse(objet.top_actif);
+                    if (!string.IsNullOrEmpty(objet.created_at)) ObjetBOJ.created_at = DateTime.Parse(objet.created_at);
                     ObjetBOJ.remember_token = objet.remember_token;
                     ObjetBOJ.url_photo = objet.url_photo;
                     ObjetBOJ.TYPEOPERATION = objet.clsObjetEnvoi.TYPEOPERATION;
@@ -303,7 +303,8 @@ namespace TelnoVex.WCF
                 Resultat.clsResultat = new clsResultat();
                 Resultat.clsResultat.SL_RESULTAT = "FALSE";
                 Resultat.clsResultat.SL_MESSAGE = ex.Message;
-                OR_lstObjRetour.Add(Resultat);
+                OR_lstObjRetour.Insert(0, Resultat);
+                OE_OBJETRETOUR.OR_BOOLEEN = false;
 
             }
             catch (Exception ex)
@@ -312,7 +313,8 @@ namespace TelnoVex.WCF
                 Resultat.clsResultat = new clsResultat();
                 Resultat.clsResultat.SL_RESULTAT = "FALSE";
                 Resultat.clsResultat.SL_MESSAGE = ex.Message;
-                OR_lstObjRetour.Add(Resultat);
+                OR_lstObjRetour.Insert(0, Resultat);
+                OE_OBJETRETOUR.OR_BOOLEEN = false;
             }
             finally
             {
@@ -320,7 +322,7 @@ namespace TelnoVex.WCF
                 clsDonnee.pvgTerminerTransaction(!OE_OBJETRETOUR.OR_BOOLEEN);
 
             }
-            return OR_lstObjRetour[0];
+            return OR_lstObjRetour.Count > 0 ? OR_lstObjRetour[0] : new TelnoVex.DTO.clsUtilisateurs { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
 
         }
 
