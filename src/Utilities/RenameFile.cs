@@ -14,7 +14,7 @@ namespace TelnoVex.WCF.Utilities
       {
         try
         {
-          if (oldName != newName) File.Delete(oldName);
+          if (oldName != newName && !isExist) File.Delete(oldName);
         }
         catch (Exception e)
         {
