@@ -1,7 +1,7 @@
 #!/usr/bin/env python3
 """Stand-in for the CinetPay transfer API (the mobile-money payout operator), which can't be had here.
 
-It answers the four endpoints that CalnoNiaServices.24.svc.cs calls (pvgDemendetoken, pvgAddContact,
+It answers the four endpoints that CalnoNiaServices.TransfertsCinetpay.cs calls (pvgDemendetoken, pvgAddContact,
 pvgSOLDE_COMPTE_TRANSFERT_CINET_PAY, pvgAddTransfert, pvgSendMoney), with the JSON shapes those methods parse:
 
   POST /v1/auth/login?lang=fr                      form apikey, password

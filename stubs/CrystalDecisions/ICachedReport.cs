@@ -1,5 +1,5 @@
 // Stand-in for the namespace CrystalDecisions.ReportSource (SAP Crystal Reports runtime), which
-// src/CalnoNiaServices.12.svc.cs and src/TelnoVex.WCFTelnoVex.WCFTelnoVex.WCFTelnoVex.WCF.cs import
+// src/CalnoNiaServices.ChapitresExercicesMaj.cs and src/CalnoNiaServices.AchatSujetsComboAdministrateurs.cs import
 // without using any of its types: ICachedReport, empty, only so that the namespace exists.
 namespace CrystalDecisions.ReportSource
 {
