@@ -33,7 +33,7 @@ namespace TelnoVex.WCF
             OeConsulter.OE_X = ConfigurationManager.AppSettings["OE_X"];
             clsDonnee.vogCleCryptage = OeConsulter.OE_D;
             clsDonnee.vogUtilisateur = OeConsulter.OE_X;
-            List<clsEnseignement> llstEnseignementActes_ = new List<clsEnseignement>();
+            List<clsEnseignement> llstEnseignements_ = new List<clsEnseignement>();
 
             // Sets French formatting on the current thread before any DataRow value is turned into
             // text. Dates and decimals returned by ToString below therefore use fr-FR separators.
@@ -51,8 +51,8 @@ namespace TelnoVex.WCF
                     klsEnseignement.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     klsEnseignement.clsResultat.SL_RESULTAT = "FALSE";
                     klsEnseignement.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    llstEnseignementActes_.Add(klsEnseignement);
-                    return llstEnseignementActes_;
+                    llstEnseignements_.Add(klsEnseignement);
+                    return llstEnseignements_;
 
                 }
                 //VERIFICATION PARAM GETORSET SI NULL OU VIDE
@@ -63,8 +63,8 @@ namespace TelnoVex.WCF
                     klsEnseignement.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     klsEnseignement.clsResultat.SL_RESULTAT = "FALSE";
                     klsEnseignement.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                    llstEnseignementActes_.Add(klsEnseignement);
-                    return llstEnseignementActes_;
+                    llstEnseignements_.Add(klsEnseignement);
+                    return llstEnseignements_;
 
                 }
                 
@@ -100,16 +100,16 @@ namespace TelnoVex.WCF
                             // FALSE entry.
                             foreach (DataRow item in Retour.OR_DATASET.Tables[0].Rows)
                             {
-                                clsEnseignement kAgence = new clsEnseignement();
-                                kAgence.clsResultat = new clsResultat();
+                                clsEnseignement kEnseignement = new clsEnseignement();
+                                kEnseignement.clsResultat = new clsResultat();
 
-                                kAgence.id_enseignement = item["id_enseignement"].ToString();
-                                kAgence.libelle = item["libelle"].ToString();
+                                kEnseignement.id_enseignement = item["id_enseignement"].ToString();
+                                kEnseignement.libelle = item["libelle"].ToString();
 
-                                kAgence.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                                kAgence.clsResultat.SL_RESULTAT = "TRUE";
-                                kAgence.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                llstEnseignementActes_.Add(kAgence);
+                                kEnseignement.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                                kEnseignement.clsResultat.SL_RESULTAT = "TRUE";
+                                kEnseignement.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                                llstEnseignements_.Add(kEnseignement);
                             }
                         }
                         else
@@ -117,22 +117,22 @@ namespace TelnoVex.WCF
                             // An empty query adds one GNE0280 entry rather than returning an empty
                             // list. Callers must test SL_RESULTAT rather than the count to tell no
                             // data from data.
-                            clsEnseignement kAgence = new clsEnseignement();
-                            kAgence.clsResultat = new clsResultat();
-                            kAgence.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                            kAgence.clsResultat.SL_RESULTAT = "FALSE";
-                            kAgence.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            llstEnseignementActes_.Add(kAgence);
+                            clsEnseignement kEnseignement = new clsEnseignement();
+                            kEnseignement.clsResultat = new clsResultat();
+                            kEnseignement.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                            kEnseignement.clsResultat.SL_RESULTAT = "FALSE";
+                            kEnseignement.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                            llstEnseignements_.Add(kEnseignement);
                         }
                     }
                     else
                     {
-                        clsEnseignement kAgence = new clsEnseignement();
-                        kAgence.clsResultat = new clsResultat();
-                        kAgence.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                        kAgence.clsResultat.SL_RESULTAT = "FALSE";
-                        kAgence.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        llstEnseignementActes_.Add(kAgence);
+                        clsEnseignement kEnseignement = new clsEnseignement();
+                        kEnseignement.clsResultat = new clsResultat();
+                        kEnseignement.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                        kEnseignement.clsResultat.SL_RESULTAT = "FALSE";
+                        kEnseignement.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                        llstEnseignements_.Add(kEnseignement);
                     }
                 }
             }
@@ -140,19 +140,19 @@ namespace TelnoVex.WCF
             {
                 // Error entries carry no SL_CODEMESSAGE, only the exception text. Entries added
                 // for earlier items remain in the list ahead of this one.
-                clsEnseignement kAgence = new clsEnseignement();
-                kAgence.clsResultat = new clsResultat();
-                kAgence.clsResultat.SL_RESULTAT = "FALSE";
-                kAgence.clsResultat.SL_MESSAGE = SqlCliException.Message;
-                llstEnseignementActes_.Add(kAgence);
+                clsEnseignement kEnseignement = new clsEnseignement();
+                kEnseignement.clsResultat = new clsResultat();
+                kEnseignement.clsResultat.SL_RESULTAT = "FALSE";
+                kEnseignement.clsResultat.SL_MESSAGE = SqlCliException.Message;
+                llstEnseignements_.Add(kEnseignement);
             }
             catch (Exception CliException)
             {
-                clsEnseignement kAgence = new clsEnseignement();
-                kAgence.clsResultat = new clsResultat();
-                kAgence.clsResultat.SL_RESULTAT = "FALSE";
-                kAgence.clsResultat.SL_MESSAGE = CliException.Message;
-                llstEnseignementActes_.Add(kAgence);
+                clsEnseignement kEnseignement = new clsEnseignement();
+                kEnseignement.clsResultat = new clsResultat();
+                kEnseignement.clsResultat.SL_RESULTAT = "FALSE";
+                kEnseignement.clsResultat.SL_MESSAGE = CliException.Message;
+                llstEnseignements_.Add(kEnseignement);
             }
             finally
             {
@@ -161,7 +161,7 @@ namespace TelnoVex.WCF
             }
 
             //Retour
-            return llstEnseignementActes_;
+            return llstEnseignements_;
         }
         #endregion
 
@@ -183,7 +183,7 @@ namespace TelnoVex.WCF
             OeConsulter.OE_X = ConfigurationManager.AppSettings["OE_X"];
             clsDonnee.vogCleCryptage = OeConsulter.OE_D;
             clsDonnee.vogUtilisateur = OeConsulter.OE_X;
-            List<clsNiveaux> llstAgence_ = new List<clsNiveaux>();
+            List<clsNiveaux> llstNiveaux_ = new List<clsNiveaux>();
 
             CultureInfo cultureinfo = new CultureInfo("fr-FR");
             Thread.CurrentThread.CurrentCulture = cultureinfo;
@@ -198,10 +198,10 @@ namespace TelnoVex.WCF
                     klsNiveaux.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     klsNiveaux.clsResultat.SL_RESULTAT = "FALSE";
                     klsNiveaux.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    llstAgence_.Add(klsNiveaux);
+                    llstNiveaux_.Add(klsNiveaux);
                     // Returns before the transaction opens, so no rollback is needed. Items
                     // earlier in the list have only been checked, not applied.
-                    return llstAgence_[0];
+                    return llstNiveaux_[0];
 
                 }
                 //VERIFICATION PARAM GETORSET SI NULL OU VIDE
@@ -212,8 +212,8 @@ namespace TelnoVex.WCF
                     klsNiveaux.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     klsNiveaux.clsResultat.SL_RESULTAT = "FALSE";
                     klsNiveaux.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                    llstAgence_.Add(klsNiveaux);
-                    return llstAgence_[0];
+                    llstNiveaux_.Add(klsNiveaux);
+                    return llstNiveaux_[0];
 
                 }
                 // The TYPEOPERATION code decides which fields are required. "0" needs abreviation,
@@ -228,8 +228,8 @@ namespace TelnoVex.WCF
                     klsNiveaux.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     klsNiveaux.clsResultat.SL_RESULTAT = "FALSE";
                     klsNiveaux.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! id_niveau";
-                    llstAgence_.Add(klsNiveaux);
-                    return llstAgence_[0];
+                    llstNiveaux_.Add(klsNiveaux);
+                    return llstNiveaux_[0];
                 }
                 if (string.IsNullOrEmpty(item_.id_enseignement) && item_.clsObjetEnvoi.TYPEOPERATION == "1")
                 {
@@ -238,8 +238,8 @@ namespace TelnoVex.WCF
                     klsNiveaux.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     klsNiveaux.clsResultat.SL_RESULTAT = "FALSE";
                     klsNiveaux.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! id_enseignement";
-                    llstAgence_.Add(klsNiveaux);
-                    return llstAgence_[0];
+                    llstNiveaux_.Add(klsNiveaux);
+                    return llstNiveaux_[0];
                 }
                 if (string.IsNullOrEmpty(item_.abreviation) && (item_.clsObjetEnvoi.TYPEOPERATION == "0" || item_.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
@@ -248,8 +248,8 @@ namespace TelnoVex.WCF
                     klsNiveaux.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     klsNiveaux.clsResultat.SL_RESULTAT = "FALSE";
                     klsNiveaux.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! abreviation";
-                    llstAgence_.Add(klsNiveaux);
-                    return llstAgence_[0];
+                    llstNiveaux_.Add(klsNiveaux);
+                    return llstNiveaux_[0];
                 }
                 if (string.IsNullOrEmpty(item_.libelle) && (item_.clsObjetEnvoi.TYPEOPERATION == "0" || item_.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
@@ -258,8 +258,8 @@ namespace TelnoVex.WCF
                     klsNiveaux.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     klsNiveaux.clsResultat.SL_RESULTAT = "FALSE";
                     klsNiveaux.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! libelle";
-                    llstAgence_.Add(klsNiveaux);
-                    return llstAgence_[0];
+                    llstNiveaux_.Add(klsNiveaux);
+                    return llstNiveaux_[0];
                 }
                 if (string.IsNullOrEmpty(item_.top_actif) && (item_.clsObjetEnvoi.TYPEOPERATION == "0" || item_.clsObjetEnvoi.TYPEOPERATION == "1"))
                 {
@@ -268,8 +268,8 @@ namespace TelnoVex.WCF
                     klsNiveaux.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     klsNiveaux.clsResultat.SL_RESULTAT = "FALSE";
                     klsNiveaux.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! top_actif";
-                    llstAgence_.Add(klsNiveaux);
-                    return llstAgence_[0];
+                    llstNiveaux_.Add(klsNiveaux);
+                    return llstNiveaux_[0];
                 }
             }
             //FIN VERIFICATION
@@ -303,31 +303,31 @@ namespace TelnoVex.WCF
                     if (Retour.OR_BOOLEEN)
                     {
 
-                        clsNiveaux kAgence = new clsNiveaux();
-                        kAgence.clsResultat = new clsResultat();
-                        kAgence.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                        kAgence.clsResultat.SL_RESULTAT = "TRUE";
-                        kAgence.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                        llstAgence_.Add(kAgence);
+                        clsNiveaux kNiveau = new clsNiveaux();
+                        kNiveau.clsResultat = new clsResultat();
+                        kNiveau.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                        kNiveau.clsResultat.SL_RESULTAT = "TRUE";
+                        kNiveau.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                        llstNiveaux_.Add(kNiveau);
                     }
                 }
             }
             catch (SqlException SqlCliException)
             {
-                clsNiveaux kAgence = new clsNiveaux();
-                kAgence.clsResultat = new clsResultat();
-                kAgence.clsResultat.SL_RESULTAT = "FALSE";
-                kAgence.clsResultat.SL_MESSAGE = SqlCliException.Message;
-                llstAgence_.Insert(0, kAgence);
+                clsNiveaux kNiveau = new clsNiveaux();
+                kNiveau.clsResultat = new clsResultat();
+                kNiveau.clsResultat.SL_RESULTAT = "FALSE";
+                kNiveau.clsResultat.SL_MESSAGE = SqlCliException.Message;
+                llstNiveaux_.Insert(0, kNiveau);
                 Retour = new clsObjetRetour();
             }
             catch (Exception CliException)
             {
-                clsNiveaux kAgence = new clsNiveaux();
-                kAgence.clsResultat = new clsResultat();
-                kAgence.clsResultat.SL_RESULTAT = "FALSE";
-                kAgence.clsResultat.SL_MESSAGE = CliException.Message;
-                llstAgence_.Insert(0, kAgence);
+                clsNiveaux kNiveau = new clsNiveaux();
+                kNiveau.clsResultat = new clsResultat();
+                kNiveau.clsResultat.SL_RESULTAT = "FALSE";
+                kNiveau.clsResultat.SL_MESSAGE = CliException.Message;
+                llstNiveaux_.Insert(0, kNiveau);
                 Retour = new clsObjetRetour();
             }
             finally
@@ -337,7 +337,7 @@ namespace TelnoVex.WCF
             }
 
             //Retour
-            return llstAgence_.Count > 0 ? llstAgence_[0] : new clsNiveaux { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
+            return llstNiveaux_.Count > 0 ? llstNiveaux_[0] : new clsNiveaux { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
         /// <summary>
         /// Lists levels with all their columns, running one query per request item. The validation
@@ -409,58 +409,58 @@ namespace TelnoVex.WCF
                         {
                             foreach (DataRow item in Retour.OR_DATASET.Tables[0].Rows)
                             {
-                                clsNiveaux kAgence = new clsNiveaux();
-                                kAgence.clsResultat = new clsResultat();
+                                clsNiveaux kNiveau = new clsNiveaux();
+                                kNiveau.clsResultat = new clsResultat();
 
                                 // A DBNull value becomes an empty string through ToString.
-                                kAgence.id_niveau = item["id_niveau"].ToString();
-                                kAgence.id_enseignement = item["id_enseignement"].ToString();
-                                kAgence.libelle = item["libelle"].ToString();
-                                kAgence.top_actif = item["top_actif"].ToString();
-                                kAgence.abreviation = item["abreviation"].ToString();
+                                kNiveau.id_niveau = item["id_niveau"].ToString();
+                                kNiveau.id_enseignement = item["id_enseignement"].ToString();
+                                kNiveau.libelle = item["libelle"].ToString();
+                                kNiveau.top_actif = item["top_actif"].ToString();
+                                kNiveau.abreviation = item["abreviation"].ToString();
 
-                                kAgence.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                                kAgence.clsResultat.SL_RESULTAT = "TRUE";
-                                kAgence.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                llstNiveaux_.Add(kAgence);
+                                kNiveau.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                                kNiveau.clsResultat.SL_RESULTAT = "TRUE";
+                                kNiveau.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                                llstNiveaux_.Add(kNiveau);
                             }
                         }
                         else
                         {
-                            clsNiveaux kAgence = new clsNiveaux();
-                            kAgence.clsResultat = new clsResultat();
-                            kAgence.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                            kAgence.clsResultat.SL_RESULTAT = "FALSE";
-                            kAgence.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            llstNiveaux_.Add(kAgence);
+                            clsNiveaux kNiveau = new clsNiveaux();
+                            kNiveau.clsResultat = new clsResultat();
+                            kNiveau.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                            kNiveau.clsResultat.SL_RESULTAT = "FALSE";
+                            kNiveau.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                            llstNiveaux_.Add(kNiveau);
                         }
                     }
                     else
                     {
-                        clsNiveaux kAgence = new clsNiveaux();
-                        kAgence.clsResultat = new clsResultat();
-                        kAgence.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                        kAgence.clsResultat.SL_RESULTAT = "FALSE";
-                        kAgence.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        llstNiveaux_.Add(kAgence);
+                        clsNiveaux kNiveau = new clsNiveaux();
+                        kNiveau.clsResultat = new clsResultat();
+                        kNiveau.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                        kNiveau.clsResultat.SL_RESULTAT = "FALSE";
+                        kNiveau.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                        llstNiveaux_.Add(kNiveau);
                     }
                 }
             }
             catch (SqlException SqlCliException)
             {
-                clsNiveaux kAgence = new clsNiveaux();
-                kAgence.clsResultat = new clsResultat();
-                kAgence.clsResultat.SL_RESULTAT = "FALSE";
-                kAgence.clsResultat.SL_MESSAGE = SqlCliException.Message;
-                llstNiveaux_.Add(kAgence);
+                clsNiveaux kNiveau = new clsNiveaux();
+                kNiveau.clsResultat = new clsResultat();
+                kNiveau.clsResultat.SL_RESULTAT = "FALSE";
+                kNiveau.clsResultat.SL_MESSAGE = SqlCliException.Message;
+                llstNiveaux_.Add(kNiveau);
             }
             catch (Exception CliException)
             {
-                clsNiveaux kAgence = new clsNiveaux();
-                kAgence.clsResultat = new clsResultat();
-                kAgence.clsResultat.SL_RESULTAT = "FALSE";
-                kAgence.clsResultat.SL_MESSAGE = CliException.Message;
-                llstNiveaux_.Add(kAgence);
+                clsNiveaux kNiveau = new clsNiveaux();
+                kNiveau.clsResultat = new clsResultat();
+                kNiveau.clsResultat.SL_RESULTAT = "FALSE";
+                kNiveau.clsResultat.SL_MESSAGE = CliException.Message;
+                llstNiveaux_.Add(kNiveau);
             }
             finally
             {
@@ -538,54 +538,54 @@ namespace TelnoVex.WCF
                         {
                             foreach (DataRow item in Retour.OR_DATASET.Tables[0].Rows)
                             {
-                                clsNiveaux kAgence = new clsNiveaux();
-                                kAgence.clsResultat = new clsResultat();
+                                clsNiveaux kNiveau = new clsNiveaux();
+                                kNiveau.clsResultat = new clsResultat();
 
-                                kAgence.id_niveau = item["id_niveau"].ToString();
-                                kAgence.libelle = item["libelle"].ToString();
+                                kNiveau.id_niveau = item["id_niveau"].ToString();
+                                kNiveau.libelle = item["libelle"].ToString();
 
-                                kAgence.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                                kAgence.clsResultat.SL_RESULTAT = "TRUE";
-                                kAgence.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                llstNiveaux_.Add(kAgence);
+                                kNiveau.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                                kNiveau.clsResultat.SL_RESULTAT = "TRUE";
+                                kNiveau.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                                llstNiveaux_.Add(kNiveau);
                             }
                         }
                         else
                         {
-                            clsNiveaux kAgence = new clsNiveaux();
-                            kAgence.clsResultat = new clsResultat();
-                            kAgence.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                            kAgence.clsResultat.SL_RESULTAT = "FALSE";
-                            kAgence.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            llstNiveaux_.Add(kAgence);
+                            clsNiveaux kNiveau = new clsNiveaux();
+                            kNiveau.clsResultat = new clsResultat();
+                            kNiveau.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                            kNiveau.clsResultat.SL_RESULTAT = "FALSE";
+                            kNiveau.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                            llstNiveaux_.Add(kNiveau);
                         }
                     }
                     else
                     {
-                        clsNiveaux kAgence = new clsNiveaux();
-                        kAgence.clsResultat = new clsResultat();
-                        kAgence.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                        kAgence.clsResultat.SL_RESULTAT = "FALSE";
-                        kAgence.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        llstNiveaux_.Add(kAgence);
+                        clsNiveaux kNiveau = new clsNiveaux();
+                        kNiveau.clsResultat = new clsResultat();
+                        kNiveau.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                        kNiveau.clsResultat.SL_RESULTAT = "FALSE";
+                        kNiveau.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                        llstNiveaux_.Add(kNiveau);
                     }
                 }
             }
             catch (SqlException SqlCliException)
             {
-                clsNiveaux kAgence = new clsNiveaux();
-                kAgence.clsResultat = new clsResultat();
-                kAgence.clsResultat.SL_RESULTAT = "FALSE";
-                kAgence.clsResultat.SL_MESSAGE = SqlCliException.Message;
-                llstNiveaux_.Add(kAgence);
+                clsNiveaux kNiveau = new clsNiveaux();
+                kNiveau.clsResultat = new clsResultat();
+                kNiveau.clsResultat.SL_RESULTAT = "FALSE";
+                kNiveau.clsResultat.SL_MESSAGE = SqlCliException.Message;
+                llstNiveaux_.Add(kNiveau);
             }
             catch (Exception CliException)
             {
-                clsNiveaux kAgence = new clsNiveaux();
-                kAgence.clsResultat = new clsResultat();
-                kAgence.clsResultat.SL_RESULTAT = "FALSE";
-                kAgence.clsResultat.SL_MESSAGE = CliException.Message;
-                llstNiveaux_.Add(kAgence);
+                clsNiveaux kNiveau = new clsNiveaux();
+                kNiveau.clsResultat = new clsResultat();
+                kNiveau.clsResultat.SL_RESULTAT = "FALSE";
+                kNiveau.clsResultat.SL_MESSAGE = CliException.Message;
+                llstNiveaux_.Add(kNiveau);
             }
             finally
             {
@@ -664,56 +664,56 @@ namespace TelnoVex.WCF
                         {
                             foreach (DataRow item in Retour.OR_DATASET.Tables[0].Rows)
                             {
-                                clsNiveaux kAgence = new clsNiveaux();
-                                kAgence.clsResultat = new clsResultat();
+                                clsNiveaux kNiveau = new clsNiveaux();
+                                kNiveau.clsResultat = new clsResultat();
 
                                 // Only these two columns are read. Any extra columns in the result
                                 // are ignored.
-                                kAgence.id_niveau = item["id_niveau"].ToString();
-                                kAgence.libelle = item["libelle"].ToString();
+                                kNiveau.id_niveau = item["id_niveau"].ToString();
+                                kNiveau.libelle = item["libelle"].ToString();
 
-                                kAgence.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                                kAgence.clsResultat.SL_RESULTAT = "TRUE";
-                                kAgence.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                llstNiveaux_.Add(kAgence);
+                                kNiveau.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                                kNiveau.clsResultat.SL_RESULTAT = "TRUE";
+                                kNiveau.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                                llstNiveaux_.Add(kNiveau);
                             }
                         }
                         else
                         {
-                            clsNiveaux kAgence = new clsNiveaux();
-                            kAgence.clsResultat = new clsResultat();
-                            kAgence.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                            kAgence.clsResultat.SL_RESULTAT = "FALSE";
-                            kAgence.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            llstNiveaux_.Add(kAgence);
+                            clsNiveaux kNiveau = new clsNiveaux();
+                            kNiveau.clsResultat = new clsResultat();
+                            kNiveau.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                            kNiveau.clsResultat.SL_RESULTAT = "FALSE";
+                            kNiveau.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                            llstNiveaux_.Add(kNiveau);
                         }
                     }
                     else
                     {
-                        clsNiveaux kAgence = new clsNiveaux();
-                        kAgence.clsResultat = new clsResultat();
-                        kAgence.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                        kAgence.clsResultat.SL_RESULTAT = "FALSE";
-                        kAgence.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        llstNiveaux_.Add(kAgence);
+                        clsNiveaux kNiveau = new clsNiveaux();
+                        kNiveau.clsResultat = new clsResultat();
+                        kNiveau.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                        kNiveau.clsResultat.SL_RESULTAT = "FALSE";
+                        kNiveau.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                        llstNiveaux_.Add(kNiveau);
                     }
                 }
             }
             catch (SqlException SqlCliException)
             {
-                clsNiveaux kAgence = new clsNiveaux();
-                kAgence.clsResultat = new clsResultat();
-                kAgence.clsResultat.SL_RESULTAT = "FALSE";
-                kAgence.clsResultat.SL_MESSAGE = SqlCliException.Message;
-                llstNiveaux_.Add(kAgence);
+                clsNiveaux kNiveau = new clsNiveaux();
+                kNiveau.clsResultat = new clsResultat();
+                kNiveau.clsResultat.SL_RESULTAT = "FALSE";
+                kNiveau.clsResultat.SL_MESSAGE = SqlCliException.Message;
+                llstNiveaux_.Add(kNiveau);
             }
             catch (Exception CliException)
             {
-                clsNiveaux kAgence = new clsNiveaux();
-                kAgence.clsResultat = new clsResultat();
-                kAgence.clsResultat.SL_RESULTAT = "FALSE";
-                kAgence.clsResultat.SL_MESSAGE = CliException.Message;
-                llstNiveaux_.Add(kAgence);
+                clsNiveaux kNiveau = new clsNiveaux();
+                kNiveau.clsResultat = new clsResultat();
+                kNiveau.clsResultat.SL_RESULTAT = "FALSE";
+                kNiveau.clsResultat.SL_MESSAGE = CliException.Message;
+                llstNiveaux_.Add(kNiveau);
             }
             finally
             {

@@ -44,9 +44,7 @@ namespace TelnoVex.WCF
             // whole request with a single GNE0001 entry, and no transaction is opened.
             foreach (clsObjetEnvoiListe lsoItem in Objets)
             {
-                // The (object) cast forces a reference comparison, so an overloaded == on the type
-                // cannot affect this check.
-                if ((object)lsoItem.clsObjetEnvoi == null)
+                if (lsoItem.clsObjetEnvoi == null)
                 {
                     clsUtilisateurs vsoItemErreur = new clsUtilisateurs();
                     vsoItemErreur.clsResultat = new clsResultat();
@@ -196,7 +194,7 @@ namespace TelnoVex.WCF
             // before the transaction opens.
             foreach (clsObjetEnvoiListe lsoItem in Objets)
             {
-                if ((object)lsoItem.clsObjetEnvoi == null)
+                if (lsoItem.clsObjetEnvoi == null)
                 {
                     clsUtilisateurs vsoItemErreur = new clsUtilisateurs();
                     vsoItemErreur.clsResultat = new clsResultat();

@@ -35,7 +35,7 @@ namespace TelnoVex.WCF
             ObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
             clsDonnee.vogCleCryptage = ObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = ObjetEnvoi.OE_X;
-            List<clsMatieres> lstColDotation = new List<clsMatieres>();
+            List<clsMatieres> lstMatieres = new List<clsMatieres>();
             // The thread culture is forced to fr-FR before any conversion, so DataRow.ToString on
             // dates and numbers formats the French way whatever the server locale is.
             CultureInfo culture = new CultureInfo("fr-FR");
@@ -45,8 +45,8 @@ namespace TelnoVex.WCF
             // entry is processed, including the valid ones before it.
             foreach (TelnoVex.DTO.Common.clsObjetEnvoiListe renvoi in Objets)
             {
-                if (renvoi.clsObjetEnvoi == null) { clsMatieres vl = new clsMatieres(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi"; lstColDotation.Add(vl); return lstColDotation; }
-                if (string.IsNullOrEmpty(renvoi.clsObjetEnvoi.TYPEOPERATION)) { clsMatieres vl = new clsMatieres(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION"; lstColDotation.Add(vl); return lstColDotation; }
+                if (renvoi.clsObjetEnvoi == null) { clsMatieres vl = new clsMatieres(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi"; lstMatieres.Add(vl); return lstMatieres; }
+                if (string.IsNullOrEmpty(renvoi.clsObjetEnvoi.TYPEOPERATION)) { clsMatieres vl = new clsMatieres(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION"; lstMatieres.Add(vl); return lstMatieres; }
             }
             // A single transaction covers every entry in Objets, so one failing query ends the
             // loop. Results already added for earlier entries are kept, and the error entry is
@@ -82,7 +82,7 @@ namespace TelnoVex.WCF
                                 vl.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 vl.clsResultat.SL_RESULTAT = "TRUE";
                                 vl.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                lstColDotation.Add(vl);
+                                lstMatieres.Add(vl);
                             }
                         }
                         else
@@ -92,7 +92,7 @@ namespace TelnoVex.WCF
                             vl.clsResultat.SL_CODEMESSAGE = "GNE0280";
                             vl.clsResultat.SL_RESULTAT = "FALSE";
                             vl.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            lstColDotation.Add(vl);
+                            lstMatieres.Add(vl);
                         }
                     }
                     else
@@ -102,7 +102,7 @@ namespace TelnoVex.WCF
                         vl.clsResultat.SL_CODEMESSAGE = "GNE0280";
                         vl.clsResultat.SL_RESULTAT = "FALSE";
                         vl.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        lstColDotation.Add(vl);
+                        lstMatieres.Add(vl);
                     }
                 }
             }
@@ -114,7 +114,7 @@ namespace TelnoVex.WCF
                 vl.clsResultat = new clsResultat();
                 vl.clsResultat.SL_RESULTAT = "FALSE";
                 vl.clsResultat.SL_MESSAGE = ex.Message;
-                lstColDotation.Add(vl);
+                lstMatieres.Add(vl);
             }
 
             catch (Exception ex)
@@ -123,7 +123,7 @@ namespace TelnoVex.WCF
                 vl.clsResultat = new clsResultat();
                 vl.clsResultat.SL_RESULTAT = "FALSE";
                 vl.clsResultat.SL_MESSAGE = ex.Message;
-                lstColDotation.Add(vl);
+                lstMatieres.Add(vl);
             }
             finally
             {
@@ -133,7 +133,7 @@ namespace TelnoVex.WCF
                 // depends on that default.
                 clsDonnee.pvgTerminerTransaction(!ObjetRetour.OR_BOOLEEN);
             }
-            return lstColDotation;
+            return lstMatieres;
         }
         #endregion
 
@@ -150,7 +150,7 @@ namespace TelnoVex.WCF
             ObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
             clsDonnee.vogCleCryptage = ObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = ObjetEnvoi.OE_X;
-            List<clsPays1> lstColDotation = new List<clsPays1>();
+            List<clsPays1> lstPays = new List<clsPays1>();
             CultureInfo culture = new CultureInfo("fr-FR");
             Thread.CurrentThread.CurrentCulture = culture;
             // Validation runs over all countries before anything is written. The first missing
@@ -158,19 +158,19 @@ namespace TelnoVex.WCF
             // skips this loop and reaches the write loop with nothing to add.
             foreach (clsPays1 renvoi in Objets)
             {
-                if (renvoi.clsObjetEnvoi == null) { clsPays1 vl = new clsPays1(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi"; lstColDotation.Add(vl); return lstColDotation[0]; }
-                if (string.IsNullOrEmpty(renvoi.clsObjetEnvoi.TYPEOPERATION)) { clsPays1 vl = new clsPays1(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION"; lstColDotation.Add(vl); return lstColDotation[0]; }
+                if (renvoi.clsObjetEnvoi == null) { clsPays1 vl = new clsPays1(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi"; lstPays.Add(vl); return lstPays[0]; }
+                if (string.IsNullOrEmpty(renvoi.clsObjetEnvoi.TYPEOPERATION)) { clsPays1 vl = new clsPays1(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION"; lstPays.Add(vl); return lstPays[0]; }
                 // id_pays1 is required only for TYPEOPERATION "1" and "2". Code, name, active
                 // flag, currency and ISO code are required only for "0" and "1", so an operation
                 // that needs just the id is checked for nothing else.
-                if (string.IsNullOrEmpty(renvoi.id_pays1) && (renvoi.clsObjetEnvoi.TYPEOPERATION == "1" || renvoi.clsObjetEnvoi.TYPEOPERATION == "2")) { clsPays1 vl = new clsPays1(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! id_pays1"; lstColDotation.Add(vl); return lstColDotation[0]; }
+                if (string.IsNullOrEmpty(renvoi.id_pays1) && (renvoi.clsObjetEnvoi.TYPEOPERATION == "1" || renvoi.clsObjetEnvoi.TYPEOPERATION == "2")) { clsPays1 vl = new clsPays1(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! id_pays1"; lstPays.Add(vl); return lstPays[0]; }
                 // The message names top_secondaire and top_superieur, but the condition tests only
                 // code_pays1.
-                if (string.IsNullOrEmpty(renvoi.code_pays1) && (renvoi.clsObjetEnvoi.TYPEOPERATION == "0" || renvoi.clsObjetEnvoi.TYPEOPERATION == "1")) { clsPays1 vl = new clsPays1(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! code_pays1 ou top_secondaire ou top_superieur"; lstColDotation.Add(vl); return lstColDotation[0]; }
-                if (string.IsNullOrEmpty(renvoi.nom_pays1) && (renvoi.clsObjetEnvoi.TYPEOPERATION == "0" || renvoi.clsObjetEnvoi.TYPEOPERATION == "1")) { clsPays1 vl = new clsPays1(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! nom_pays1"; lstColDotation.Add(vl); return lstColDotation[0]; }
-                if (string.IsNullOrEmpty(renvoi.top_actif) && (renvoi.clsObjetEnvoi.TYPEOPERATION == "0" || renvoi.clsObjetEnvoi.TYPEOPERATION == "1")) { clsPays1 vl = new clsPays1(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! top_actif"; lstColDotation.Add(vl); return lstColDotation[0]; }
-                if (string.IsNullOrEmpty(renvoi.devise_monetaire) && (renvoi.clsObjetEnvoi.TYPEOPERATION == "0" || renvoi.clsObjetEnvoi.TYPEOPERATION == "1")) { clsPays1 vl = new clsPays1(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! devise_monetaire"; lstColDotation.Add(vl); return lstColDotation[0]; }
-                if (string.IsNullOrEmpty(renvoi.code_iso) && (renvoi.clsObjetEnvoi.TYPEOPERATION == "0" || renvoi.clsObjetEnvoi.TYPEOPERATION == "1")) { clsPays1 vl = new clsPays1(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! code_iso"; lstColDotation.Add(vl); return lstColDotation[0]; }
+                if (string.IsNullOrEmpty(renvoi.code_pays1) && (renvoi.clsObjetEnvoi.TYPEOPERATION == "0" || renvoi.clsObjetEnvoi.TYPEOPERATION == "1")) { clsPays1 vl = new clsPays1(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! code_pays1 ou top_secondaire ou top_superieur"; lstPays.Add(vl); return lstPays[0]; }
+                if (string.IsNullOrEmpty(renvoi.nom_pays1) && (renvoi.clsObjetEnvoi.TYPEOPERATION == "0" || renvoi.clsObjetEnvoi.TYPEOPERATION == "1")) { clsPays1 vl = new clsPays1(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! nom_pays1"; lstPays.Add(vl); return lstPays[0]; }
+                if (string.IsNullOrEmpty(renvoi.top_actif) && (renvoi.clsObjetEnvoi.TYPEOPERATION == "0" || renvoi.clsObjetEnvoi.TYPEOPERATION == "1")) { clsPays1 vl = new clsPays1(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! top_actif"; lstPays.Add(vl); return lstPays[0]; }
+                if (string.IsNullOrEmpty(renvoi.devise_monetaire) && (renvoi.clsObjetEnvoi.TYPEOPERATION == "0" || renvoi.clsObjetEnvoi.TYPEOPERATION == "1")) { clsPays1 vl = new clsPays1(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! devise_monetaire"; lstPays.Add(vl); return lstPays[0]; }
+                if (string.IsNullOrEmpty(renvoi.code_iso) && (renvoi.clsObjetEnvoi.TYPEOPERATION == "0" || renvoi.clsObjetEnvoi.TYPEOPERATION == "1")) { clsPays1 vl = new clsPays1(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! code_iso"; lstPays.Add(vl); return lstPays[0]; }
             }
 
             bool vlbErreur = false;
@@ -204,7 +204,7 @@ namespace TelnoVex.WCF
                             vl.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                             vl.clsResultat.SL_RESULTAT = "TRUE";
                             vl.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                            lstColDotation.Add(vl);
+                            lstPays.Add(vl);
                         }
                     }
                 }
@@ -215,7 +215,7 @@ namespace TelnoVex.WCF
                 vl.clsResultat = new clsResultat();
                 vl.clsResultat.SL_RESULTAT = "FALSE";
                 vl.clsResultat.SL_MESSAGE = ex.Message;
-                lstColDotation.Add(vl);
+                lstPays.Add(vl);
                 vlbErreur = true;
             }
             catch (Exception ex)
@@ -224,7 +224,7 @@ namespace TelnoVex.WCF
                 vl.clsResultat = new clsResultat();
                 vl.clsResultat.SL_RESULTAT = "FALSE";
                 vl.clsResultat.SL_MESSAGE = ex.Message;
-                lstColDotation.Add(vl);
+                lstPays.Add(vl);
                 vlbErreur = true;
             }
             finally
@@ -238,7 +238,7 @@ namespace TelnoVex.WCF
             // the caller gets one SUCCESS entry for the whole batch. When an exception is caught
             // after some entries succeeded, the FALSE entry is appended after them and is the
             // one returned.
-            return lstColDotation.Count > 0 ? lstColDotation[lstColDotation.Count - 1] : new clsPays1 { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
+            return lstPays.Count > 0 ? lstPays[lstPays.Count - 1] : new clsPays1 { clsResultat = new clsResultat { SL_CODEMESSAGE = "GNE0001", SL_RESULTAT = "FALSE", SL_MESSAGE = "Saisie obligatoire !!! Objets" } };
         }
         /// <summary>
         /// Lists countries in full. Each data row maps id_pays, code_pays and the other columns
@@ -252,13 +252,13 @@ namespace TelnoVex.WCF
             ObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
             clsDonnee.vogCleCryptage = ObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = ObjetEnvoi.OE_X;
-            List<clsPays1> lstColDotation = new List<clsPays1>();
+            List<clsPays1> lstPays = new List<clsPays1>();
             CultureInfo culture = new CultureInfo("fr-FR");
             Thread.CurrentThread.CurrentCulture = culture;
             foreach (TelnoVex.DTO.Common.clsObjetEnvoiListe renvoi in Objets)
             {
-                if (renvoi.clsObjetEnvoi == null) { clsPays1 vl = new clsPays1(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi"; lstColDotation.Add(vl); return lstColDotation; }
-                if (string.IsNullOrEmpty(renvoi.clsObjetEnvoi.TYPEOPERATION)) { clsPays1 vl = new clsPays1(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION"; lstColDotation.Add(vl); return lstColDotation; }
+                if (renvoi.clsObjetEnvoi == null) { clsPays1 vl = new clsPays1(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi"; lstPays.Add(vl); return lstPays; }
+                if (string.IsNullOrEmpty(renvoi.clsObjetEnvoi.TYPEOPERATION)) { clsPays1 vl = new clsPays1(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION"; lstPays.Add(vl); return lstPays; }
             }
             try
             {
@@ -290,7 +290,7 @@ namespace TelnoVex.WCF
                                 vl.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 vl.clsResultat.SL_RESULTAT = "TRUE";
                                 vl.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                lstColDotation.Add(vl);
+                                lstPays.Add(vl);
                             }
                         }
                         else
@@ -300,7 +300,7 @@ namespace TelnoVex.WCF
                             vl.clsResultat.SL_CODEMESSAGE = "GNE0280";
                             vl.clsResultat.SL_RESULTAT = "FALSE";
                             vl.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            lstColDotation.Add(vl);
+                            lstPays.Add(vl);
                         }
                     }
                     else
@@ -310,7 +310,7 @@ namespace TelnoVex.WCF
                         vl.clsResultat.SL_CODEMESSAGE = "GNE0280";
                         vl.clsResultat.SL_RESULTAT = "FALSE";
                         vl.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        lstColDotation.Add(vl);
+                        lstPays.Add(vl);
                     }
                 }
             }
@@ -320,7 +320,7 @@ namespace TelnoVex.WCF
                 vl.clsResultat = new clsResultat();
                 vl.clsResultat.SL_RESULTAT = "FALSE";
                 vl.clsResultat.SL_MESSAGE = ex.Message;
-                lstColDotation.Add(vl);
+                lstPays.Add(vl);
             }
 
             catch (Exception ex)
@@ -329,13 +329,13 @@ namespace TelnoVex.WCF
                 vl.clsResultat = new clsResultat();
                 vl.clsResultat.SL_RESULTAT = "FALSE";
                 vl.clsResultat.SL_MESSAGE = ex.Message;
-                lstColDotation.Add(vl);
+                lstPays.Add(vl);
             }
             finally
             {
                 clsDonnee.pvgTerminerTransaction(!ObjetRetour.OR_BOOLEEN);
             }
-            return lstColDotation;
+            return lstPays;
         }
         /// <summary>
         /// Combo variant: it fills only id_pays1 and nom_pays1, and leaves the other fields null.
@@ -348,13 +348,13 @@ namespace TelnoVex.WCF
             ObjetEnvoi.OE_X = ConfigurationManager.AppSettings["OE_X"];
             clsDonnee.vogCleCryptage = ObjetEnvoi.OE_D;
             clsDonnee.vogUtilisateur = ObjetEnvoi.OE_X;
-            List<clsPays1> lstColDotation = new List<clsPays1>();
+            List<clsPays1> lstPays = new List<clsPays1>();
             CultureInfo culture = new CultureInfo("fr-FR");
             Thread.CurrentThread.CurrentCulture = culture;
             foreach (TelnoVex.DTO.Common.clsObjetEnvoiListe renvoi in Objets)
             {
-                if (renvoi.clsObjetEnvoi == null) { clsPays1 vl = new clsPays1(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi"; lstColDotation.Add(vl); return lstColDotation; }
-                if (string.IsNullOrEmpty(renvoi.clsObjetEnvoi.TYPEOPERATION)) { clsPays1 vl = new clsPays1(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION"; lstColDotation.Add(vl); return lstColDotation; }
+                if (renvoi.clsObjetEnvoi == null) { clsPays1 vl = new clsPays1(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi"; lstPays.Add(vl); return lstPays; }
+                if (string.IsNullOrEmpty(renvoi.clsObjetEnvoi.TYPEOPERATION)) { clsPays1 vl = new clsPays1(); vl.clsResultat = new clsResultat(); vl.clsResultat.SL_CODEMESSAGE = "GNE0001"; vl.clsResultat.SL_RESULTAT = "FALSE"; vl.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION"; lstPays.Add(vl); return lstPays; }
             }
             try
             {
@@ -379,7 +379,7 @@ namespace TelnoVex.WCF
                                 vl.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 vl.clsResultat.SL_RESULTAT = "TRUE";
                                 vl.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                lstColDotation.Add(vl);
+                                lstPays.Add(vl);
                             }
                         }
                         else
@@ -389,7 +389,7 @@ namespace TelnoVex.WCF
                             vl.clsResultat.SL_CODEMESSAGE = "GNE0280";
                             vl.clsResultat.SL_RESULTAT = "FALSE";
                             vl.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            lstColDotation.Add(vl);
+                            lstPays.Add(vl);
                         }
                     }
                     else
@@ -399,7 +399,7 @@ namespace TelnoVex.WCF
                         vl.clsResultat.SL_CODEMESSAGE = "GNE0280";
                         vl.clsResultat.SL_RESULTAT = "FALSE";
                         vl.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        lstColDotation.Add(vl);
+                        lstPays.Add(vl);
                     }
                 }
             }
@@ -409,7 +409,7 @@ namespace TelnoVex.WCF
                 vl.clsResultat = new clsResultat();
                 vl.clsResultat.SL_RESULTAT = "FALSE";
                 vl.clsResultat.SL_MESSAGE = ex.Message;
-                lstColDotation.Add(vl);
+                lstPays.Add(vl);
             }
 
             catch (Exception ex)
@@ -418,13 +418,13 @@ namespace TelnoVex.WCF
                 vl.clsResultat = new clsResultat();
                 vl.clsResultat.SL_RESULTAT = "FALSE";
                 vl.clsResultat.SL_MESSAGE = ex.Message;
-                lstColDotation.Add(vl);
+                lstPays.Add(vl);
             }
             finally
             {
                 clsDonnee.pvgTerminerTransaction(!ObjetRetour.OR_BOOLEEN);
             }
-            return lstColDotation;
+            return lstPays;
         }
         #endregion
     }

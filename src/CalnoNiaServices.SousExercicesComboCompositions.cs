@@ -120,18 +120,18 @@ namespace TelnoVex.WCF
                         {
                             foreach (DataRow dr in gouvernanceOR.OR_DATASET.Tables[0].Rows)
                             {
-                                var clsEtablissementAssedic = new clsSeries()
+                                var loSerie = new clsSeries()
                                 {
                                     clsResultat = new clsResultat()
                                 };
 
-                                clsEtablissementAssedic.id_serie = dr["id_serie"].ToString();
-                                clsEtablissementAssedic.libelle = dr["libelle"].ToString();
-                                clsEtablissementAssedic.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                                clsEtablissementAssedic.clsResultat.SL_RESULTAT = Retour.TRUE.ToString();
-                                clsEtablissementAssedic.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                                loSerie.id_serie = dr["id_serie"].ToString();
+                                loSerie.libelle = dr["libelle"].ToString();
+                                loSerie.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                                loSerie.clsResultat.SL_RESULTAT = Retour.TRUE.ToString();
+                                loSerie.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
 
-                                listeclsSerie.Add(clsEtablissementAssedic);
+                                listeclsSerie.Add(loSerie);
                             }
                         }
                         else
@@ -655,30 +655,30 @@ namespace TelnoVex.WCF
                         {
                             foreach (DataRow dr in gouvernanceOR.OR_DATASET.Tables[0].Rows)
                             {
-                                var clsCompositionAssedic = new clsComposition()
+                                var loComposition = new clsComposition()
                                 {
                                     clsResultat = new clsResultat()
                                 };
 
-                                clsCompositionAssedic.id_composition = dr["id_composition"].ToString();
-                                clsCompositionAssedic.id_sujet_eleve = dr["id_sujet_eleve"].ToString();
+                                loComposition.id_composition = dr["id_composition"].ToString();
+                                loComposition.id_sujet_eleve = dr["id_sujet_eleve"].ToString();
                                 // The dates go through ClasseDate.pvgFormaterDate, unlike the
                                 // combo listing, which returns date_debut as raw ToString text in
                                 // the fr-FR culture.
-                                clsCompositionAssedic.date_debut = ClasseDate.pvgFormaterDate(dr["date_debut"].ToString());
-                                clsCompositionAssedic.date_fin = ClasseDate.pvgFormaterDate(dr["date_fin"].ToString());
-                                clsCompositionAssedic.note_obtenue = dr["note_obtenue"].ToString();
-                                clsCompositionAssedic.date_fin_compo = ClasseDate.pvgFormaterDate(dr["date_fin_compo"].ToString());
-                                clsCompositionAssedic.note_sur_20 = dr["note_sur_20"].ToString();
-                                clsCompositionAssedic.mention = dr["mention"].ToString();
-                                clsCompositionAssedic.temps_mis = dr["temps_mis"].ToString();
-                                clsCompositionAssedic.top_compo = dr["top_compo"].ToString();
-                                clsCompositionAssedic.top_resultat = dr["top_resultat"].ToString();
-                                clsCompositionAssedic.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                                clsCompositionAssedic.clsResultat.SL_RESULTAT = Retour.TRUE.ToString();
-                                clsCompositionAssedic.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                                loComposition.date_debut = ClasseDate.pvgFormaterDate(dr["date_debut"].ToString());
+                                loComposition.date_fin = ClasseDate.pvgFormaterDate(dr["date_fin"].ToString());
+                                loComposition.note_obtenue = dr["note_obtenue"].ToString();
+                                loComposition.date_fin_compo = ClasseDate.pvgFormaterDate(dr["date_fin_compo"].ToString());
+                                loComposition.note_sur_20 = dr["note_sur_20"].ToString();
+                                loComposition.mention = dr["mention"].ToString();
+                                loComposition.temps_mis = dr["temps_mis"].ToString();
+                                loComposition.top_compo = dr["top_compo"].ToString();
+                                loComposition.top_resultat = dr["top_resultat"].ToString();
+                                loComposition.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                                loComposition.clsResultat.SL_RESULTAT = Retour.TRUE.ToString();
+                                loComposition.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
 
-                                listeclsComposition.Add(clsCompositionAssedic);
+                                listeclsComposition.Add(loComposition);
                             }
                         }
                         else
@@ -830,20 +830,20 @@ namespace TelnoVex.WCF
                         {
                             foreach (DataRow dr in gouvernanceOR.OR_DATASET.Tables[0].Rows)
                             {
-                                var clsCompositionAssedic = new clsComposition()
+                                var loComposition = new clsComposition()
                                 {
                                     clsResultat = new clsResultat()
                                 };
 
-                                clsCompositionAssedic.id_composition = dr["id_composition"].ToString();
+                                loComposition.id_composition = dr["id_composition"].ToString();
                                 // date_debut is not reformatted here, so its text follows the
                                 // fr-FR culture set on the thread above.
-                                clsCompositionAssedic.date_debut = dr["date_debut"].ToString();
-                                clsCompositionAssedic.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                                clsCompositionAssedic.clsResultat.SL_RESULTAT = Retour.TRUE.ToString();
-                                clsCompositionAssedic.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                                loComposition.date_debut = dr["date_debut"].ToString();
+                                loComposition.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                                loComposition.clsResultat.SL_RESULTAT = Retour.TRUE.ToString();
+                                loComposition.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
 
-                                listeclsComposition.Add(clsCompositionAssedic);
+                                listeclsComposition.Add(loComposition);
                             }
                         }
                         else

@@ -224,7 +224,7 @@ namespace TelnoVex.WCF
             #endregion
             
             //Pour gérer les par de virgule
-            List<clsType_mouvement> grclsListeCarteMotif = new List<clsType_mouvement>();
+            List<clsType_mouvement> grclsListeTypeMouvement = new List<clsType_mouvement>();
             // The thread culture is switched to fr-FR before the values are handed to the business
             // layer, and it stays in effect after the method returns.
             CultureInfo c = new CultureInfo("fr-FR");
@@ -243,8 +243,8 @@ namespace TelnoVex.WCF
                     grclsResultatError.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     grclsResultatError.clsResultat.SL_RESULTAT = "FALSE";
                     grclsResultatError.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    grclsListeCarteMotif.Add(grclsResultatError);
-                    return grclsListeCarteMotif[0];
+                    grclsListeTypeMouvement.Add(grclsResultatError);
+                    return grclsListeTypeMouvement[0];
                 }
                 #endregion
 
@@ -256,8 +256,8 @@ namespace TelnoVex.WCF
                     grclsResultatError.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     grclsResultatError.clsResultat.SL_RESULTAT = "FALSE";
                     grclsResultatError.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                    grclsListeCarteMotif.Add(grclsResultatError);
-                    return grclsListeCarteMotif[0];
+                    grclsListeTypeMouvement.Add(grclsResultatError);
+                    return grclsListeTypeMouvement[0];
                 }
                 #endregion
                
@@ -272,8 +272,8 @@ namespace TelnoVex.WCF
                     grclsResultatError.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     grclsResultatError.clsResultat.SL_RESULTAT = "FALSE";
                     grclsResultatError.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! id_type_mouvement";
-                    grclsListeCarteMotif.Add(grclsResultatError);
-                    return grclsListeCarteMotif[0];
+                    grclsListeTypeMouvement.Add(grclsResultatError);
+                    return grclsListeTypeMouvement[0];
                 }
                 #endregion
                 
@@ -289,8 +289,8 @@ namespace TelnoVex.WCF
                     grclsResultatError.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     grclsResultatError.clsResultat.SL_RESULTAT = "FALSE";
                     grclsResultatError.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! libelle_type_mouvement";
-                    grclsListeCarteMotif.Add(grclsResultatError);
-                    return grclsListeCarteMotif[0];
+                    grclsListeTypeMouvement.Add(grclsResultatError);
+                    return grclsListeTypeMouvement[0];
                 }
                 #endregion
                 
@@ -303,8 +303,8 @@ namespace TelnoVex.WCF
                     grclsResultatError.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     grclsResultatError.clsResultat.SL_RESULTAT = "FALSE";
                     grclsResultatError.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! abreviation_type_mouvement";
-                    grclsListeCarteMotif.Add(grclsResultatError);
-                    return grclsListeCarteMotif[0];
+                    grclsListeTypeMouvement.Add(grclsResultatError);
+                    return grclsListeTypeMouvement[0];
                 }
                 #endregion
                 
@@ -321,7 +321,7 @@ namespace TelnoVex.WCF
                 foreach (clsType_mouvement itm in Objets)
                 {
                     plsObjetEnvoi = new clsObjetEnvoi();
-                    var loCarteMotif = new clsType_mouvementWSBLL();
+                    var loTypeMouvement = new clsType_mouvementWSBLL();
                     // The DTO is copied into the BOJ type field by field. Any new field on
                     // clsType_mouvement must be added here, or it never reaches pvgMiseajour.
                     var clsTypeMouvement = new TelnoVex.BOJ.clsType_mouvement();
@@ -333,7 +333,7 @@ namespace TelnoVex.WCF
                     clsTypeMouvement.TYPEOPERATION = itm.clsObjetEnvoi.TYPEOPERATION;
                     // The plsObjetEnvoi passed here is the fresh instance made above, with no
                     // OE_PARAM set.
-                    plsObjetRetour.SetValue(true, loCarteMotif.pvgMiseajour(clsDonnee, clsTypeMouvement, plsObjetEnvoi), "Opération effectuée avec succès !!!");
+                    plsObjetRetour.SetValue(true, loTypeMouvement.pvgMiseajour(clsDonnee, clsTypeMouvement, plsObjetEnvoi), "Opération effectuée avec succès !!!");
                     // When the status is false, nothing is added for that item, so the result list
                     // does not get one entry per item.
                     if (plsObjetRetour.OR_BOOLEEN)
@@ -343,7 +343,7 @@ namespace TelnoVex.WCF
                         grclsResultat.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                         grclsResultat.clsResultat.SL_RESULTAT = "TRUE";
                         grclsResultat.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                        grclsListeCarteMotif.Add(grclsResultat);
+                        grclsListeTypeMouvement.Add(grclsResultat);
                     }
                 }
                 #endregion
@@ -356,7 +356,7 @@ namespace TelnoVex.WCF
                 grclsResultatError.clsResultat = new clsResultat();
                 grclsResultatError.clsResultat.SL_RESULTAT = "FALSE";
                 grclsResultatError.clsResultat.SL_MESSAGE = ex.Message;
-                grclsListeCarteMotif.Insert(0, grclsResultatError);
+                grclsListeTypeMouvement.Insert(0, grclsResultatError);
                 #endregion
             }
             catch (Exception ex)
@@ -366,7 +366,7 @@ namespace TelnoVex.WCF
                 grclsResultatError.clsResultat = new clsResultat();
                 grclsResultatError.clsResultat.SL_RESULTAT = "FALSE";
                 grclsResultatError.clsResultat.SL_MESSAGE = ex.Message;
-                grclsListeCarteMotif.Insert(0, grclsResultatError);
+                grclsListeTypeMouvement.Insert(0, grclsResultatError);
                 #endregion
             }
             finally
@@ -375,18 +375,18 @@ namespace TelnoVex.WCF
                 // whether the loop ran to its end.
                 clsDonnee.pvgTerminerTransaction(!plsObjetRetour.OR_BOOLEEN || !vlbTermine);
             }
-            if (grclsListeCarteMotif.Count == 0)
+            if (grclsListeTypeMouvement.Count == 0)
             {
                 clsType_mouvement grclsResultat = new clsType_mouvement();
                 grclsResultat.clsResultat = new clsResultat();
                 grclsResultat.clsResultat.SL_CODEMESSAGE = "GNE0001";
                 grclsResultat.clsResultat.SL_RESULTAT = "FALSE";
                 grclsResultat.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! Objets";
-                grclsListeCarteMotif.Add(grclsResultat);
+                grclsListeTypeMouvement.Add(grclsResultat);
             }
             // Element 0 is the error entry when an exception was caught, put ahead of the success
             // entries, or else the success entry of the first item.
-            return grclsListeCarteMotif[0];
+            return grclsListeTypeMouvement[0];
         }
 
         /// <summary>
@@ -453,11 +453,11 @@ namespace TelnoVex.WCF
                 foreach (clsObjetEnvoiListe itm in Objets)
                 {
                     plsObjetEnvoi = new clsObjetEnvoi();
-                    var loCarteMotif = new clsType_mouvementWSBLL();
+                    var loTypeMouvement = new clsType_mouvementWSBLL();
                     // OE_PARAM is passed through unchanged from each item. It is the only input
                     // the query receives.
                     plsObjetEnvoi.OE_PARAM = itm.OE_PARAM;
-                    plsObjetRetour.SetValue(true, loCarteMotif.pvgChargerDansDataSet(clsDonnee, plsObjetEnvoi), "Opération effectuée avec succès !!!");
+                    plsObjetRetour.SetValue(true, loTypeMouvement.pvgChargerDansDataSet(clsDonnee, plsObjetEnvoi), "Opération effectuée avec succès !!!");
                     if (plsObjetRetour.OR_BOOLEEN)
                     {
                         if (plsObjetRetour.OR_DATASET.Tables[0].Rows.Count > 0)
@@ -557,7 +557,7 @@ namespace TelnoVex.WCF
             clsDonnee.vogUtilisateur = plsObjetEnvoi.OE_X;
             #endregion
             //Pour gérer les par de virgule
-            List<clsType_mouvement> grclsListeCarteMotif = new List<clsType_mouvement>();
+            List<clsType_mouvement> grclsListeTypeMouvement = new List<clsType_mouvement>();
             CultureInfo c = new CultureInfo("fr-FR");
             Thread.CurrentThread.CurrentCulture = c;
 
@@ -574,8 +574,8 @@ namespace TelnoVex.WCF
                     grclsResultatError.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     grclsResultatError.clsResultat.SL_RESULTAT = "FALSE";
                     grclsResultatError.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    grclsListeCarteMotif.Add(grclsResultatError);
-                    return grclsListeCarteMotif;
+                    grclsListeTypeMouvement.Add(grclsResultatError);
+                    return grclsListeTypeMouvement;
                 }
                 #endregion
 
@@ -587,8 +587,8 @@ namespace TelnoVex.WCF
                     grclsResultatError.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     grclsResultatError.clsResultat.SL_RESULTAT = "FALSE";
                     grclsResultatError.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                    grclsListeCarteMotif.Add(grclsResultatError);
-                    return grclsListeCarteMotif;
+                    grclsListeTypeMouvement.Add(grclsResultatError);
+                    return grclsListeTypeMouvement;
                 }
                 #endregion
             }
@@ -601,11 +601,11 @@ namespace TelnoVex.WCF
                 foreach (clsObjetEnvoiListe itm in Objets)
                 {
                     plsObjetEnvoi = new clsObjetEnvoi();
-                    var loCarteMotif = new clsType_mouvementWSBLL();
+                    var loTypeMouvement = new clsType_mouvementWSBLL();
                     plsObjetEnvoi.OE_PARAM = itm.OE_PARAM;
                     // pvgChargerDansDataSetPourCombo may return a different column set from
                     // pvgChargerDansDataSet, so only the two columns read below are assumed.
-                    plsObjetRetour.SetValue(true, loCarteMotif.pvgChargerDansDataSetPourCombo(clsDonnee, plsObjetEnvoi), "Opération effectuée avec succès !!!");
+                    plsObjetRetour.SetValue(true, loTypeMouvement.pvgChargerDansDataSetPourCombo(clsDonnee, plsObjetEnvoi), "Opération effectuée avec succès !!!");
                     if (plsObjetRetour.OR_BOOLEEN)
                     {
                         if (plsObjetRetour.OR_DATASET.Tables[0].Rows.Count > 0)
@@ -622,7 +622,7 @@ namespace TelnoVex.WCF
                                 grclsResultat.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                                 grclsResultat.clsResultat.SL_RESULTAT = "TRUE";
                                 grclsResultat.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                grclsListeCarteMotif.Add(grclsResultat);
+                                grclsListeTypeMouvement.Add(grclsResultat);
                             }
                         }
                         else
@@ -632,7 +632,7 @@ namespace TelnoVex.WCF
                             grclsResultat.clsResultat.SL_CODEMESSAGE = "GNE0280";
                             grclsResultat.clsResultat.SL_RESULTAT = "FALSE";
                             grclsResultat.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            grclsListeCarteMotif.Add(grclsResultat);
+                            grclsListeTypeMouvement.Add(grclsResultat);
                         }
 
                     }
@@ -643,7 +643,7 @@ namespace TelnoVex.WCF
                         grclsResultat.clsResultat.SL_CODEMESSAGE = "GNE0280";
                         grclsResultat.clsResultat.SL_RESULTAT = "FALSE";
                         grclsResultat.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        grclsListeCarteMotif.Add(grclsResultat);
+                        grclsListeTypeMouvement.Add(grclsResultat);
                     }
                 }
                 #endregion
@@ -655,7 +655,7 @@ namespace TelnoVex.WCF
                 grclsResultatError.clsResultat = new clsResultat();
                 grclsResultatError.clsResultat.SL_RESULTAT = "FALSE";
                 grclsResultatError.clsResultat.SL_MESSAGE = ex.Message;
-                grclsListeCarteMotif.Add(grclsResultatError);
+                grclsListeTypeMouvement.Add(grclsResultatError);
                 #endregion
             }
             catch (Exception ex)
@@ -665,7 +665,7 @@ namespace TelnoVex.WCF
                 grclsResultatError.clsResultat = new clsResultat();
                 grclsResultatError.clsResultat.SL_RESULTAT = "FALSE";
                 grclsResultatError.clsResultat.SL_MESSAGE = ex.Message;
-                grclsListeCarteMotif.Add(grclsResultatError);
+                grclsListeTypeMouvement.Add(grclsResultatError);
                 #endregion
             }
             finally
@@ -675,7 +675,7 @@ namespace TelnoVex.WCF
                 clsDonnee.pvgTerminerTransaction(!plsObjetRetour.OR_BOOLEEN);
 
             }
-            return grclsListeCarteMotif;
+            return grclsListeTypeMouvement;
         }
 
         #endregion
@@ -702,7 +702,7 @@ namespace TelnoVex.WCF
             #endregion
             
             //Pour gérer les par de virgule
-            List<clsType_mouvement_detail> grclsListeClientDetail = new List<clsType_mouvement_detail>();
+            List<clsType_mouvement_detail> grclsListeTypeMouvementDetail = new List<clsType_mouvement_detail>();
             CultureInfo c = new CultureInfo("fr-FR");
             Thread.CurrentThread.CurrentCulture = c;
             
@@ -719,8 +719,8 @@ namespace TelnoVex.WCF
                     grclsResultatError.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     grclsResultatError.clsResultat.SL_RESULTAT = "FALSE";
                     grclsResultatError.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! clsObjetEnvoi";
-                    grclsListeClientDetail.Add(grclsResultatError);
-                    return grclsListeClientDetail[0];
+                    grclsListeTypeMouvementDetail.Add(grclsResultatError);
+                    return grclsListeTypeMouvementDetail[0];
                 }
                 #endregion
 
@@ -732,8 +732,8 @@ namespace TelnoVex.WCF
                     grclsResultatError.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     grclsResultatError.clsResultat.SL_RESULTAT = "FALSE";
                     grclsResultatError.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! TYPEOPERATION";
-                    grclsListeClientDetail.Add(grclsResultatError);
-                    return grclsListeClientDetail[0];
+                    grclsListeTypeMouvementDetail.Add(grclsResultatError);
+                    return grclsListeTypeMouvementDetail[0];
                 }
                 #endregion
                 
@@ -747,8 +747,8 @@ namespace TelnoVex.WCF
                     grclsResultatError.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     grclsResultatError.clsResultat.SL_RESULTAT = "FALSE";
                     grclsResultatError.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! id_type_mouvement_detail";
-                    grclsListeClientDetail.Add(grclsResultatError);
-                    return grclsListeClientDetail[0];
+                    grclsListeTypeMouvementDetail.Add(grclsResultatError);
+                    return grclsListeTypeMouvementDetail[0];
                 }
                 #endregion
 
@@ -764,8 +764,8 @@ namespace TelnoVex.WCF
                     grclsResultatError.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     grclsResultatError.clsResultat.SL_RESULTAT = "FALSE";
                     grclsResultatError.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! id_type_mouvement";
-                    grclsListeClientDetail.Add(grclsResultatError);
-                    return grclsListeClientDetail[0];
+                    grclsListeTypeMouvementDetail.Add(grclsResultatError);
+                    return grclsListeTypeMouvementDetail[0];
                 }
                 #endregion
                 
@@ -780,8 +780,8 @@ namespace TelnoVex.WCF
                     grclsResultatError.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     grclsResultatError.clsResultat.SL_RESULTAT = "FALSE";
                     grclsResultatError.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! libelle_type_mouvement_detail";
-                    grclsListeClientDetail.Add(grclsResultatError);
-                    return grclsListeClientDetail[0];
+                    grclsListeTypeMouvementDetail.Add(grclsResultatError);
+                    return grclsListeTypeMouvementDetail[0];
                 }
                 #endregion
                 
@@ -794,8 +794,8 @@ namespace TelnoVex.WCF
                     grclsResultatError.clsResultat.SL_CODEMESSAGE = "GNE0001";
                     grclsResultatError.clsResultat.SL_RESULTAT = "FALSE";
                     grclsResultatError.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! abreviation_type_mouvement_detail";
-                    grclsListeClientDetail.Add(grclsResultatError);
-                    return grclsListeClientDetail[0];
+                    grclsListeTypeMouvementDetail.Add(grclsResultatError);
+                    return grclsListeTypeMouvementDetail[0];
                 }
                 #endregion               
             }
@@ -811,7 +811,7 @@ namespace TelnoVex.WCF
                 foreach (clsType_mouvement_detail itm in Objets)
                 {
                     plsObjetEnvoi = new clsObjetEnvoi();
-                    var loClientDetail = new clsType_mouvement_detailWSBLL();
+                    var loTypeMouvementDetail = new clsType_mouvement_detailWSBLL();
                     // The DTO fields are copied by hand into the BOJ type. A field added to the
                     // DTO has to be mapped here as well.
                     var clsTypeMouvementDetail = new TelnoVex.BOJ.clsType_mouvement_detail();
@@ -822,7 +822,7 @@ namespace TelnoVex.WCF
                     clsTypeMouvementDetail.TYPEOPERATION = itm.clsObjetEnvoi.TYPEOPERATION;
                     // This plsObjetEnvoi is a new instance with no OE_PARAM, so pvgMiseajour
                     // receives only the BOJ object's values.
-                    plsObjetRetour.SetValue(true, loClientDetail.pvgMiseajour(clsDonnee, clsTypeMouvementDetail, plsObjetEnvoi), "Opération effectuée avec succès !!!");
+                    plsObjetRetour.SetValue(true, loTypeMouvementDetail.pvgMiseajour(clsDonnee, clsTypeMouvementDetail, plsObjetEnvoi), "Opération effectuée avec succès !!!");
                     // A false status adds nothing, so the returned element 0 may belong to an
                     // error entry added later, or the list may have no entry for that item.
                     if (plsObjetRetour.OR_BOOLEEN)
@@ -832,7 +832,7 @@ namespace TelnoVex.WCF
                         grclsResultat.clsResultat.SL_CODEMESSAGE = "SUCCESS";
                         grclsResultat.clsResultat.SL_RESULTAT = "TRUE";
                         grclsResultat.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                        grclsListeClientDetail.Add(grclsResultat);
+                        grclsListeTypeMouvementDetail.Add(grclsResultat);
                     }
                 }
                 #endregion
@@ -845,7 +845,7 @@ namespace TelnoVex.WCF
                 grclsResultatError.clsResultat = new clsResultat();
                 grclsResultatError.clsResultat.SL_RESULTAT = "FALSE";
                 grclsResultatError.clsResultat.SL_MESSAGE = ex.Message;
-                grclsListeClientDetail.Insert(0, grclsResultatError);
+                grclsListeTypeMouvementDetail.Insert(0, grclsResultatError);
                 #endregion
             }
             catch (Exception ex)
@@ -855,7 +855,7 @@ namespace TelnoVex.WCF
                 grclsResultatError.clsResultat = new clsResultat();
                 grclsResultatError.clsResultat.SL_RESULTAT = "FALSE";
                 grclsResultatError.clsResultat.SL_MESSAGE = ex.Message;
-                grclsListeClientDetail.Insert(0, grclsResultatError);
+                grclsListeTypeMouvementDetail.Insert(0, grclsResultatError);
                 #endregion
             }
             finally
@@ -864,18 +864,18 @@ namespace TelnoVex.WCF
                 // the loop ran to its end.
                 clsDonnee.pvgTerminerTransaction(!plsObjetRetour.OR_BOOLEEN || !vlbTermine);
             }
-            if (grclsListeClientDetail.Count == 0)
+            if (grclsListeTypeMouvementDetail.Count == 0)
             {
                 clsType_mouvement_detail grclsResultat = new clsType_mouvement_detail();
                 grclsResultat.clsResultat = new clsResultat();
                 grclsResultat.clsResultat.SL_CODEMESSAGE = "GNE0001";
                 grclsResultat.clsResultat.SL_RESULTAT = "FALSE";
                 grclsResultat.clsResultat.SL_MESSAGE = "Saisie obligatoire !!! Objets";
-                grclsListeClientDetail.Add(grclsResultat);
+                grclsListeTypeMouvementDetail.Add(grclsResultat);
             }
             // Only the first entry is returned. With several items, the results of the later items
             // are collected but not sent back.
-            return grclsListeClientDetail[0];
+            return grclsListeTypeMouvementDetail[0];
         }
 
         #endregion

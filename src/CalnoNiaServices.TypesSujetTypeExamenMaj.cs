@@ -155,14 +155,14 @@ namespace TelnoVex.WCF
                     if (clsObjetRetour.OR_BOOLEEN)
                     {
 
-                        var ocloModpriviLixur = new clsType_sujet();
-                        ocloModpriviLixur.clsResultat = new clsResultat();
-                        ocloModpriviLixur.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                        ocloModpriviLixur.clsResultat.SL_RESULTAT = "TRUE";
-                        ocloModpriviLixur.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                        var ocloTypeSujet = new clsType_sujet();
+                        ocloTypeSujet.clsResultat = new clsResultat();
+                        ocloTypeSujet.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                        ocloTypeSujet.clsResultat.SL_RESULTAT = "TRUE";
+                        ocloTypeSujet.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
                         // One success entry is added for each item that was saved. However, the
                         // method returns only the first entry in the list.
-                        oMySujetRetourList.Add(ocloModpriviLixur);
+                        oMySujetRetourList.Add(ocloTypeSujet);
 
                     }
                 }
@@ -173,21 +173,21 @@ namespace TelnoVex.WCF
                 // on this path.
                 vlpEchec = true;
                 oMySujetRetourList.Clear();
-                var ocloModpriviLixur = new clsType_sujet();
-                ocloModpriviLixur.clsResultat = new clsResultat();
-                ocloModpriviLixur.clsResultat.SL_RESULTAT = "FALSE";
-                ocloModpriviLixur.clsResultat.SL_MESSAGE = ex.Message;
-                oMySujetRetourList.Add(ocloModpriviLixur);
+                var ocloTypeSujet = new clsType_sujet();
+                ocloTypeSujet.clsResultat = new clsResultat();
+                ocloTypeSujet.clsResultat.SL_RESULTAT = "FALSE";
+                ocloTypeSujet.clsResultat.SL_MESSAGE = ex.Message;
+                oMySujetRetourList.Add(ocloTypeSujet);
             }
             catch (Exception ex)
             {
                 vlpEchec = true;
                 oMySujetRetourList.Clear();
-                var ocloModpriviLixur = new clsType_sujet();
-                ocloModpriviLixur.clsResultat = new clsResultat();
-                ocloModpriviLixur.clsResultat.SL_RESULTAT = "FALSE";
-                ocloModpriviLixur.clsResultat.SL_MESSAGE = ex.Message;
-                oMySujetRetourList.Add(ocloModpriviLixur);
+                var ocloTypeSujet = new clsType_sujet();
+                ocloTypeSujet.clsResultat = new clsResultat();
+                ocloTypeSujet.clsResultat.SL_RESULTAT = "FALSE";
+                ocloTypeSujet.clsResultat.SL_MESSAGE = ex.Message;
+                oMySujetRetourList.Add(ocloTypeSujet);
             }
             finally
             {
@@ -282,41 +282,41 @@ namespace TelnoVex.WCF
                         {
                             foreach (DataRow dr in clsObjetRetour.OR_DATASET.Tables[0].Rows)
                             {
-                                var ocloModpriviLixur = new clsType_sujet();
-                                ocloModpriviLixur.clsResultat = new clsResultat();
+                                var ocloTypeSujet = new clsType_sujet();
+                                ocloTypeSujet.clsResultat = new clsResultat();
                                 // The column names must match the columns the query returns, or
                                 // the indexer throws and the call ends in the generic catch.
-                                ocloModpriviLixur.id_typesujet = dr["id_typesujet"].ToString();
-                                ocloModpriviLixur.montant = dr["montant"].ToString();
-                                ocloModpriviLixur.libelle= dr["libelle"].ToString();
-                                ocloModpriviLixur.top_actif = dr["top_actif"].ToString();
-                                ocloModpriviLixur.pourcentage = dr["pourcentage"].ToString();
-                                ocloModpriviLixur.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                                ocloModpriviLixur.clsResultat.SL_RESULTAT = "TRUE";
-                                ocloModpriviLixur.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                oMySujetRetourList.Add(ocloModpriviLixur);
+                                ocloTypeSujet.id_typesujet = dr["id_typesujet"].ToString();
+                                ocloTypeSujet.montant = dr["montant"].ToString();
+                                ocloTypeSujet.libelle= dr["libelle"].ToString();
+                                ocloTypeSujet.top_actif = dr["top_actif"].ToString();
+                                ocloTypeSujet.pourcentage = dr["pourcentage"].ToString();
+                                ocloTypeSujet.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                                ocloTypeSujet.clsResultat.SL_RESULTAT = "TRUE";
+                                ocloTypeSujet.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                                oMySujetRetourList.Add(ocloTypeSujet);
                             }
                         }
                         else
                         {
-                            var ocloModpriviLixur = new clsType_sujet();
-                            ocloModpriviLixur.clsResultat = new clsResultat();
-                            ocloModpriviLixur.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                            ocloModpriviLixur.clsResultat.SL_RESULTAT = "FALSE";
-                            ocloModpriviLixur.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            oMySujetRetourList.Add(ocloModpriviLixur);
+                            var ocloTypeSujet = new clsType_sujet();
+                            ocloTypeSujet.clsResultat = new clsResultat();
+                            ocloTypeSujet.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                            ocloTypeSujet.clsResultat.SL_RESULTAT = "FALSE";
+                            ocloTypeSujet.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                            oMySujetRetourList.Add(ocloTypeSujet);
                         }
                     }
                     else
                     {
                         // A failed load is reported with the same GNE0280 "nothing found" entry as
                         // an empty table, so the caller cannot tell the two apart.
-                        var ocloModpriviLixur = new clsType_sujet();
-                        ocloModpriviLixur.clsResultat = new clsResultat();
-                        ocloModpriviLixur.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                        ocloModpriviLixur.clsResultat.SL_RESULTAT = "FALSE";
-                        ocloModpriviLixur.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        oMySujetRetourList.Add(ocloModpriviLixur);
+                        var ocloTypeSujet = new clsType_sujet();
+                        ocloTypeSujet.clsResultat = new clsResultat();
+                        ocloTypeSujet.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                        ocloTypeSujet.clsResultat.SL_RESULTAT = "FALSE";
+                        ocloTypeSujet.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                        oMySujetRetourList.Add(ocloTypeSujet);
                     }
                 }
             }
@@ -324,19 +324,19 @@ namespace TelnoVex.WCF
             {
                 // The exception entry is added after any rows already gathered, so the list may
                 // mix data entries with a trailing error entry.
-                var ocloModpriviLixur = new clsType_sujet();
-                ocloModpriviLixur.clsResultat = new clsResultat();
-                ocloModpriviLixur.clsResultat.SL_RESULTAT = "FALSE";
-                ocloModpriviLixur.clsResultat.SL_MESSAGE = ex.Message;
-                oMySujetRetourList.Add(ocloModpriviLixur);
+                var ocloTypeSujet = new clsType_sujet();
+                ocloTypeSujet.clsResultat = new clsResultat();
+                ocloTypeSujet.clsResultat.SL_RESULTAT = "FALSE";
+                ocloTypeSujet.clsResultat.SL_MESSAGE = ex.Message;
+                oMySujetRetourList.Add(ocloTypeSujet);
             }
             catch (Exception ex)
             {
-                var ocloModpriviLixur = new clsType_sujet();
-                ocloModpriviLixur.clsResultat = new clsResultat();
-                ocloModpriviLixur.clsResultat.SL_RESULTAT = "FALSE";
-                ocloModpriviLixur.clsResultat.SL_MESSAGE = ex.Message;
-                oMySujetRetourList.Add(ocloModpriviLixur);
+                var ocloTypeSujet = new clsType_sujet();
+                ocloTypeSujet.clsResultat = new clsResultat();
+                ocloTypeSujet.clsResultat.SL_RESULTAT = "FALSE";
+                ocloTypeSujet.clsResultat.SL_MESSAGE = ex.Message;
+                oMySujetRetourList.Add(ocloTypeSujet);
             }
             finally
             {
@@ -414,54 +414,54 @@ namespace TelnoVex.WCF
                         {
                             foreach (DataRow dr in clsObjetRetour.OR_DATASET.Tables[0].Rows)
                             {
-                                var ocloModpriviLixur = new clsType_sujet();
-                                ocloModpriviLixur.clsResultat = new clsResultat();
-                                ocloModpriviLixur.id_typesujet = dr["id_typesujet"].ToString();
-                                ocloModpriviLixur.libelle = dr["libelle"].ToString();
-                                ocloModpriviLixur.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                                ocloModpriviLixur.clsResultat.SL_RESULTAT = "TRUE";
-                                ocloModpriviLixur.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                                oMySujetRetourList.Add(ocloModpriviLixur);
+                                var ocloTypeSujet = new clsType_sujet();
+                                ocloTypeSujet.clsResultat = new clsResultat();
+                                ocloTypeSujet.id_typesujet = dr["id_typesujet"].ToString();
+                                ocloTypeSujet.libelle = dr["libelle"].ToString();
+                                ocloTypeSujet.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                                ocloTypeSujet.clsResultat.SL_RESULTAT = "TRUE";
+                                ocloTypeSujet.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                                oMySujetRetourList.Add(ocloTypeSujet);
                             }
                         }
                         else
                         {
-                            var ocloModpriviLixur = new clsType_sujet();
-                            ocloModpriviLixur.clsResultat = new clsResultat();
+                            var ocloTypeSujet = new clsType_sujet();
+                            ocloTypeSujet.clsResultat = new clsResultat();
                             // An empty combo result adds a single GNE0280 entry, so a drop-down
                             // bound to this list needs to filter on SL_RESULTAT.
-                            ocloModpriviLixur.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                            ocloModpriviLixur.clsResultat.SL_RESULTAT = "FALSE";
-                            ocloModpriviLixur.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                            oMySujetRetourList.Add(ocloModpriviLixur);
+                            ocloTypeSujet.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                            ocloTypeSujet.clsResultat.SL_RESULTAT = "FALSE";
+                            ocloTypeSujet.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                            oMySujetRetourList.Add(ocloTypeSujet);
                         }
                     }
                     else
                     {
-                        var ocloModpriviLixur = new clsType_sujet();
-                        ocloModpriviLixur.clsResultat = new clsResultat();
-                        ocloModpriviLixur.clsResultat.SL_CODEMESSAGE = "GNE0280";
-                        ocloModpriviLixur.clsResultat.SL_RESULTAT = "FALSE";
-                        ocloModpriviLixur.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
-                        oMySujetRetourList.Add(ocloModpriviLixur);
+                        var ocloTypeSujet = new clsType_sujet();
+                        ocloTypeSujet.clsResultat = new clsResultat();
+                        ocloTypeSujet.clsResultat.SL_CODEMESSAGE = "GNE0280";
+                        ocloTypeSujet.clsResultat.SL_RESULTAT = "FALSE";
+                        ocloTypeSujet.clsResultat.SL_MESSAGE = "Aucun élément trouvé !!!";
+                        oMySujetRetourList.Add(ocloTypeSujet);
                     }
                 }
             }
             catch (SqlException ex)
             {
-                var ocloModpriviLixur = new clsType_sujet();
-                ocloModpriviLixur.clsResultat = new clsResultat();
-                ocloModpriviLixur.clsResultat.SL_RESULTAT = "FALSE";
-                ocloModpriviLixur.clsResultat.SL_MESSAGE = ex.Message;
-                oMySujetRetourList.Add(ocloModpriviLixur);
+                var ocloTypeSujet = new clsType_sujet();
+                ocloTypeSujet.clsResultat = new clsResultat();
+                ocloTypeSujet.clsResultat.SL_RESULTAT = "FALSE";
+                ocloTypeSujet.clsResultat.SL_MESSAGE = ex.Message;
+                oMySujetRetourList.Add(ocloTypeSujet);
             }
             catch (Exception ex)
             {
-                var ocloModpriviLixur = new clsType_sujet();
-                ocloModpriviLixur.clsResultat = new clsResultat();
-                ocloModpriviLixur.clsResultat.SL_RESULTAT = "FALSE";
-                ocloModpriviLixur.clsResultat.SL_MESSAGE = ex.Message;
-                oMySujetRetourList.Add(ocloModpriviLixur);
+                var ocloTypeSujet = new clsType_sujet();
+                ocloTypeSujet.clsResultat = new clsResultat();
+                ocloTypeSujet.clsResultat.SL_RESULTAT = "FALSE";
+                ocloTypeSujet.clsResultat.SL_MESSAGE = ex.Message;
+                oMySujetRetourList.Add(ocloTypeSujet);
             }
             finally
             {
@@ -614,12 +614,12 @@ namespace TelnoVex.WCF
                     if (clsObjetRetour.OR_BOOLEEN)
                     {
 
-                        var ocloModpriviLixur = new clsType_examen();
-                        ocloModpriviLixur.clsResultat = new clsResultat();
-                        ocloModpriviLixur.clsResultat.SL_CODEMESSAGE = "SUCCESS";
-                        ocloModpriviLixur.clsResultat.SL_RESULTAT = "TRUE";
-                        ocloModpriviLixur.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
-                        oMyExamenRetourList.Add(ocloModpriviLixur);
+                        var ocloTypeSujet = new clsType_examen();
+                        ocloTypeSujet.clsResultat = new clsResultat();
+                        ocloTypeSujet.clsResultat.SL_CODEMESSAGE = "SUCCESS";
+                        ocloTypeSujet.clsResultat.SL_RESULTAT = "TRUE";
+                        ocloTypeSujet.clsResultat.SL_MESSAGE = "Opération effectuée avec succès !!!";
+                        oMyExamenRetourList.Add(ocloTypeSujet);
 
                     }
                 }
@@ -629,21 +629,21 @@ namespace TelnoVex.WCF
                 // A SqlException is reported by message only, with no SL_CODEMESSAGE set.
                 vlpEchec = true;
                 oMyExamenRetourList.Clear();
-                var ocloModpriviLixur = new clsType_examen();
-                ocloModpriviLixur.clsResultat = new clsResultat();
-                ocloModpriviLixur.clsResultat.SL_RESULTAT = "FALSE";
-                ocloModpriviLixur.clsResultat.SL_MESSAGE = ex.Message;
-                oMyExamenRetourList.Add(ocloModpriviLixur);
+                var ocloTypeSujet = new clsType_examen();
+                ocloTypeSujet.clsResultat = new clsResultat();
+                ocloTypeSujet.clsResultat.SL_RESULTAT = "FALSE";
+                ocloTypeSujet.clsResultat.SL_MESSAGE = ex.Message;
+                oMyExamenRetourList.Add(ocloTypeSujet);
             }
             catch (Exception ex)
             {
                 vlpEchec = true;
                 oMyExamenRetourList.Clear();
-                var ocloModpriviLixur = new clsType_examen();
-                ocloModpriviLixur.clsResultat = new clsResultat();
-                ocloModpriviLixur.clsResultat.SL_RESULTAT = "FALSE";
-                ocloModpriviLixur.clsResultat.SL_MESSAGE = ex.Message;
-                oMyExamenRetourList.Add(ocloModpriviLixur);
+                var ocloTypeSujet = new clsType_examen();
+                ocloTypeSujet.clsResultat = new clsResultat();
+                ocloTypeSujet.clsResultat.SL_RESULTAT = "FALSE";
+                ocloTypeSujet.clsResultat.SL_MESSAGE = ex.Message;
+                oMyExamenRetourList.Add(ocloTypeSujet);
             }
             finally
             {
