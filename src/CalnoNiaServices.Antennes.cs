@@ -281,7 +281,6 @@ namespace TelnoVex.WCF
                                 objDTOAntenne.AN_LIBELLEANTENNE = oRow["AN_LIBELLEANTENNE"].ToString();
                                 objDTOAntenne.AN_CONTACT = oRow["AN_CONTACT"].ToString();
                                 objDTOAntenne.AN_EMAIL = oRow["AN_EMAIL"].ToString();
-                                objDTOAntenne.AN_MOTDEPASSEEMAIL = oRow["AN_MOTDEPASSEEMAIL"].ToString();
                                 objDTOAntenne.AN_ADRESSEGEOGRAPHIQUE = oRow["AN_ADRESSEGEOGRAPHIQUE"].ToString();
                                 objDTOAntenne.AN_DATECREATION = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(oRow["AN_DATECREATION"].ToString());
                                 objDTOAntenne.AN_DATESAISIE = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(oRow["AN_DATESAISIE"].ToString());

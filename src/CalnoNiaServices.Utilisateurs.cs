@@ -409,7 +409,6 @@ namespace TelnoVex.WCF
                                 Resultat.id_ville = row["id_ville"].ToString();
                                 Resultat.quartier = row["quartier"].ToString();
                                 Resultat.genre = row["genre"].ToString();
-                                Resultat.mdp = row["mdp"].ToString();
                                 Resultat.top_user = row["top_user"].ToString();
                                 Resultat.top_actif = row["top_actif"].ToString();
                                 Resultat.created_at = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(row["created_at"].ToString());

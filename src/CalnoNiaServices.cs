@@ -267,7 +267,6 @@ namespace TelnoVex.WCF
                                 loC_DTO.ET_LIBELLEETABLISSEMENT = dr["ET_LIBELLEETABLISSEMENT"].ToString();
                                 loC_DTO.ET_CONTACT = dr["ET_CONTACT"].ToString();
                                 loC_DTO.ET_EMAIL = dr["ET_EMAIL"].ToString();
-                                loC_DTO.ET_MOTDEPASSEEMAIL = dr["ET_MOTDEPASSEEMAIL"].ToString();
                                 loC_DTO.ET_ADRESSEGEOGRAPHIQUE = dr["ET_ADRESSEGEOGRAPHIQUE"].ToString();
                                 loC_DTO.ET_DATECREATION = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(dr["ET_DATECREATION"].ToString());
                                 loC_DTO.ET_DATESAISIE = WEB.WSTOOLS.clsDate.ClasseDate.pvgFormaterDate(dr["ET_DATESAISIE"].ToString());

@@ -86,11 +86,13 @@ namespace TelnoVex.Tests
             clsEtablissement vloEtablissement = Outils.Services.pvgListeEtablissement(Outils.Parametres(vlsEtablissement)).Single();
             Assert.Equal("0708091011", vloEtablissement.ET_CONTACT);
             Assert.Equal("01/09/2020", vloEtablissement.ET_DATECREATION);
+            Assert.Null(vloEtablissement.ET_MOTDEPASSEEMAIL);
 
             // Antenne de l'etablissement
             string vlsLibelleAntenne = Outils.Unique("Antenne");
             string vlsAntenne = CreerAntenne(vlsEtablissement, vlsLibelleAntenne);
-            Assert.Equal(vlsEtablissement, Outils.Services.pvgListeAntenne(Outils.Parametres(vlsAntenne)).Single().ET_CODEETABLISSEMENT);
+            clsAntenne vloAntenne = Outils.Services.pvgListeAntenne(Outils.Parametres(vlsAntenne)).Single();
+            Assert.Equal((vlsEtablissement, null), (vloAntenne.ET_CODEETABLISSEMENT, vloAntenne.AN_MOTDEPASSEEMAIL));
 
             // Exercice de l'antenne, cree puis modifie
             Outils.Reussi(Outils.Services.pvgMajExercice(Outils.Un(Exercice("0", vlsAntenne, "2024", "Exercice 2024"))).clsResultat);
