@@ -753,7 +753,7 @@ namespace TelnoVex.WCF
                         cUtilisateurs.id_utilisateur = lgObjet.clsParents.clsUtilisateurs.id_utilisateur;
                         cUtilisateurs.identifiant = lgObjet.clsParents.clsUtilisateurs.identifiant;
                         cUtilisateurs.nom_prenom = lgObjet.clsParents.clsUtilisateurs.nom_prenom;
-                        cUtilisateurs.date_naissance = DateTime.Parse(lgObjet.clsParents.clsUtilisateurs.date_naissance);
+                        if (!string.IsNullOrEmpty(lgObjet.clsParents.clsUtilisateurs.date_naissance)) cUtilisateurs.date_naissance = DateTime.Parse(lgObjet.clsParents.clsUtilisateurs.date_naissance);
                         cUtilisateurs.telephone = lgObjet.clsParents.clsUtilisateurs.telephone;
                         cUtilisateurs.email = lgObjet.clsParents.clsUtilisateurs.email;
                         cUtilisateurs.telephone2 = lgObjet.clsParents.clsUtilisateurs.telephone2;
@@ -763,8 +763,8 @@ namespace TelnoVex.WCF
                         cUtilisateurs.genre = lgObjet.clsParents.clsUtilisateurs.genre;
                         cUtilisateurs.mdp = lgObjet.clsParents.clsUtilisateurs.mdp;
                         cUtilisateurs.top_user = lgObjet.clsParents.clsUtilisateurs.top_user;
-                        cUtilisateurs.top_actif = int.Parse(lgObjet.clsParents.clsUtilisateurs.top_actif);
-                        cUtilisateurs.created_at = DateTime.Parse(lgObjet.clsParents.clsUtilisateurs.created_at);
+                        if (!string.IsNullOrEmpty(lgObjet.clsParents.clsUtilisateurs.top_actif)) cUtilisateurs.top_actif = int.Parse(lgObjet.clsParents.clsUtilisateurs.top_actif);
+                        if (!string.IsNullOrEmpty(lgObjet.clsParents.clsUtilisateurs.created_at)) cUtilisateurs.created_at = DateTime.Parse(lgObjet.clsParents.clsUtilisateurs.created_at);
                         cUtilisateurs.remember_token = lgObjet.clsParents.clsUtilisateurs.remember_token;
                         cUtilisateurs.url_photo = lgObjet.clsParents.clsUtilisateurs.url_photo;
                         cUtilisateurs.TYPEOPERATION = lgObjet.clsParents.clsUtilisateurs.clsObjetEnvoi.TYPEOPERATION;
@@ -779,6 +779,7 @@ namespace TelnoVex.WCF
                                 cParents.id_parent = lgObjet.clsParents.id_parent;
                                 cParents.id_utilisateur_parent = leRetour.OR_STRING;
                                 RT_PARENTS = leRetour.OR_STRING;
+                                lgObjet.clsParents.id_utilisateur_parent = RT_PARENTS;
                                 cParents.profession = lgObjet.clsParents.profession;
                                 cParents.nbre_enfants = Int32.Parse(lgObjet.clsParents.nbre_enfants);
                                 cParents.TYPEOPERATION = lgObjet.clsParents.clsObjetEnvoi.TYPEOPERATION;
@@ -817,7 +818,7 @@ namespace TelnoVex.WCF
                         cUtilisateurs.id_utilisateur = lgObjet.clsEleves.clsUtilisateurs.id_utilisateur;
                         cUtilisateurs.identifiant = lgObjet.clsEleves.clsUtilisateurs.identifiant;
                         cUtilisateurs.nom_prenom = lgObjet.clsEleves.clsUtilisateurs.nom_prenom;
-                        cUtilisateurs.date_naissance = DateTime.Parse(lgObjet.clsEleves.clsUtilisateurs.date_naissance);
+                        if (!string.IsNullOrEmpty(lgObjet.clsEleves.clsUtilisateurs.date_naissance)) cUtilisateurs.date_naissance = DateTime.Parse(lgObjet.clsEleves.clsUtilisateurs.date_naissance);
                         cUtilisateurs.telephone = lgObjet.clsEleves.clsUtilisateurs.telephone;
                         cUtilisateurs.email = lgObjet.clsEleves.clsUtilisateurs.email;
                         cUtilisateurs.telephone2 = lgObjet.clsEleves.clsUtilisateurs.telephone2;
@@ -827,8 +828,8 @@ namespace TelnoVex.WCF
                         cUtilisateurs.genre = lgObjet.clsEleves.clsUtilisateurs.genre;
                         cUtilisateurs.mdp = lgObjet.clsEleves.clsUtilisateurs.mdp;
                         cUtilisateurs.top_user = lgObjet.clsEleves.clsUtilisateurs.top_user;
-                        cUtilisateurs.top_actif = int.Parse(lgObjet.clsEleves.clsUtilisateurs.top_actif);
-                        cUtilisateurs.created_at = DateTime.Parse(lgObjet.clsEleves.clsUtilisateurs.created_at);
+                        if (!string.IsNullOrEmpty(lgObjet.clsEleves.clsUtilisateurs.top_actif)) cUtilisateurs.top_actif = int.Parse(lgObjet.clsEleves.clsUtilisateurs.top_actif);
+                        if (!string.IsNullOrEmpty(lgObjet.clsEleves.clsUtilisateurs.created_at)) cUtilisateurs.created_at = DateTime.Parse(lgObjet.clsEleves.clsUtilisateurs.created_at);
                         cUtilisateurs.remember_token = lgObjet.clsEleves.clsUtilisateurs.remember_token;
                         cUtilisateurs.url_photo = lgObjet.clsEleves.clsUtilisateurs.url_photo;
                         cUtilisateurs.TYPEOPERATION = lgObjet.clsEleves.clsUtilisateurs.clsObjetEnvoi.TYPEOPERATION;
@@ -845,9 +846,10 @@ namespace TelnoVex.WCF
                                 cEleves.id_eleve = lgObjet.clsEleves.id_eleve;
                                 cEleves.id_utilisateur_eleve = leRetour.OR_STRING;
                                 RT_ELEVES = leRetour.OR_STRING;
+                                lgObjet.clsEleves.id_utilisateur_eleve = RT_ELEVES;
                                 cEleves.id_enseignement = lgObjet.clsEleves.id_enseignement;
                                 cEleves.id_niveau = lgObjet.clsEleves.id_niveau;
-                                cEleves.id_utilisateur_parent = RT_PARENTS;
+                                cEleves.id_utilisateur_parent = lgObjet.clsParents.id_utilisateur_parent;
                                 cEleves.TYPEOPERATION = lgObjet.clsEleves.clsObjetEnvoi.TYPEOPERATION;
                                 leRetour.SetValue(true, cElevesWSBLL.pvgMiseajour(clsDonnee, cEleves, EnvoiAuth), "Opération effectuée avec succès !!!");
                                 if (leRetour.OR_BOOLEEN)
@@ -894,9 +896,9 @@ namespace TelnoVex.WCF
                         clsExamen_eleve cExamen_eleve = new clsExamen_eleve();
                         cExamen_eleve.id_examen_eleve = lgObjet.clsExamen_eleve.id_examen_eleve;
                         cExamen_eleve.id_examen = lgObjet.clsExamen_eleve.id_examen;
-                        cExamen_eleve.id_utilisateur = RT_ELEVES;
+                        cExamen_eleve.id_utilisateur = lgObjet.clsEleves.id_utilisateur_eleve;
                         cExamen_eleve.top_compo = lgObjet.clsExamen_eleve.top_compo;
-                        cExamen_eleve.created_at = DateTime.Parse(lgObjet.clsExamen_eleve.created_at);
+                        if (!string.IsNullOrEmpty(lgObjet.clsExamen_eleve.created_at)) cExamen_eleve.created_at = DateTime.Parse(lgObjet.clsExamen_eleve.created_at);
 
                         cExamen_eleve.TYPEOPERATION = lgObjet.clsExamen_eleve.clsObjetEnvoi.TYPEOPERATION;
                         leRetour.SetValue(true, cExamen_eleveWSBLL.pvgMiseajour(clsDonnee, cExamen_eleve, EnvoiAuth), "Opération effectuée avec succès !!!");
@@ -911,8 +913,8 @@ namespace TelnoVex.WCF
                         clsCinetpay_transactions cCinetpay_transactions = new clsCinetpay_transactions();
                         cCinetpay_transactions.id_cinetrans = lgObjet.clsCinetpay_transactions.id_cinetrans;
                         cCinetpay_transactions.id_cinetpay = lgObjet.clsCinetpay_transactions.id_cinetpay;
-                        cCinetpay_transactions.id_utilisateur = RT_ELEVES;
-                        cCinetpay_transactions.montant = Double.Parse(lgObjet.clsCinetpay_transactions.montant.Replace(".", ","));
+                        cCinetpay_transactions.id_utilisateur = lgObjet.clsEleves.id_utilisateur_eleve;
+                        if (!string.IsNullOrEmpty(lgObjet.clsCinetpay_transactions.montant)) cCinetpay_transactions.montant = Double.Parse(lgObjet.clsCinetpay_transactions.montant.Replace(".", ","));
                         cCinetpay_transactions.transaction_id = lgObjet.clsCinetpay_transactions.transaction_id;
                         cCinetpay_transactions.payment_token = lgObjet.clsCinetpay_transactions.payment_token;
                         cCinetpay_transactions.payment_url = lgObjet.clsCinetpay_transactions.payment_url;
@@ -928,7 +930,7 @@ namespace TelnoVex.WCF
                         cCinetpay_transactions.payment_method = lgObjet.clsCinetpay_transactions.payment_method;
                         cCinetpay_transactions.id_type_mouvement = lgObjet.clsCinetpay_transactions.id_type_mouvement;
                         cCinetpay_transactions.messagess = lgObjet.clsCinetpay_transactions.messagess;
-                        cCinetpay_transactions.created_at = DateTime.Parse(lgObjet.clsCinetpay_transactions.created_at);
+                        if (!string.IsNullOrEmpty(lgObjet.clsCinetpay_transactions.created_at)) cCinetpay_transactions.created_at = DateTime.Parse(lgObjet.clsCinetpay_transactions.created_at);
 
                         cCinetpay_transactions.TYPEOPERATION = lgObjet.clsCinetpay_transactions.clsObjetEnvoi.TYPEOPERATION;
                         leRetour.SetValue(true, cCinetpay_transactionsWSBLL.pvgMiseajour(clsDonnee, cCinetpay_transactions, EnvoiAuth), "Opération effectuée avec succès !!!");

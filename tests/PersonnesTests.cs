@@ -101,6 +101,7 @@ namespace TelnoVex.Tests
             Assert.Equal("TRUE", Outils.Services.pvgMajUtilisateurs(Outils.Un(Compte("0", vlsIdentifiant))).clsResultat.SL_RESULTAT);
             clsUtilisateurs vloUtilisateur = Outils.Services.pvgListeUtilisateurs(Outils.Parametres("")).Single(u => u.identifiant == vlsIdentifiant);
             Assert.Equal("Kone Awa", vloUtilisateur.nom_prenom);
+            Assert.Null(vloUtilisateur.mdp);
 
             // Connexion par identifiant et mot de passe, puis par l'identifiant interne
             clsUtilisateurs vloConnecte = Outils.Services.pvgLogin(Outils.Parametres(vlsIdentifiant, "mdp " + vlsIdentifiant)).Single();
@@ -256,6 +257,38 @@ namespace TelnoVex.Tests
             Assert.Equal((vloReponse.transaction_id, vlsTransaction), (vloPaiement.id_cinetrans, vloPaiement.transaction_id));
             Assert.Equal(vlsExamen, Lire("SELECT id_examen FROM cinetpay_transactions WHERE id_cinetrans::text = @p0", vloPaiement.id_cinetrans));
             Assert.Equal(vloEleve.id_utilisateur_eleve, Outils.Services.pvgChargerDansDataSetListCandidats(Outils.Parametres(vlsExamen, "")).Single().id_utilisateur);
+
+            // Deux inscriptions d'un envoi : chaque eleve a son parent, son inscription et son paiement
+            string[] vlsParents = { Outils.Unique("P"), Outils.Unique("P") };
+            Outils.Reussi(Outils.Services.pvgMajElevesInscription(vlsParents.Select(p => new clsElevesInscription
+            {
+                clsObjetEnvoi = Outils.Op("0"), clsParents = Parent(p), clsEleves = Eleve("0", "Kone " + p),
+                clsExamen_eleve = new clsExamen_eleve { clsObjetEnvoi = Outils.Op("0"), id_examen = vlsExamen, top_compo = "0", created_at = Outils.Aujourdhui },
+                clsCinetpay_transactions = Paiement("0", Outils.Unique("T"), vlsExamen)
+            }).ToList()).clsResultat);
+            foreach (string vlsP in vlsParents)
+            {
+                string vlsCompte = Outils.Services.pvgLogin(Outils.Parametres(vlsP, "mdp " + vlsP)).Single().id_utilisateur;
+                clsEleves vloEnfant = Outils.Services.pvgListeElevesSelonParent(Outils.Parametres(vlsCompte)).Single();
+                Assert.Equal("Kone " + vlsP, vloEnfant.clsUtilisateurs.nom_prenom);
+                clsExamen_eleve vloEntree = Outils.Services.pvgListeExamenEleve(Outils.Parametres("", "", vloEnfant.id_utilisateur_eleve)).Single();
+                clsCinetpay_transactions vloPaye = Outils.Services.pvgListeCinetpayTransactions(Outils.Parametres("", vloEnfant.id_utilisateur_eleve)).Single();
+                Assert.Equal(vlsExamen, vloEntree.id_examen);
+
+                // Suppression de l'inscription entiere, les dates et le montant laisses vides
+                Outils.Reussi(Outils.Services.pvgMajElevesInscription(Outils.Un(new clsElevesInscription
+                {
+                    clsObjetEnvoi = Outils.Op("2"),
+                    clsParents = new clsParents { clsObjetEnvoi = Outils.Op("2"), id_parent = Outils.Services.pvgListeParents(Outils.Parametres("")).Single(x => x.id_utilisateur_parent == vlsCompte).id_parent,
+                        clsUtilisateurs = new clsUtilisateurs { clsObjetEnvoi = Outils.Op("2"), id_utilisateur = vlsCompte } },
+                    clsEleves = new clsEleves { clsObjetEnvoi = Outils.Op("2"), id_eleve = vloEnfant.id_eleve,
+                        clsUtilisateurs = new clsUtilisateurs { clsObjetEnvoi = Outils.Op("2"), id_utilisateur = vloEnfant.id_utilisateur_eleve } },
+                    clsExamen_eleve = new clsExamen_eleve { clsObjetEnvoi = Outils.Op("2"), id_examen_eleve = vloEntree.id_examen_eleve },
+                    clsCinetpay_transactions = new clsCinetpay_transactions { clsObjetEnvoi = Outils.Op("2"), id_cinetrans = vloPaye.id_cinetrans, id_type_mouvement = "1" }
+                })).clsResultat);
+                Assert.Equal("FALSE", Outils.Services.pvgLogin(Outils.Parametres(vlsP, "mdp " + vlsP)).Single().clsResultat.SL_RESULTAT);
+                Assert.Equal("GNE0280", Outils.Services.pvgListeCinetpayTransactions(Outils.Parametres("", vloEnfant.id_utilisateur_eleve)).Single().clsResultat.SL_CODEMESSAGE);
+            }
 
             // Sans creation de compte : l'eleve existant s'inscrit a l'examen et paie
             string vlsCandidat = vloEleve.id_utilisateur_eleve;
