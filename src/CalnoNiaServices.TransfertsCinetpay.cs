@@ -239,6 +239,8 @@ namespace TelnoVex.WCF
                 clsCinetpaytoken clscinetpay = new clsCinetpaytoken();
                 List<clsDataContact> listtdatacontact = new List<clsDataContact>();
                 List<clsCinetpayContact> ListclsCinetpayContact = new List<clsCinetpayContact>();
+                prefix = ListclsCinetpayMoneyContac[0].prefix;
+                phone = ListclsCinetpayMoneyContac[0].phone;
                 clsCinetpayContact clsCinetpayContac = new clsCinetpayContact();
                 clsCinetpayContac.email = email;
                 clsCinetpayContac.prefix = prefix;

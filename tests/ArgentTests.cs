@@ -226,6 +226,12 @@ namespace TelnoVex.Tests
             Outils.Services.pvgSendMoney(Outils.Un(Ordre("1000")), vloJeton);
             Assert.Equal("1000", (string)vloStub.Etat()["transferts"].Single()["amount"]);
             Assert.Equal("0", (string)vloStub.Etat()["balance"]);
+
+            // L'envoi ajoute lui-meme le beneficiaire comme contact
+            vloStub.Reinitialiser("700");
+            vloJeton.token = Outils.Services.pvgDemendetoken(new clsCinetpaytoken { Apikey = "cle-transfert", Password = "secret" }).Single().data.token;
+            Outils.Services.pvgSendMoney(Outils.Un(Ordre("700")), vloJeton);
+            Assert.Equal("0701020304", (string)vloStub.Etat()["transferts"].Single()["phone"]);
         }
     }
 }

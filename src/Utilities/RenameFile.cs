@@ -8,7 +8,7 @@ namespace TelnoVex.WCF.Utilities
     public static void Main(string oldName, string newName)
     {
       bool isExist = File.Exists(newName);
-      if (!isExist) File.Copy(oldName, newName);
+      if (!isExist && File.Exists(oldName)) File.Copy(oldName, newName);
 
       if (File.Exists(oldName))
       {
