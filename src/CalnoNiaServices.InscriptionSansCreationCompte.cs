@@ -404,7 +404,7 @@ namespace TelnoVex.WCF
                     cldclsExamen_eleve.id_examen = sollclsElevesInscription.clsExamen_eleve.id_examen;
                     cldclsExamen_eleve.id_utilisateur = sollclsElevesInscription.clsExamen_eleve.id_utilisateur;
                     cldclsExamen_eleve.top_compo = sollclsElevesInscription.clsExamen_eleve.top_compo;
-                    cldclsExamen_eleve.created_at = System.DateTime.Parse(sollclsElevesInscription.clsExamen_eleve.created_at);
+                    if (!string.IsNullOrEmpty(sollclsElevesInscription.clsExamen_eleve.created_at)) cldclsExamen_eleve.created_at = System.DateTime.Parse(sollclsElevesInscription.clsExamen_eleve.created_at);
 
                     
                     cldclsExamen_eleve.TYPEOPERATION = sollclsElevesInscription.clsExamen_eleve.clsObjetEnvoi.TYPEOPERATION;
@@ -423,7 +423,7 @@ namespace TelnoVex.WCF
                     cldclsCinetpay_transactions.id_cinetrans = sollclsElevesInscription.clsCinetpay_transactions.id_cinetrans;
                     cldclsCinetpay_transactions.id_cinetpay = sollclsElevesInscription.clsCinetpay_transactions.id_cinetpay;
                     cldclsCinetpay_transactions.id_utilisateur = sollclsElevesInscription.clsCinetpay_transactions.id_utilisateur;
-                    cldclsCinetpay_transactions.montant =  double.Parse(sollclsElevesInscription.clsCinetpay_transactions.montant.Replace(".", ","));
+                    if (!string.IsNullOrEmpty(sollclsElevesInscription.clsCinetpay_transactions.montant)) cldclsCinetpay_transactions.montant =  double.Parse(sollclsElevesInscription.clsCinetpay_transactions.montant.Replace(".", ","));
                     cldclsCinetpay_transactions.transaction_id = sollclsElevesInscription.clsCinetpay_transactions.transaction_id;
                     cldclsCinetpay_transactions.payment_token = sollclsElevesInscription.clsCinetpay_transactions.payment_token;
                     cldclsCinetpay_transactions.payment_url = sollclsElevesInscription.clsCinetpay_transactions.payment_url;
@@ -439,7 +439,7 @@ namespace TelnoVex.WCF
                     cldclsCinetpay_transactions.messagess = sollclsElevesInscription.clsCinetpay_transactions.messagess;
                     cldclsCinetpay_transactions.id_examen = sollclsElevesInscription.clsCinetpay_transactions.id_examen;
                     cldclsCinetpay_transactions.id_type_mouvement = sollclsElevesInscription.clsCinetpay_transactions.id_type_mouvement;
-                    cldclsCinetpay_transactions.created_at = System.DateTime.Parse(sollclsElevesInscription.clsCinetpay_transactions.created_at);
+                    if (!string.IsNullOrEmpty(sollclsElevesInscription.clsCinetpay_transactions.created_at)) cldclsCinetpay_transactions.created_at = System.DateTime.Parse(sollclsElevesInscription.clsCinetpay_transactions.created_at);
 
                     
                     cldclsCinetpay_transactions.TYPEOPERATION = sollclsElevesInscription.clsCinetpay_transactions.clsObjetEnvoi.TYPEOPERATION;

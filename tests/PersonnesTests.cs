@@ -304,6 +304,15 @@ namespace TelnoVex.Tests
             Assert.Equal("TRUE", vloReponse.clsResultat.SL_RESULTAT);
             Assert.Equal(vlsCandidat, Outils.Services.pvgListeExamenEleve(Outils.Parametres("", vlsExamen2, "")).Single().id_utilisateur);
             Assert.Equal(vlsCandidat, Outils.Services.pvgListeCinetpayTransactions(Outils.Parametres(vloReponse.transaction_id, "")).Single().id_utilisateur);
+            // puis s'en retire, les dates et le montant laisses vides
+            vloInscription.clsObjetEnvoi = vloInscription.clsExamen_eleve.clsObjetEnvoi = vloInscription.clsCinetpay_transactions.clsObjetEnvoi = Outils.Op("2");
+            vloInscription.clsEleves.id_eleve = vloEleve.id_eleve;
+            vloInscription.clsEleves.clsUtilisateurs.id_utilisateur = vlsCandidat;
+            vloInscription.clsExamen_eleve.id_examen_eleve = Outils.Services.pvgListeExamenEleve(Outils.Parametres("", vlsExamen2, "")).Single().id_examen_eleve;
+            vloInscription.clsExamen_eleve.created_at = vloInscription.clsCinetpay_transactions.created_at = vloInscription.clsCinetpay_transactions.montant = null;
+            vloInscription.clsCinetpay_transactions.id_cinetrans = vloReponse.transaction_id;
+            Outils.Reussi(Outils.Services.pvgMajElevesInscriptionSansCreationCompte(Outils.Un(vloInscription)).clsResultat);
+            Assert.Equal("GNE0280", Outils.Services.pvgListeExamenEleve(Outils.Parametres("", vlsExamen2, "")).Single().clsResultat.SL_CODEMESSAGE);
 
             // Inscription a un test : la transaction porte le code du test achete
             string vlsTest = new Random(Guid.NewGuid().GetHashCode()).Next(100000000, 999999999).ToString();
